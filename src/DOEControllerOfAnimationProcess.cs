@@ -1,0 +1,105 @@
+using System;
+using System.Collections;
+using DG.Tweening.Core;
+using UnityEngine;
+using DG.Tweening;
+
+public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour, IDOEExecutable {
+
+    /// <summary>
+    /// Init this variable for works of TryRunLoop.
+    /// </summary>
+    public DOGetter<float> Duration;
+    public Action ComplateTween;
+
+    public int CountOfLoop;
+
+    private T executable;
+
+    private DOEAbstractManager manager;
+
+    private Coroutine coroutine;
+
+    private float startCoroutine;
+
+    private bool isPlaying = false;
+
+    private bool isLooping = false;
+
+    public DOEControllerOfAnimationProcess(T executable){
+        this.executable = executable;
+    }
+
+    public bool IsPlaying {
+        get{ return isPlaying; }
+    }
+
+    public bool IsLooping {
+        get { return isLooping; }
+    }
+
+    /// <summary>
+    /// Refuses when the object is inactive, a loop is already running, or the count is zero;
+    /// otherwise only stores the count.
+    /// </summary>
+    public bool TryRunLoop(float duration, int countOfLoop, Action rewind) {
+        if(!executable.gameObject.activeInHierarchy || IsLooping || countOfLoop == 0) {
+            return false;
+        }
+
+        CountOfLoop = countOfLoop;
+        return true;
+
+    }
+
+    public void FinishLoop() {
+        CountOfLoop = 0;
+    }
+
+    /// <summary>
+    /// Manager and coroutine are cleared before the callbacks run, so the manager is told at most
+    /// once even if ComplateTween re-enters.
+    /// </summary>
+    public void FinishPlayDOE() {
+        DOEAbstractManager man = manager;
+        manager = null;
+        coroutine = null;
+        isPlaying = false;
+        if(ComplateTween != null) {
+            ComplateTween();
+        }
+        if(man != null) {
+            man.DOEStoped(executable);
+        }
+    }
+
+    public void ForceStop() {
+        if(coroutine == null) {
+            return;
+        }
+        executable.StopCoroutine(coroutine);
+        coroutine = null;
+    }
+
+    IEnumerator onComplateCoroutine(float seconds) {
+        startCoroutine = Time.time;
+        yield return new WaitForSeconds(seconds);
+        FinishPlayDOE();
+    }
+
+    /// <summary>
+    /// A negative count never reaches zero and loops until FinishLoop sets it to 0; a positive
+    /// count runs that many rewinds.
+    /// </summary>
+    IEnumerator loopWithCounterCoroutine(float seconds, Action rewind) {
+        isLooping = true;
+        while(CountOfLoop != 0) {
+            yield return new WaitForSeconds(seconds);
+            rewind();
+            if(CountOfLoop > 0) {
+                CountOfLoop--;
+            }
+        }
+        isLooping = false;
+    }
+}
