@@ -52,6 +52,10 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
 
     }
 
+    public bool TryRun() { throw new NotImplementedException(); }
+
+    public void Reverse() { throw new NotImplementedException(); }
+
     public void FinishLoop() {
         CountOfLoop = 0;
     }

@@ -2,6 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using TORVATIA.UI;
+using RC;
+using RC.UI;
 using TORVATIA.SDK;
 
 namespace TORVATIA

@@ -2,6 +2,9 @@ using UnityEngine;
 using TORVATIA.SDK;
 using TORVATIA.Data;
 using TORVATIA.UI;
+using RC;
+using RC.UI;
+using RC.SDK;
 
 namespace TORVATIA
 {

@@ -1,6 +1,7 @@
 namespace RC.UI
 {
 	using Currency;
+	using SDK;
 	using SDK.AdNetwork;
 	using System;
 	using UnityEngine;

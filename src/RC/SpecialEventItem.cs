@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace RC
+{
+    public class SpecialEventItem
+    {
+        public RC.DataItem.SpecialLoot Loot { get; }
+    }
+}
+
