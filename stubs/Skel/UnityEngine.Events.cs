@@ -8,6 +8,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEngine.Events.UnityEventBase
     {
         public void Invoke() { throw new System.NotImplementedException(); }
+        public void AddPersistentListener(UnityEngine.Object target, string methodName) { throw new System.NotImplementedException(); }
     }
 }
 

@@ -50,6 +50,7 @@ namespace UnityEngine
         public static UnityEngine.SystemLanguage systemLanguage { get; }
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) { throw new System.NotImplementedException(); }
         public static void OpenURL(string url) { throw new System.NotImplementedException(); }
+        public static List<string> OpenedURLs = new List<string>();
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
     }
 }
@@ -181,6 +182,8 @@ namespace UnityEngine
         public T GetComponent<T>() { throw new System.NotImplementedException(); }
         public static UnityEngine.GameObject Find(string name) { throw new System.NotImplementedException(); }
         public GameObject() { }
+        public GameObject(string name) { }
+        public void SendMessage(string methodName, object value = null) { throw new System.NotImplementedException(); }
     }
 }
 
@@ -267,6 +270,7 @@ namespace UnityEngine
         public string name { get; set; }
         public static implicit operator bool(UnityEngine.Object o) { throw new System.NotImplementedException(); }
         public static T Instantiate<T>(T original) where T : UnityEngine.Object { throw new System.NotImplementedException(); }
+        public static void Destroy(UnityEngine.Object obj) { throw new System.NotImplementedException(); }
     }
 }
 
@@ -274,6 +278,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
+        public static string Path { get; set; }
         public static bool HasKey(string key) { throw new System.NotImplementedException(); }
         public static string GetString(string key) { throw new System.NotImplementedException(); }
         public static string GetString(string key, string defaultValue) { throw new System.NotImplementedException(); }
@@ -441,3 +446,13 @@ namespace UnityEngine
     }
 }
 
+
+namespace UnityEngine
+{
+    public static class PlayerLoop
+    {
+        public static void Step(float deltaTime = 0.02f) { throw new System.NotImplementedException(); }
+        public static void Run(float seconds) { throw new System.NotImplementedException(); }
+        public static void Reset() { throw new System.NotImplementedException(); }
+    }
+}
