@@ -1,13 +1,36 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
+using RC.Fx;
 using UnityEngine;
 
 namespace RC
 {
-    public class BangFX : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// Shows hit effects where something was hit.
+    /// </summary>
+    public class BangFX : MonoBehaviour
     {
-        public void Show(RC.Fx.FxConfig.EffectType type, UnityEngine.Vector3 position) { throw new System.NotImplementedException(); }
+        [SerializeField]
+        FxConfig[] effects;
+
+        /// <summary>
+        /// Moves the effects of that type to the position and shows them for their lifeTime.
+        /// </summary>
+        public void Show(FxConfig.EffectType type, Vector3 position)
+        {
+            foreach (FxConfig config in effects) {
+                if (config.type != type) {
+                    continue;
+                }
+                config.effect.transform.position = position;
+                config.effect.SetActive(true);
+                StartCoroutine(hide(config));
+            }
+        }
+
+        IEnumerator hide(FxConfig config)
+        {
+            yield return new WaitForSeconds(config.lifeTime);
+            config.effect.SetActive(false);
+        }
     }
 }
-

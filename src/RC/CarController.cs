@@ -1,17 +1,20 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC
 {
-    public class CarController : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// The player's controls of the rover.
+    /// </summary>
+    public class CarController : MonoBehaviour
     {
+        /// <summary>
+        /// State of the jet (turbine) button.
+        /// </summary>
         public static BtnJetState btnJetState;
+
         public enum BtnJetState
         {
             Normal
         }
     }
 }
-

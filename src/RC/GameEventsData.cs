@@ -1,14 +1,22 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace RC
 {
+    /// <summary>
+    /// The known game events; the first one running now is the active one.
+    /// </summary>
     public static class GameEventsData
     {
-        public static bool SomeGameEventIsActive { get; }
-        public static RC.GameEvent ActiveGameEvent { get; }
+        public static List<GameEvent> GameEvents = new List<GameEvent>();
+
+        public static bool SomeGameEventIsActive
+        {
+            get { return ActiveGameEvent != null; }
+        }
+
+        public static GameEvent ActiveGameEvent
+        {
+            get { return GameEvents.Find(gameEvent => gameEvent.IsActive); }
+        }
     }
 }
-

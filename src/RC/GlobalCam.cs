@@ -1,13 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC
 {
+    /// <summary>
+    /// Where the game camera looks; the pilot's head moves it every frame.
+    /// </summary>
     public static class GlobalCam
     {
-        public static UnityEngine.Vector2 CameraPosition { get; set; }
+        public static Vector2 CameraPosition { get; set; }
     }
 }
-

@@ -1,14 +1,34 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC
 {
-    public class RoofJoint : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// The cabin's breakable roof; while it is on and holds, it covers the pilot's head.
+    /// </summary>
+    public class RoofJoint : MonoBehaviour
     {
+        /// <summary>
+        /// Whether the roof is on and holds; a new cabin starts with it.
+        /// </summary>
         public static bool EnableRoofJoint;
-        public void SwitchRoof(bool enable) { throw new System.NotImplementedException(); }
+
+        [SerializeField]
+        GameObject roof;
+
+        void Awake()
+        {
+            EnableRoofJoint = true;
+        }
+
+        public void SwitchRoof(bool enable)
+        {
+            EnableRoofJoint = enable;
+            roof.SetActive(enable);
+        }
+
+        void OnJointBreak2D()
+        {
+            EnableRoofJoint = false;
+        }
     }
 }
-

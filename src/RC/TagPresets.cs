@@ -1,13 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace RC
 {
     public static class TagPresets
     {
-        public static string Hero;
+        /// <summary>
+        /// Tag of the pilot's colliders.
+        /// </summary>
+        public static readonly string Hero = "Hero";
     }
 }
-

@@ -1,13 +1,26 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC.CarElement
 {
-    public class Part : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// A part of the rover in play; from its Start until it is destroyed RoverImpact lists it and
+    /// counts it by type.
+    /// </summary>
+    public class Part : MonoBehaviour
     {
-        public RC.CarElement.PartInfo Info;
+        public PartInfo Info;
+
+        void Start()
+        {
+            RoverImpact.AllRoverParts.Add(this);
+            RoverImpact.countOfActivePart[Info.Type] = RoverImpact.GetCountOfActivePart(Info.Type) + 1;
+        }
+
+        void OnDestroy()
+        {
+            if (RoverImpact.AllRoverParts.Remove(this)) {
+                RoverImpact.countOfActivePart[Info.Type] = RoverImpact.GetCountOfActivePart(Info.Type) - 1;
+            }
+        }
     }
 }
-

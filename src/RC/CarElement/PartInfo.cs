@@ -1,13 +1,13 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
 namespace RC.CarElement
 {
+    /// <summary>
+    /// What a rover part is.
+    /// </summary>
+    [Serializable]
     public class PartInfo
     {
-        public RC.CoreDataShop.PartType Type;
+        public CoreDataShop.PartType Type;
     }
 }
-

@@ -1,13 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC.CarElement
 {
-    public class PartSPrCabin : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// What only a cabin part has.
+    /// </summary>
+    public class PartSPrCabin : MonoBehaviour
     {
-        public RC.RoofJoint roofJoint;
+        [SerializeField]
+        public RoofJoint roofJoint;
     }
 }
-
