@@ -90,6 +90,7 @@ namespace UnityEngine
             var comp = obj as Component;
             if ((object)go != null)
             {
+                if (go.dying) return;
                 go.dying = true;
                 go.Refresh();
                 go.DestroyComponents();
@@ -97,6 +98,7 @@ namespace UnityEngine
             else if ((object)comp != null)
             {
                 if (comp is Transform) { Debug.LogError("Can't destroy Transform component of '" + comp.name + "'."); return; }
+                if (comp.dying) return;
                 comp.dying = true;
                 comp.Refresh();
                 comp.DestroyNow();
@@ -256,7 +258,7 @@ namespace UnityEngine
             if (destroyed) return;
             dying = true;
             Refresh();
-            if (awoken) Messages.Call(this, "OnDestroy", null, false);
+            if (awoken) { awoken = false; Messages.Call(this, "OnDestroy", null, false); }
             go.components.Remove(this);
             destroyed = true;
         }
