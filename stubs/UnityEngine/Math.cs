@@ -90,6 +90,9 @@ namespace UnityEngine
 
         /// <summary>An int from min up to but not including max (min when max &lt;= min).</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+
+        /// <summary>A float from min to max, both included.</summary>
+        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
     public struct Keyframe

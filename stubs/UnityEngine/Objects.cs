@@ -42,6 +42,15 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
+        /// <summary>The first component of that type on an active object, null when there is none.</summary>
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var go in GameObject.all)
+                if (go.activeInHierarchy)
+                    foreach (var c in go.components) if (c is T) return (T)(object)c;
+            return null;
+        }
+
         /// <summary>Copies a GameObject (or a component's GameObject) with its children, components and
         /// serialized fields; references inside the copy point to the copies. The copy is a root object.</summary>
         public static T Instantiate<T>(T original) where T : Object
@@ -331,6 +340,8 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get { return rot; } set { rot = value; } }
+        public Vector3 localScale = Vector3.one;
+        public Vector3 eulerAngles, localEulerAngles;
 
         public Transform parent { get { return parentT; } set { SetParent(value); } }
 
