@@ -166,7 +166,8 @@ public class GameplayTests
     {
         var level = NewRun();
         level.maxLevelLenght = 100;
-        GlobalTimeCounter.StartStopwatch("LevelStopwatch");
+        GlobalTimeCounter.StopStopwatch("LevelStopwatch");
+        Controller(new GameObject("Car").transform);
         var cabin = Cabin(0, 0);
         MoveTo(cabin, 40);
         Assert.Equal(20f, level.mileage);
@@ -254,7 +255,7 @@ public class GameplayTests
         Assert.Equal(2f, battery.transform.position.y);
 
         level.energy = 0;
-        Assert.False(AudioManager.Instance.gameObject.GetComponents<AudioSource>().Any(s => s.loop && s.isPlaying));
+        Assert.DoesNotContain(AudioManager.Instance.gameObject.GetComponents<AudioSource>(), s => s.loop && s.isPlaying);
         PlayerLoop.Run(3f);
         Assert.True(levelEnd.gameObject.activeSelf);
     }
@@ -365,6 +366,11 @@ public class GameplayTests
         CoreData.gameState = State.gameRuning;
         flag.SendMessage("OnTriggerEnter2D", Collider("Car"));
         Assert.Equal(State.gameRuning, CoreData.gameState);
+
+        CoreData.gameMode = CoreData.GameModes.Tournament;
+        var distanceOnly = new GameObject("Finish").AddComponent<FinishFlag>().gameObject;
+        PlayerLoop.Step();
+        Assert.False(distanceOnly.activeSelf);
     }
 
     [Fact]

@@ -5,8 +5,8 @@ using UnityEngine;
 namespace RC
 {
     /// <summary>
-    /// Runs the level: holds the car container, keeps the level's state in each checkpoint taken and
-    /// shows the level-end splash when a run ends.
+    /// Runs the level: holds the car container, starts the level's stopwatch, keeps the level's state
+    /// in each checkpoint taken and shows the level-end splash when a run ends.
     /// </summary>
     public class GameController : MonoBehaviour
     {
@@ -37,6 +37,14 @@ namespace RC
             instance = this;
             carContainerTransform = carContainer;
             lastState = CoreData.gameState;
+        }
+
+        /// <summary>
+        /// The level's time starts with the scene.
+        /// </summary>
+        void Start()
+        {
+            GlobalTimeCounter.StartStopwatch("LevelStopwatch");
         }
 
         void OnEnable()
