@@ -8,7 +8,7 @@ namespace RC.CarElement
     /// </summary>
     public class Part : MonoBehaviour
     {
-        public PartInfo Info;
+        public PartInfo Info = new PartInfo();
 
         void Start()
         {
