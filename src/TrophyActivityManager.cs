@@ -1,12 +1,37 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
+using RC;
+using RC.DataItem;
 using UnityEngine;
 
-public class TrophyActivityManager : UnityEngine.MonoBehaviour
+/// <summary>
+/// Keeps the trophies and their tasks in step with the saved profile.
+/// </summary>
+public class TrophyActivityManager : MonoBehaviour
 {
-    public static TrophyActivityManager Instance { get; }
-    public void ReloadData() { throw new System.NotImplementedException(); }
-    public static void Init(TrophyActivityManager prefab) { throw new System.NotImplementedException(); }
-}
+    public static TrophyActivityManager Instance { get; private set; }
 
+    /// <summary>
+    /// Creates the manager and reads the saved trophy state at once.
+    /// </summary>
+    public static void Init(TrophyActivityManager prefab)
+    {
+        Instance = Instantiate(prefab);
+        Instance.ReloadData();
+    }
+
+    /// <summary>
+    /// Reads each trophy and each trophy task back from PlayerPrefs through CoreDataLoader.
+    /// </summary>
+    public void ReloadData()
+    {
+        foreach (int trophyId in CoreDataShop.AllTrophies.Keys)
+        {
+            CoreDataLoader.GetTrophyData(trophyId);
+        }
+        foreach (CoreDataShop.TrophyTask task in CoreDataShop.AllTrophyTask.Keys)
+        {
+            CoreDataLoader.GetTrophyTaskData(task);
+        }
+        if (RC.UI.SplashDevMenu.isLogDebugInfo) Debug.Log("TrophyActivityManager.ReloadData : " + CoreDataShop.AllTrophies.Count + " trophies, " + CoreDataShop.AllTrophyTask.Count + " tasks");
+    }
+}

@@ -139,6 +139,8 @@ namespace TORVATIA
         {
             if (SplashDevMenu.isLogDebugInfo) Debug.Log("GameLoaderController.turnOnComponents (18d825-0) : start");
             yield return null;
+            CoreDataLoader.LoadContentFromAsset();
+            CoreDataLoader.LoadAllData();
             gameSystemInitializer.gameObject.SetActive(true);
             yield return null;
             extentionsInitializer.gameObject.SetActive(true);

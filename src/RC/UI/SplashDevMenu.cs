@@ -1,13 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC.UI
 {
-    public class SplashDevMenu : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// The developer menu splash.
+    /// </summary>
+    public class SplashDevMenu : MonoBehaviour
     {
+        /// <summary>
+        /// Switched on from the developer menu: the game then logs its steps in detail.
+        /// </summary>
         public static bool isLogDebugInfo;
     }
 }
-

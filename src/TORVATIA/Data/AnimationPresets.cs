@@ -1,13 +1,17 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace TORVATIA.Data
 {
-    public class AnimationPresets : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// The animation presets prefab; its instance registers itself as Instance.
+    /// </summary>
+    public class AnimationPresets : MonoBehaviour
     {
-        public static TORVATIA.Data.AnimationPresets Instance { get; }
+        public static AnimationPresets Instance { get; private set; }
+
+        private void Awake()
+        {
+            Instance = this;
+        }
     }
 }
-

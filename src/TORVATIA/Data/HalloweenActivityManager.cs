@@ -1,14 +1,17 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace TORVATIA.Data
 {
-    public class HalloweenActivityManager : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// The Halloween event's manager, created from its prefab by Init.
+    /// </summary>
+    public class HalloweenActivityManager : MonoBehaviour
     {
-        public static TORVATIA.Data.HalloweenActivityManager Instance { get; }
-        public static void Init(TORVATIA.Data.HalloweenActivityManager p) { throw new System.NotImplementedException(); }
+        public static HalloweenActivityManager Instance { get; private set; }
+
+        public static void Init(HalloweenActivityManager prefab)
+        {
+            Instance = Instantiate(prefab);
+        }
     }
 }
-
