@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using RC;
+using RC.Currency;
+using RC.SDK;
+using TORVATIA;
+using TORVATIA.Data;
+using TORVATIA.SDK;
+using TORVATIA.UI;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 5: the loader scene, its services, alarms and the new day, stopwatches.
+/// </summary>
+public class StartTests
+{
+    List<float> loadedAt;
+
+    /// <summary>A fresh scene; the static flags and events a previous test's dropped objects left are cleared.</summary>
+    public StartTests()
+    {
+        Helpers.NewScene();
+        GameLoaderController.LoadingConfigWasCompleteState = false;
+        GameLoaderController.AllComponentsWasLoadedState = false;
+        CoreDataConfigLoader.LoadingCompleted = (configWasApply) => { };
+        CoreDataLoader.ClearAllLoadedPointer();
+        GlobalTimeCounter.AlarmActivate = (alarmID) => { };
+        GlobalTimeCounter.NewDayHasCome = () => { };
+        AlarmListner.OnAlarmAction = (alarmID) => { };
+        AlarmListner.NewDayHasCome = () => { };
+        AlarmListner.CheckAlarms = () => { };
+    }
+
+    static T prefab<T>(GameObject holder) where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.transform.parent = holder.transform;
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Builds the loader scene as the scene file holds it and wakes it. With extentionsAwake its
+    /// ExtentionsInitializer has already run before the loader, so no config load is under way (a late one comes
+    /// from the test).
+    /// </summary>
+    GameLoaderController startLoader(bool withServices = false, bool extentionsAwake = false)
+    {
+        GameObject systems = new GameObject("GameSystemInitializer");
+        systems.SetActive(false);
+        GameSystemInitializer initializer = systems.AddComponent<GameSystemInitializer>();
+        if (withServices)
+        {
+            GameObject prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            initializer.Set("NTPpref", prefab<NTP>(prefabs).gameObject)
+                .Set("animationPresets", prefab<AnimationPresets>(prefabs))
+                .Set("globalTimeCounter", prefab<GlobalTimeCounter>(prefabs))
+                .Set("audioManager", prefab<AudioManager>(prefabs).Set("clips", new AudioClip[0]))
+                .Set("mobInAppService", prefab<MobInAppService>(prefabs))
+                .Set("syncManager", prefab<SyncManager>(prefabs))
+                .Set("couponsManager", prefab<CouponsManager>(prefabs))
+                .Set("trophyActivityManager", prefab<TrophyActivityManager>(prefabs))
+                .Set("analyticsManager", prefab<Analytics>(prefabs))
+                .Set("halloweenActivityManager", prefab<HalloweenActivityManager>(prefabs))
+                .Set("splashManager", prefab<SplashManager>(prefabs));
+        }
+        GameObject extentions = new GameObject("ExtentionsInitializer");
+        extentions.SetActive(extentionsAwake);
+        GameObject loader = new GameObject("GameLoader");
+        loader.SetActive(false);
+        GameLoaderController controller = loader.AddComponent<GameLoaderController>()
+            .Set("HockeyAppSDK", loader.AddComponent<BaseSDK>())
+            .Set("gameSystemInitializer", initializer)
+            .Set("extentionsInitializer", extentions.AddComponent<ExtentionsInitializer>())
+            .Set("privacySplash", new GameObject("SplashPrivacy"));
+        loadedAt = new List<float>();
+        controller.AllComponentsWasLoaded += () => loadedAt.Add(Time.time);
+        loader.SetActive(true);
+        return controller;
+    }
+
+    [Fact]
+    public void LoaderStartsServicesLoadsProfileAndRaisesAllComponentsWasLoadedOnce()
+    {
+        PlayerPrefs.SetInt("Coins", 345);
+
+        startLoader(withServices: true);
+        PlayerLoop.Step();
+
+        Assert.True(NTP.Instance != null && AnimationPresets.Instance != null && GlobalTimeCounter.Instance != null);
+        Assert.True(AudioManager.Instance != null && MobInAppService.Instance != null && SyncManager.Instance != null);
+        Assert.True(CouponsManager.Instance != null && TrophyActivityManager.Instance != null && Analytics.Instance != null);
+        Assert.True(HalloweenActivityManager.Instance != null && SplashManager.Instance != null);
+        Assert.True(CoreDataLoader.AllAssetWasLoaded);
+        Assert.Equal(345, CurrencyManager.GetCurrency(CurrencyType.COINS).Balance);
+        Assert.Empty(loadedAt);
+
+        PlayerLoop.Run(GameLoaderController.COOLDOWN_LOADER_TIME + 1f);
+
+        // The remote config ended (nothing applied) before the components were up: raised with them, and only then.
+        Assert.Equal(1, loadedAt.Count);
+        Assert.InRange(loadedAt[0], 0.05f, 0.07f);
+        Assert.False(PlayerPrefs.HasKey("torralioJsonParam"));
+    }
+
+    [Fact]
+    public void ConfigArrivingAfterTheComponentsRaisesAllComponentsWasLoadedThenAndIsKept()
+    {
+        startLoader(extentionsAwake: true);
+        PlayerLoop.Run(1f);
+        Assert.True(GameLoaderController.AllComponentsWasLoadedState);
+        Assert.Empty(loadedAt);
+
+        float arrivedAt = Time.time;
+        CoreDataConfigLoader.StartParsingConfig("{\"MAX_TOURNAMENT_LIVES\": 5}", false);
+        PlayerLoop.Run(GameLoaderController.COOLDOWN_LOADER_TIME);
+
+        Assert.Equal(new[] { arrivedAt }, loadedAt.ToArray());
+        Assert.Equal(5, CoreDataLoader.MAX_TOURNAMENT_LIVES);
+        Assert.Equal("{\"MAX_TOURNAMENT_LIVES\": 5}", PlayerPrefs.GetString("torralioJsonParam"));
+    }
+
+    [Fact]
+    public void ConfigKeptFromAnEarlierStartIsAppliedBeforeTheProfileLoads()
+    {
+        CoreDataLoader.coinsStartingBalance = 100;
+        PlayerPrefs.SetString("torralioJsonParam", "{\"coinsStartingBalance\": 250}");
+        var applied = new List<bool>();
+        CoreDataConfigLoader.LoadingCompleted += applied.Add;
+
+        startLoader(extentionsAwake: true);
+        PlayerLoop.Run(0.1f);
+
+        Assert.Equal(new[] { true }, applied.ToArray());
+        Assert.Equal(250, CoreDataLoader.coinsStartingBalance);
+        Assert.Equal(1, loadedAt.Count);
+    }
+
+    [Fact]
+    public void WithNoConfigTheLoaderFallsBackOnceAfterCooldown()
+    {
+        startLoader(extentionsAwake: true);
+        PlayerLoop.Run(GameLoaderController.COOLDOWN_LOADER_TIME);
+        Assert.Empty(loadedAt);
+
+        PlayerLoop.Run(1f);
+        CoreDataConfigLoader.StartParsingConfig(null, false);
+        PlayerLoop.Run(1f);
+
+        Assert.Equal(1, loadedAt.Count);
+        Assert.InRange(loadedAt[0], GameLoaderController.COOLDOWN_LOADER_TIME, GameLoaderController.COOLDOWN_LOADER_TIME + 0.1f);
+        Assert.True(GameLoaderController.LoadingConfigWasCompleteState);
+    }
+
+    [Fact]
+    public void SyncIdMigrationRunsOnceAndOnlyWithASyncId()
+    {
+        CoreDataSync.service_lastSyncID = 0;
+        startLoader();
+        Assert.False(PlayerPrefs.HasKey("AndroidIntVer"));
+
+        CoreDataSync.service_lastSyncID = 77;
+        startLoader();
+        Assert.Equal(1UL, CoreDataSync.service_lastSyncID);
+        Assert.Equal(140000, PlayerPrefs.GetInt("AndroidIntVer"));
+
+        CoreDataSync.service_lastSyncID = 78;
+        startLoader();
+        Assert.Equal(78UL, CoreDataSync.service_lastSyncID);
+    }
+
+    static GlobalTimeCounter startTimeCounter()
+    {
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        GlobalTimeCounter.InitGlobalTimeCounter(prefab<GlobalTimeCounter>(prefabs));
+        return GlobalTimeCounter.Instance;
+    }
+
+    [Fact]
+    public void AlarmsKeptAcrossRunsReachAlarmListnerWhenDueOnly()
+    {
+        PlayerPrefs.SetString("GlobalTimeCounterDay", DateTime.Today.ToString("yyyy-MM-dd"));
+        GlobalTimeCounter.SetAlarm("starterPackAlarm", DateTime.Now.AddHours(1));
+        GlobalTimeCounter.SetAlarm("starterPackAlarm", DateTime.Now.AddSeconds(-1));
+        GlobalTimeCounter.SetAlarm("giftAlarm", DateTime.Now.AddHours(1));
+        PlayerPrefs.Save();
+        string savedPrefs = PlayerPrefs.Path;
+
+        // The next run: the alarms come back from the prefs file.
+        Helpers.NewScene();
+        PlayerPrefs.Path = savedPrefs;
+        var fired = new List<string>();
+        AlarmListner.OnAlarmAction += fired.Add;
+        startTimeCounter();
+        new GameObject("AlarmListner").AddComponent<AlarmListner>();
+
+        PlayerLoop.Run(3f);
+
+        Assert.Equal(new[] { "starterPackAlarm" }, fired.ToArray());
+        Assert.Equal(1, PlayerPrefs.GetInt("StarterPackComplete"));
+    }
+
+    [Fact]
+    public void AlarmDueDuringPlayIsRaisedAtTheNextCheck()
+    {
+        PlayerPrefs.SetString("GlobalTimeCounterDay", DateTime.Today.ToString("yyyy-MM-dd"));
+        var fired = new List<string>();
+        AlarmListner.OnAlarmAction += fired.Add;
+        startTimeCounter();
+        new GameObject("AlarmListner").AddComponent<AlarmListner>();
+        PlayerLoop.Step();
+
+        GlobalTimeCounter.SetAlarm("giftAlarm", DateTime.Now);
+        Assert.Empty(fired);
+        PlayerLoop.Run(1.1f);
+
+        Assert.Equal(new[] { "giftAlarm" }, fired.ToArray());
+        Assert.NotEqual(1, PlayerPrefs.GetInt("StarterPackComplete", 0));
+    }
+
+    [Fact]
+    public void NewDayIsRaisedOnceListenersFirstThenTodayLiveBoughtCountIsZeroed()
+    {
+        PlayerPrefs.SetString("GlobalTimeCounterDay", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+        ChallengeData.TodayLiveBoughtCount = 3;
+        var seenByListeners = new List<int>();
+        AlarmListner.NewDayHasCome += () => seenByListeners.Add(ChallengeData.TodayLiveBoughtCount);
+
+        // Nothing is raised before a listener has asked for a check.
+        startTimeCounter();
+        PlayerLoop.Run(3f);
+        Assert.Empty(seenByListeners);
+
+        new GameObject("AlarmListner").AddComponent<AlarmListner>();
+        PlayerLoop.Run(3f);
+
+        Assert.Equal(new[] { 3 }, seenByListeners.ToArray());
+        Assert.Equal(0, ChallengeData.TodayLiveBoughtCount);
+    }
+
+    [Fact]
+    public void StopwatchCountsGameTimeWhileEnabled()
+    {
+        GlobalTimeCounter.StopStopwatch("LevelStopwatch");
+        Assert.False(GlobalTimeCounter.IsStopwatchEnabled("LevelStopwatch"));
+
+        GlobalTimeCounter.StartStopwatch("LevelStopwatch");
+        PlayerLoop.Run(1.5f);
+
+        Assert.True(GlobalTimeCounter.IsStopwatchEnabled("LevelStopwatch"));
+        Assert.Equal(1.5, GlobalTimeCounter.GetTimeOfStopwatch("LevelStopwatch"), 3);
+        GlobalTimeCounter.StopStopwatch("LevelStopwatch");
+        Assert.False(GlobalTimeCounter.IsStopwatchEnabled("LevelStopwatch"));
+    }
+}
