@@ -99,7 +99,7 @@ public class StartTests
         PlayerLoop.Run(GameLoaderController.COOLDOWN_LOADER_TIME + 1f);
 
         // The remote config ended (nothing applied) before the components were up: raised with them, and only then.
-        Assert.Equal(1, loadedAt.Count);
+        Assert.Single(loadedAt);
         Assert.InRange(loadedAt[0], 0.05f, 0.07f);
         Assert.False(PlayerPrefs.HasKey("torralioJsonParam"));
     }
@@ -127,14 +127,13 @@ public class StartTests
         CoreDataLoader.coinsStartingBalance = 100;
         PlayerPrefs.SetString("torralioJsonParam", "{\"coinsStartingBalance\": 250}");
         var applied = new List<bool>();
-        CoreDataConfigLoader.LoadingCompleted += applied.Add;
-
         startLoader(extentionsAwake: true);
+        CoreDataConfigLoader.LoadingCompleted += applied.Add;
         PlayerLoop.Run(0.1f);
 
         Assert.Equal(new[] { true }, applied.ToArray());
         Assert.Equal(250, CoreDataLoader.coinsStartingBalance);
-        Assert.Equal(1, loadedAt.Count);
+        Assert.Single(loadedAt);
     }
 
     [Fact]
@@ -148,7 +147,7 @@ public class StartTests
         CoreDataConfigLoader.StartParsingConfig(null, false);
         PlayerLoop.Run(1f);
 
-        Assert.Equal(1, loadedAt.Count);
+        Assert.Single(loadedAt);
         Assert.InRange(loadedAt[0], GameLoaderController.COOLDOWN_LOADER_TIME, GameLoaderController.COOLDOWN_LOADER_TIME + 0.1f);
         Assert.True(GameLoaderController.LoadingConfigWasCompleteState);
     }
