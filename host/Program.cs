@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using RC;
 using RC.Currency;
@@ -19,108 +19,84 @@ public static class Program
 {
     public static void Main()
     {
-        bool savedBefore = File.Exists(PlayerPrefs.Path);
-        Console.WriteLine("PlayerPrefs: " + Path.GetFullPath(PlayerPrefs.Path) + (savedBefore ? " (saved by an earlier start)" : " (none yet: first start)"));
-        Console.WriteLine("Saved before this start: GVer \"" + PlayerPrefs.GetString("GVer", "") + "\", coins \"" + PlayerPrefs.GetString("Coins", "") + "\"");
+        Console.WriteLine("PlayerPrefs " + Path.GetFullPath(PlayerPrefs.Path) + (File.Exists(PlayerPrefs.Path) ? ": saved by an earlier start" : ": none yet, first start"));
 
         // Prefabs are assets, not scene objects: children of an inactive holder, so none of them wakes up.
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
-        AudioManager audio = prefab<AudioManager>(prefabs, "AudioManager");
-        audio.Set("clips", new AudioClip[0]);
+        Component[] services =
+        {
+            prefab<NTP>(prefabs), prefab<AnimationPresets>(prefabs), prefab<GlobalTimeCounter>(prefabs),
+            prefab<AudioManager>(prefabs).Set("clips", new AudioClip[0]), prefab<MobInAppService>(prefabs),
+            prefab<SyncManager>(prefabs), prefab<CouponsManager>(prefabs), prefab<TrophyActivityManager>(prefabs),
+            prefab<Analytics>(prefabs), prefab<HalloweenActivityManager>(prefabs), prefab<SplashManager>(prefabs),
+        };
+        string[] fields = { "NTPpref", "animationPresets", "globalTimeCounter", "audioManager", "mobInAppService", "syncManager",
+            "couponsManager", "trophyActivityManager", "analyticsManager", "halloweenActivityManager", "splashManager" };
 
-        // The loader scene. Objects whose fields the scene file sets are built inactive and woken when set up.
-        GameObject systems = new GameObject("GameSystemInitializer");
-        systems.SetActive(false);
-        GameSystemInitializer initializer = systems.AddComponent<GameSystemInitializer>()
-            .Set("NTPpref", prefab<NTP>(prefabs, "NTP").gameObject)
-            .Set("animationPresets", prefab<AnimationPresets>(prefabs, "AnimationPresets"))
-            .Set("globalTimeCounter", prefab<GlobalTimeCounter>(prefabs, "GlobalTimeCounter"))
-            .Set("audioManager", audio)
-            .Set("mobInAppService", prefab<MobInAppService>(prefabs, "MobInAppService"))
-            .Set("syncManager", prefab<SyncManager>(prefabs, "SyncManager"))
-            .Set("couponsManager", prefab<CouponsManager>(prefabs, "CouponsManager"))
-            .Set("trophyActivityManager", prefab<TrophyActivityManager>(prefabs, "TrophyActivityManager"))
-            .Set("analyticsManager", prefab<Analytics>(prefabs, "Analytics"))
-            .Set("halloweenActivityManager", prefab<HalloweenActivityManager>(prefabs, "HalloweenActivityManager"))
-            .Set("splashManager", prefab<SplashManager>(prefabs, "SplashManager"));
-
-        GameObject extentions = new GameObject("ExtentionsInitializer");
-        extentions.SetActive(false);
-        ExtentionsInitializer extentionsInitializer = extentions.AddComponent<ExtentionsInitializer>();
-
-        GameObject privacy = new GameObject("SplashPrivacy");
-        privacy.SetActive(false);
+        // The loader scene. Objects whose fields the scene file sets are built inactive and woken once set up.
+        GameSystemInitializer initializer = inactive<GameSystemInitializer>("GameSystemInitializer");
+        for (int i = 0; i < fields.Length; i++) initializer.Set(fields[i], i == 0 ? (object)services[i].gameObject : services[i]);
+        SplashPrivacy privacy = inactive<SplashPrivacy>("SplashPrivacy");
         GameObject okButton = new GameObject("OKButton");
         okButton.transform.parent = privacy.transform;
-        privacy.AddComponent<SplashPrivacy>().Set("okButton", okButton.AddComponent<tk2dUIItem>());
-
-        GameObject loader = new GameObject("GameLoader");
-        loader.SetActive(false);
-        BaseSDK hockeyApp = loader.AddComponent<BaseSDK>();
-        hockeyApp.name = "HockeyApp";
-        GameLoaderController loaderController = loader.AddComponent<GameLoaderController>()
-            .Set("HockeyAppSDK", hockeyApp)
+        privacy.Set("okButton", okButton.AddComponent<tk2dUIItem>());
+        GameLoaderController loader = inactive<GameLoaderController>("GameLoader")
             .Set("gameSystemInitializer", initializer)
-            .Set("extentionsInitializer", extentionsInitializer)
-            .Set("privacySplash", privacy);
+            .Set("extentionsInitializer", inactive<ExtentionsInitializer>("ExtentionsInitializer"))
+            .Set("privacySplash", privacy.gameObject);
+        BaseSDK hockeyApp = loader.gameObject.AddComponent<BaseSDK>();
+        hockeyApp.name = "HockeyApp";
+        loader.Set("HockeyAppSDK", hockeyApp);
 
-        int loadedCount = 0;
-        float loadedAt = -1f;
-        loaderController.AllComponentsWasLoaded += () => { loadedCount++; if (loadedAt < 0f) loadedAt = Time.time; };
+        int loadedCount = 0, loadedFrame = 0;
+        float loadedAt = 0f;
+        loader.AllComponentsWasLoaded += () => { if (loadedCount++ == 0) { loadedAt = Time.time; loadedFrame = Time.frameCount; } };
 
-        var services = new List<KeyValuePair<string, Func<bool>>>
-        {
-            service("NTP", () => NTP.Instance != null),
-            service("AnimationPresets", () => AnimationPresets.Instance != null),
-            service("GlobalTimeCounter", () => GlobalTimeCounter.Instance != null),
-            service("AudioManager", () => AudioManager.Instance != null),
-            service("MobInAppService", () => MobInAppService.Instance != null),
-            service("SyncManager", () => SyncManager.Instance != null),
-            service("CouponsManager", () => CouponsManager.Instance != null),
-            service("TrophyActivityManager", () => TrophyActivityManager.Instance != null),
-            service("Analytics", () => Analytics.Instance != null),
-            service("HalloweenActivityManager", () => HalloweenActivityManager.Instance != null),
-            service("SplashManager", () => SplashManager.Instance != null),
-        };
-
-        Console.WriteLine("-- loader scene starts");
-        loader.SetActive(true);
-        int frame = 0;
+        Console.WriteLine("-- the loader scene starts");
+        loader.gameObject.SetActive(true);
+        var waiting = services.ToList();
         while (loadedCount == 0 && Time.time < GameLoaderController.COOLDOWN_LOADER_TIME + 1f)
         {
             PlayerLoop.Step();
-            frame++;
-            foreach (var started in services.FindAll(s => s.Value()))
+            foreach (Component started in waiting.FindAll(instanceSet))
             {
-                Console.WriteLine(string.Format("frame {0}: {1}.Instance set", frame, started.Key));
-                services.Remove(started);
+                Console.WriteLine("frame " + Time.frameCount + ": " + started.GetType().Name + ".Instance set");
+                waiting.Remove(started);
             }
         }
-        // The loader's fallback waits COOLDOWN_LOADER_TIME: run past it to see that nothing is raised again.
+        // Past the loader's fallback time, to see that nothing is raised again.
         PlayerLoop.Run(GameLoaderController.COOLDOWN_LOADER_TIME + 1f);
 
         Console.WriteLine("-- what happened");
-        Console.WriteLine(string.Format("AllComponentsWasLoaded raised {0} time(s), first at frame {1}, {2:0.00} s of game time after the start", loadedCount, frame, loadedAt));
-        Console.WriteLine("Content loaded: " + CoreDataLoader.AllAssetWasLoaded + ", trophies " + CoreDataShop.AllTrophies.Count + ", trophy tasks " + CoreDataShop.AllTrophyTask.Count);
-        Console.WriteLine("Profile loaded: GVer " + PlayerPrefs.GetString("GVer") + ", installed " + CoreData.InstallData + ", coins " + CurrencyManager.GetCurrency(CurrencyType.COINS).Balance);
-        Console.WriteLine("Services not started: " + (services.Count == 0 ? "none" : string.Join(", ", services.ConvertAll(s => s.Key).ToArray())));
+        Console.WriteLine(string.Format("AllComponentsWasLoaded raised {0} time(s), first at frame {1}, {2:0.00} s after the start", loadedCount, loadedFrame, loadedAt));
+        Console.WriteLine("Services not started: " + (waiting.Count == 0 ? "none" : string.Join(", ", waiting.Select(s => s.GetType().Name))));
+        Console.WriteLine("Content: " + CoreDataShop.AllTrophies.Count + " trophies, " + CoreDataShop.AllTrophyTask.Count + " trophy tasks");
+        Console.WriteLine("Profile: installed " + CoreData.InstallData + ", coins " + CurrencyManager.GetCurrency(CurrencyType.COINS).Balance);
 
         // Unity writes PlayerPrefs when the application quits.
         PlayerPrefs.Save();
         Console.WriteLine("PlayerPrefs saved; the log is kept in " + RCDebug.LogPath);
     }
 
-    static T prefab<T>(GameObject holder, string name) where T : Component
+    static T prefab<T>(GameObject holder) where T : Component
     {
-        GameObject go = new GameObject(name);
+        GameObject go = new GameObject(typeof(T).Name);
         go.transform.parent = holder.transform;
         return go.AddComponent<T>();
     }
 
-    static KeyValuePair<string, Func<bool>> service(string name, Func<bool> started)
+    static T inactive<T>(string name) where T : Component
     {
-        return new KeyValuePair<string, Func<bool>>(name, started);
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    static bool instanceSet(Component service)
+    {
+        PropertyInfo instance = service.GetType().GetProperty("Instance", BindingFlags.Public | BindingFlags.Static);
+        return (UnityEngine.Object)instance.GetValue(null, null) != null;
     }
 
     /// <summary>Sets a serialized field, as the scene file does.</summary>
