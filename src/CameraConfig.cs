@@ -1,13 +1,18 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Screen and camera metrics that screen-sized elements are fitted to; the values are those of the
+/// reference screen until the camera setup measures the real one.
+/// </summary>
 public static class CameraConfig
 {
-    public static float ScreenWidth;
-    public static float CameraZoomFactor;
-    public static float ScreenHeight;
-    public static float PixelsPerMeter;
-}
+    /// <summary>Screen width in pixels.</summary>
+    public static float ScreenWidth = 1920f;
 
+    /// <summary>Screen height in pixels.</summary>
+    public static float ScreenHeight = 1080f;
+
+    /// <summary>Screen pixels per scene pixel.</summary>
+    public static float CameraZoomFactor = 1f;
+
+    /// <summary>Scene pixels per physics unit (meter).</summary>
+    public static float PixelsPerMeter = 100f;
+}

@@ -1,12 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Tints used to show and hide sprites and texts by their alpha.
+/// </summary>
 public static class ColorPresets
 {
-    public static UnityEngine.Color TRANSPARENT;
-    public static UnityEngine.Color NORMAL;
-    public static UnityEngine.Color TRANSPARENT_0_5;
-}
+    public static Color NORMAL = new Color(1f, 1f, 1f, 1f);
 
+    public static Color TRANSPARENT = new Color(1f, 1f, 1f, 0f);
+
+    public static Color TRANSPARENT_0_5 = new Color(1f, 1f, 1f, 0.5f);
+}

@@ -40,7 +40,7 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
 
     /// <summary>
     /// Refuses when the object is inactive, a loop is already running, or the count is zero;
-    /// otherwise only stores the count.
+    /// otherwise stores the count and starts the loop.
     /// </summary>
     public bool TryRunLoop(float duration, int countOfLoop, Action rewind) {
         if(!executable.gameObject.activeInHierarchy || IsLooping || countOfLoop == 0) {
@@ -48,13 +48,42 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
         }
 
         CountOfLoop = countOfLoop;
+        executable.StartCoroutine(loopWithCounterCoroutine(duration, rewind));
         return true;
 
     }
 
-    public bool TryRun() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Refuses when the object is inactive. The first run tells the executable's Source that it
+    /// started; every run (re)starts the wait of Duration() that ends in FinishPlayDOE.
+    /// </summary>
+    public bool TryRun() {
+        if(!executable.gameObject.activeInHierarchy) {
+            return false;
+        }
+        if(!isPlaying) {
+            isPlaying = true;
+            manager = executable.Source;
+            if(manager != null) {
+                manager.DOEStarted(executable);
+            }
+        }
+        ForceStop();
+        coroutine = executable.StartCoroutine(onComplateCoroutine(Duration()));
+        return true;
+    }
 
-    public void Reverse() { throw new NotImplementedException(); }
+    /// <summary>
+    /// A reversed tween needs the time it has run so far to get back, so the wait restarts with it.
+    /// </summary>
+    public void Reverse() {
+        if(coroutine == null) {
+            return;
+        }
+        float elapsed = Time.time - startCoroutine;
+        ForceStop();
+        coroutine = executable.StartCoroutine(onComplateCoroutine(elapsed));
+    }
 
     public void FinishLoop() {
         CountOfLoop = 0;

@@ -59,6 +59,9 @@ public class DOEExecutor : DOEAbstractManager, IDOEExecutable {
             // Runs when the count returns to zero, so OnComplete fires once per run, after the
             // last executable stops.
             OnComplete();
+            if(manager != null) {
+                manager.DOEStoped(this);
+            }
         }
     }
 

@@ -106,7 +106,6 @@ public class DOEOpeningClosing : DOEExecutorComponent
         {
             return;
         }
-        isClosing = false;
 
         for (int i = 0; i < OnClose.GetPersistentEventCount(); i++)
         {

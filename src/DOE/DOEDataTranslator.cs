@@ -1,13 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace DOE
 {
+    /// <summary>
+    /// Hands its stored fields, in a fixed order, to a data processor.
+    /// </summary>
     public interface DOEDataTranslator
     {
-        void Translate(DOE.DOEDataProcessor p);
+        void Translate(DOEDataProcessor p);
     }
 }
-

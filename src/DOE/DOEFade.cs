@@ -1,15 +1,38 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 
 namespace DOE
 {
-    public class DOEFade : DOE.DOETweenCreator
+    /// <summary>
+    /// Fades the object's sprite to a fixed alpha. Inside namespace DOE this name stands for the
+    /// creator, not the global DOEFade component.
+    /// </summary>
+    [Serializable]
+    public class DOEFade : DOETweenCreator
     {
-        public override DOETweenCreatorTypes Type { get { throw new System.NotImplementedException(); } }
-        protected override DG.Tweening.Tween createTween(MonoBehaviour obj) { throw new System.NotImplementedException(); }
-        public DOEFade() { }
+        protected float alpha;
+
+        public override DOETweenCreatorTypes Type
+        {
+            get
+            {
+                return DOETweenCreatorTypes.Fade;
+            }
+        }
+
+        /// <summary>
+        /// Adds one float after the base fields: the alpha.
+        /// </summary>
+        public override void Translate(DOEDataProcessor p)
+        {
+            base.Translate(p);
+            p.Float("Alpha", ref alpha);
+        }
+
+        protected override Tween createTween(MonoBehaviour obj)
+        {
+            return obj.GetComponent<tk2dBaseSprite>().DOFade(alpha, Duration);
+        }
     }
 }
-

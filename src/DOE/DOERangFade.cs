@@ -1,15 +1,38 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 
 namespace DOE
 {
-    public class DOERangFade : DOE.DOETweenCreator
+    /// <summary>
+    /// Fades the object's sprite to an alpha picked between from and to for each tween.
+    /// </summary>
+    [Serializable]
+    public class DOERangFade : DOETweenCreator
     {
-        public override DOETweenCreatorTypes Type { get { throw new System.NotImplementedException(); } }
-        protected override DG.Tweening.Tween createTween(MonoBehaviour obj) { throw new System.NotImplementedException(); }
-        public DOERangFade() { }
+        protected float from;
+        protected float to;
+
+        public override DOETweenCreatorTypes Type
+        {
+            get
+            {
+                return DOETweenCreatorTypes.RandFade;
+            }
+        }
+
+        /// <summary>
+        /// Adds two floats after the base fields: from then to.
+        /// </summary>
+        public override void Translate(DOEDataProcessor p)
+        {
+            base.Translate(p);
+            p.RangFloat("Alpha", ref from, ref to);
+        }
+
+        protected override Tween createTween(MonoBehaviour obj)
+        {
+            return obj.GetComponent<tk2dBaseSprite>().DOFade(UnityEngine.Random.Range(from, to), Duration);
+        }
     }
 }
-

@@ -1,15 +1,28 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
+using RC2;
 
 namespace DOE
 {
-    public class DOERangRotate : DOE.DOERangVector
+    /// <summary>
+    /// Rotates the object to Euler angles picked between from and to for each tween.
+    /// </summary>
+    [Serializable]
+    public class DOERangRotate : DOERangVector
     {
-        public override DOETweenCreatorTypes Type { get { throw new System.NotImplementedException(); } }
-        protected override DG.Tweening.Tween createTween(MonoBehaviour obj) { throw new System.NotImplementedException(); }
-        public DOERangRotate() { }
+
+        public override DOETweenCreatorTypes Type
+        {
+            get
+            {
+                return DOETweenCreatorTypes.RandRotate;
+            }
+        }
+
+        protected override Tween createTween(MonoBehaviour obj)
+        {
+            return obj.transform.DORotate(RC2Utill.GetRandomVector3(from, to), Duration);
+        }
     }
 }
-

@@ -1,15 +1,28 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
+using RC2;
 
 namespace DOE
 {
-    public class DOERangScale : DOE.DOERangVector
+    /// <summary>
+    /// Scales the object to a scale picked between from and to for each tween.
+    /// </summary>
+    [Serializable]
+    public class DOERangScale : DOERangVector
     {
-        public override DOETweenCreatorTypes Type { get { throw new System.NotImplementedException(); } }
-        protected override DG.Tweening.Tween createTween(MonoBehaviour obj) { throw new System.NotImplementedException(); }
-        public DOERangScale() { }
+
+        public override DOETweenCreatorTypes Type
+        {
+            get
+            {
+                return DOETweenCreatorTypes.RandScale;
+            }
+        }
+
+        protected override Tween createTween(MonoBehaviour obj)
+        {
+            return obj.transform.DOScale(RC2Utill.GetRandomVector3(from, to), Duration);
+        }
     }
 }
-

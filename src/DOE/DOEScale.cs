@@ -1,15 +1,37 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 
 namespace DOE
 {
-    public class DOEScale : DOE.DOETweenCreator
+    /// <summary>
+    /// Scales the object to a fixed scale.
+    /// </summary>
+    [Serializable]
+    public class DOEScale : DOETweenCreator
     {
-        public override DOETweenCreatorTypes Type { get { throw new System.NotImplementedException(); } }
-        protected override DG.Tweening.Tween createTween(MonoBehaviour obj) { throw new System.NotImplementedException(); }
-        public DOEScale() { }
+        protected Vector3 scale;
+
+        public override DOETweenCreatorTypes Type
+        {
+            get
+            {
+                return DOETweenCreatorTypes.Scale;
+            }
+        }
+
+        /// <summary>
+        /// Adds three floats after the base fields: the scale.
+        /// </summary>
+        public override void Translate(DOEDataProcessor p)
+        {
+            base.Translate(p);
+            p.Vector3("Scale", ref scale);
+        }
+
+        protected override Tween createTween(MonoBehaviour obj)
+        {
+            return obj.transform.DOScale(scale, Duration);
+        }
     }
 }
-

@@ -1,13 +1,18 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace DOE
 {
+    /// <summary>
+    /// Kinds of tween creators; each number is the creator's index in DOETweenCreators.Makers and
+    /// is what saved data stores.
+    /// </summary>
     public enum DOETweenCreatorTypes
     {
-        RandMove, RandLocalMove
+        RandMove,
+        RandLocalMove,
+        RandRotate,
+        RandLocalRotate,
+        RandScale,
+        RandFade,
+        Fade,
+        Scale
     }
 }
-
