@@ -1,19 +1,68 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+using RC;
+using RC.Currency;
 using UnityEngine;
 
-public class ChallengeData
+/// <summary>
+/// The attempts and level statuses of a challenge game mode (moon challenges, tournament).
+/// </summary>
+public class ChallengeData : RC.GameMode.IDataOfGameMode
 {
-    public int Attempts { get; set; }
-    public int MaxAttempts { get; }
+    /// <summary> Attempts added by one purchase or one rewarded video. </summary>
+    public const int LIFE_BUY_COUNT = 3;
+
+    /// <summary> Attempts bought today; a new day resets it. </summary>
     public static int TodayLiveBoughtCount;
-    public static int[] TotalCountOfTry;
+
+    /// <summary> Tries of each daily challenge level. </summary>
+    public static int[] TotalCountOfTry = new int[0];
+
+    private readonly string attemptsKey;
+    private readonly CurrencyItem attemptsPrice;
+    private int attempts;
+
+    public ChallengeData(string attemptsKey, int maxAttempts, CurrencyItem attemptsPrice, int attemptsBigIcon)
+    {
+        this.attemptsKey = attemptsKey;
+        this.attemptsPrice = attemptsPrice;
+        MaxAttempts = maxAttempts;
+        AttemptsBigIcon = attemptsBigIcon;
+        attempts = maxAttempts;
+    }
+
+    /// <summary> Saved at once under the mode's prefs key. </summary>
+    public int Attempts
+    {
+        get { return attempts; }
+        set
+        {
+            attempts = value;
+            PlayerPrefs.SetInt(attemptsKey, value);
+        }
+    }
+
+    public int MaxAttempts { get; private set; }
+
     public ChallengeStatus[] LevelsStatus { get; set; }
-    public const int LIFE_BUY_COUNT = default;
+
+    /// <summary> Each purchase of the day costs the base price once more: the third costs three times it. </summary>
+    public CurrencyItem AttemptsPrice
+    {
+        get { return new CurrencyItem(attemptsPrice.Money * (TodayLiveBoughtCount + 1), attemptsPrice.CurrencyType); }
+    }
+
+    public void OnBuyAttempts()
+    {
+        TodayLiveBoughtCount++;
+        CoreDataSaver.SaveMoonTodayLiveBoughtCount();
+    }
+
+    public int AttemptsBigIcon { get; private set; }
+
+    /// <summary> Saved as int. </summary>
     public enum ChallengeStatus
     {
-        LOCKED, UNLOCKED, COMPLETED
+        LOCKED = 0,
+        UNLOCKED = 1,
+        COMPLETED = 2
     }
 }
-

@@ -1,10 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
+using RC;
 
+/// <summary>
+/// An equipment item of the shop's catalogue with its name (value of CoreDataShop.AllEquipComplect).
+/// </summary>
 public class EquipComplect : RC.DataItem.EquipmentData
 {
+    public EquipComplect(int id, CoreDataShop.EquipmentPackType packType, string localizationCodeName) : base(id, packType)
+    {
+        LocalizationCodeName = localizationCodeName;
+    }
+
     public string LocalizationCodeName;
 }
-

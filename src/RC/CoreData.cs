@@ -1,51 +1,129 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Text;
+using RC.Currency;
+using RC.DataItem;
+using RC.Level;
 using UnityEngine;
 
 namespace RC
 {
+    /// <summary>
+    /// The game's run-time state: game state and mode, the current level, the saved levels and
+    /// the profile's counters.
+    /// </summary>
     public static class CoreData
     {
-        public static RC.GameModeBase gameMode;
-        public static RC.CurrentLevelData CurrentLevel;
+        public static GameModeBase gameMode = GameModes.Normal;
+        public static LevelParam CurrentLevel;
         public static GameState gameState;
-        public static int COINS_TO_CRYSTAL_COEF;
-        public static DateTime InstallData { get; }
-        public static Dictionary<int, RC.DataItem.LevelData> AllLevel;
-        public static List<string> CompletedSpecialEvents;
-        public static bool CurrentLevelIsNull() { throw new System.NotImplementedException(); }
-        public static int REFUEL_COEF;
-        public static int GetVideoViewBonus(RC.Currency.CurrencyType type) { throw new System.NotImplementedException(); }
-        public static bool EventActive(string eventName) { throw new System.NotImplementedException(); }
-        public static class CarConstructor
+
+        /// <summary> Coins per crystal of a checkpoint price; also the chance (of 99) of offering the crystals video. </summary>
+        public static int COINS_TO_CRYSTAL_COEF = 30;
+
+        /// <summary> The chance (of 99) of offering the refuel video. </summary>
+        public static int REFUEL_COEF = 50;
+
+        /// <summary> Saved levels by id. </summary>
+        public static Dictionary<int, LevelData> AllLevel = new Dictionary<int, LevelData>();
+        public static List<string> CompletedSpecialEvents = new List<string>();
+
+        private static readonly Dictionary<CurrencyType, int> videoViewBonus = new Dictionary<CurrencyType, int>
         {
-            public static PartShortInfo[,] ConstructionZone;
-            public static bool PreloadedRoverZoneIsClear;
-            public static PartShortInfo[,] PreloadedRoverZone;
-            public static bool DailyRoverZoneIsClear;
-            public static List<string> GetRoverZoneList() { throw new System.NotImplementedException(); }
-            public class PartShortInfo
+            { CurrencyType.COINS, 100 },
+            { CurrencyType.CRYSTALS, 2 }
+        };
+
+        /// <summary> The first start of the game on this device, kept in prefs from then on. </summary>
+        public static DateTime InstallData
+        {
+            get
             {
-                public PartShortInfo(RC.CoreDataShop.PartType type, float prop) { }
-                public RC.CoreDataShop.PartType ObjectType;
-                public float RotatePosition;
-                public PartShortInfo() { }
+                if (!PlayerPrefs.HasKey("InstallData"))
+                    PlayerPrefs.SetString("InstallData", DateTime.UtcNow.Ticks.ToString());
+                return new DateTime(Convert.ToInt64(PlayerPrefs.GetString("InstallData")), DateTimeKind.Utc);
             }
         }
+
+        public static bool CurrentLevelIsNull()
+        {
+            return CurrentLevel == null;
+        }
+
+        /// <summary> What a rewarded video at the level's end gives. </summary>
+        public static int GetVideoViewBonus(CurrencyType type)
+        {
+            return videoViewBonus[type];
+        }
+
+        /// <summary> True while the named special event runs. </summary>
+        public static bool EventActive(string eventName)
+        {
+            SpecialEventItem item = CoreDataShop.Xmas2016EventItem;
+            return item.Name == eventName && item.IsActive;
+        }
+
+        /// <summary>
+        /// The rover builder: 5 rows of 10 cells; an empty cell is saved as "0:0".
+        /// </summary>
+        public static class CarConstructor
+        {
+            public static PartShortInfo[,] ConstructionZone = new PartShortInfo[5, 10];
+            public static bool PreloadedRoverZoneIsClear = true;
+            public static PartShortInfo[,] PreloadedRoverZone = new PartShortInfo[5, 10];
+            public static bool DailyRoverZoneIsClear = true;
+
+            /// <summary> The rows of ConstructionZone as "partId:prop|" cells, as LoadConstructionZone reads them. </summary>
+            public static List<string> GetRoverZoneList()
+            {
+                var rows = new List<string>();
+                for (int row = 0; row < 5; row++)
+                {
+                    var line = new StringBuilder();
+                    for (int i = 0; i < 10; i++)
+                    {
+                        PartShortInfo cell = ConstructionZone[row, i];
+                        line.Append(cell == null ? "0:0" : (int)cell.ObjectType + ":" + cell.RotatePosition).Append('|');
+                    }
+                    rows.Add(line.ToString());
+                }
+                return rows;
+            }
+
+            /// <summary> One builder cell: a part and its rotation. </summary>
+            public class PartShortInfo
+            {
+                public PartShortInfo(CoreDataShop.PartType type, float prop)
+                {
+                    ObjectType = type;
+                    RotatePosition = prop;
+                }
+
+                public CoreDataShop.PartType ObjectType;
+                public float RotatePosition;
+            }
+        }
+
         public enum GameModeId
         {
-            SpecialEvent
+            Normal, Challenges, Tournament, SpecialEvent
         }
+
+        /// <summary> The game modes; CoreData.gameMode is one of them. </summary>
         public static class GameModes
         {
-            public static RC.GameModeTournament Tournament;
-            public static RC.GameModeChallenges Moon;
+            public static GameModeNormal Normal = new GameModeNormal();
+            public static GameModeChallenges Moon = new GameModeChallenges();
+            public static GameModeTournament Tournament = new GameModeTournament();
+            public static GameModeSpecialEvent SpecialEvent = new GameModeSpecialEvent();
         }
+
         public enum GameState
         {
             mainMenu, restart, gameRuning, fuelEmpty, finish, returnToGame, pilotDown, carBuild, roverBuilderMenu, restartFromCheckpoint, criticalAltitude, startGame
         }
+
+        /// <summary> The profile's counters (loaded and saved by CoreDataLoader and CoreDataSaver). </summary>
         public static class MainData
         {
             public static int CountOfRacing;
@@ -57,7 +135,7 @@ namespace RC
             public static int SeqLocationFinish;
             public static int SeqiAP;
             public static int MoneyiAP;
-            public static List<string> constructedRoverHashes;
+            public static List<string> constructedRoverHashes = new List<string>();
         }
     }
 }

@@ -1,15 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace RC
 {
+    /// <summary>
+    /// Sound and recording options (loaded and saved by CoreDataLoader and CoreDataSaver).
+    /// </summary>
     public static class CoreDataOptions
     {
-        public static bool soundEffectActive;
-        public static bool soundMusicActive;
+        public static bool soundEffectActive = true;
+        public static bool soundMusicActive = true;
         public static bool EveryplayEnable;
     }
 }
-

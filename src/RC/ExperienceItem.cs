@@ -1,14 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace RC
 {
+    /// <summary>
+    /// An amount of experience to grant.
+    /// </summary>
     public class ExperienceItem
     {
-        public ExperienceItem(int experience) { }
-        public ExperienceItem() { }
+        public ExperienceItem(int experience)
+        {
+            Experience = experience;
+        }
+
+        public int Experience { get; private set; }
     }
 }
-

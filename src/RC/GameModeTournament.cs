@@ -1,13 +1,21 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
+using RC.Currency;
 
 namespace RC
 {
-    public class GameModeTournament : RC.GameModeBase
+    /// <summary>
+    /// The tournament: the longest run counts, so the level has no finish; limited lives.
+    /// </summary>
+    public class GameModeTournament : GameModeBase
     {
-        public static ChallengeData TourneyData { get; }
+        public static ChallengeData TourneyData { get; private set; }
+
+        static GameModeTournament()
+        {
+            TourneyData = new ChallengeData("TourneyAttempts", CoreDataLoader.MAX_TOURNAMENT_LIVES, new CurrencyItem(10, CurrencyType.CRYSTALS), 302);
+        }
+
+        public GameModeTournament() : base(CoreData.GameModeId.Tournament, false, true, false, TourneyData)
+        {
+        }
     }
 }
-

@@ -1,13 +1,48 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace RC.DataItem
 {
+    /// <summary>
+    /// The saved record of one level (value of CoreData.AllLevel).
+    /// </summary>
     public class LevelData
     {
-        public LevelData(int levelId, bool purchased, bool wasComplete) { }
+        public LevelData()
+        {
+            RecordTimePoint = new List<double>();
+        }
+
+        public LevelData(int levelId, bool purchased, bool wasComplete) : this()
+        {
+            LevelId = levelId;
+            Purchased = purchased;
+            WasComplete = wasComplete;
+        }
+
+        public LevelData(int levelId, bool purchased, float recordMileage, float recordFlightTime, float maxLenght, int userLevel, int countOfTry, bool wasComplete, List<double> recordTimePoint, int totalRaceStarts, int totalDeathsByGazoline, int totalDeathsByPilotDown, int totalPartsWereBrake, int totalFinishLevelCount, int totalCoinsCollected, int totalJerrycansCollected, float totalFlyTime, float totalDistanceTravelled, int totalDeliveredSkullFrame, bool unlockedByUserLevel)
+        {
+            LevelId = levelId;
+            Purchased = purchased;
+            RecordMileage = recordMileage;
+            RecordFlightTime = recordFlightTime;
+            MaxLenght = maxLenght;
+            UserLevel = userLevel;
+            CountOfTry = countOfTry;
+            WasComplete = wasComplete;
+            RecordTimePoint = recordTimePoint;
+            TotalRaceStarts = totalRaceStarts;
+            TotalDeathsByGazoline = totalDeathsByGazoline;
+            TotalDeathsByPilotDown = totalDeathsByPilotDown;
+            TotalPartsWereBrake = totalPartsWereBrake;
+            TotalFinishLevelCount = totalFinishLevelCount;
+            TotalCoinsCollected = totalCoinsCollected;
+            TotalJerrycansCollected = totalJerrycansCollected;
+            TotalFlyTime = totalFlyTime;
+            TotalDistanceTravelled = totalDistanceTravelled;
+            TotalDeliveredSkullFrame = totalDeliveredSkullFrame;
+            UnlockedByUserLevel = unlockedByUserLevel;
+        }
+
         public List<double> RecordTimePoint;
         public int LevelId;
         public float RecordMileage;
@@ -28,12 +63,31 @@ namespace RC.DataItem
         public float TotalDistanceTravelled;
         public int TotalDeliveredSkullFrame;
         public bool UnlockedByUserLevel;
-        public LevelData() { }
-        public LevelData(int levelId, bool purchased, float recordMileage, float recordFlightTime, float maxLenght, int userLevel, int countOfTry, bool wasComplete, List<double> recordTimePoint, int totalRaceStarts, int totalDeathsByGazoline, int totalDeathsByPilotDown, int totalPartsWereBrake, int totalFinishLevelCount, int totalCoinsCollected, int totalJerrycansCollected, float totalFlyTime, float totalDistanceTravelled, int totalDeliveredSkullFrame, bool unlockedByUserLevel) { }
+
+        /// <summary>
+        /// The field numbers of a saved level entry ("number=value").
+        /// </summary>
         public enum DataType
         {
-            LevelId, RecordMileage, RecordFlightTime, UserLevel, Purchased, MaxLenght, CountOfTry, WasComplete, TotalRaceStarts, TotalDeathsByGazoline, TotalDeathsByPilotDown, TotalPartsWereBrake, TotalFinishLevelCount, TotalCoinsCollected, TotalJerrycansCollected, TotalFlyTime, TotalDistanceTravelled, TotalDeliveredSkullFrame, UnlockedByUserLevel
+            LevelId = 1,
+            Purchased = 2,
+            RecordMileage = 3,
+            RecordFlightTime = 4,
+            MaxLenght = 5,
+            UserLevel = 6,
+            CountOfTry = 7,
+            WasComplete = 8,
+            TotalRaceStarts = 10,
+            TotalDeathsByGazoline = 11,
+            TotalDeathsByPilotDown = 12,
+            TotalPartsWereBrake = 13,
+            TotalFinishLevelCount = 14,
+            TotalCoinsCollected = 15,
+            TotalJerrycansCollected = 16,
+            TotalFlyTime = 17,
+            TotalDistanceTravelled = 18,
+            TotalDeliveredSkullFrame = 19,
+            UnlockedByUserLevel = 20
         }
     }
 }
-

@@ -1,25 +1,44 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace RC.DataItem
 {
+    /// <summary>
+    /// A trophy of a trophy pack: its tasks and its state (value of CoreDataShop.AllTrophies).
+    /// </summary>
     public class TrophyData
     {
-        public void SetState(TrophyState state) { throw new System.NotImplementedException(); }
-        public TrophyState State { get; }
-        public int ID { get; }
-        public string Name { get; }
-        public string LocalizationCodeName { get; }
+        public TrophyData(int id, string name, string localizationCodeName, List<CoreDataShop.TrophyTask> tasks)
+        {
+            ID = id;
+            Name = name;
+            LocalizationCodeName = localizationCodeName;
+            Tasks = tasks;
+            State = TrophyState.NOT_COMPLETE;
+        }
+
+        public void SetState(TrophyState state)
+        {
+            State = state;
+        }
+
+        public TrophyState State { get; private set; }
+        public int ID { get; private set; }
+        public string Name { get; private set; }
+        public string LocalizationCodeName { get; private set; }
+        public List<CoreDataShop.TrophyTask> Tasks { get; private set; }
+
+        /// <summary> The number of a saved trophy entry ("number=value"). </summary>
         public enum TrophyDataType
         {
-            State, none
+            none = 0,
+            State = 1
         }
+
         public enum TrophyState
         {
-            NOT_COMPLETE, none
+            none = 0,
+            NOT_COMPLETE = 1,
+            COMPLETE = 2
         }
     }
 }
-

@@ -1,10 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace RC.GameMode
 {
+    /// <summary>
+    /// The attempts ("lives") of a game mode and what buying more costs.
+    /// </summary>
     public interface IDataOfGameMode
     {
         RC.Currency.CurrencyItem AttemptsPrice { get; }
@@ -13,4 +11,3 @@ namespace RC.GameMode
         int AttemptsBigIcon { get; }
     }
 }
-

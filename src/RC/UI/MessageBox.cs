@@ -1,14 +1,102 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
+using RC.Currency;
 using UnityEngine;
 
 namespace RC.UI
 {
-    public class MessageBox : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// The "not enough money" window: shows how much of a price is missing and what the buy button
+    /// pays for it (coins are made up by converting crystals; missing crystals are bought in the
+    /// store). It ends in onBuy once the item is paid, or in onDiscard when closed.
+    /// </summary>
+    public class MessageBox : MonoBehaviour
     {
-        public static RC.UI.MessageBox instance { get; }
-        public void showMessageBox(RC.Currency.CurrencyItem item, RC.Currency.CurrencyManager.REASON_OF_CHANGE reason, object sender, Action<object> onBuy, Action<object> onDiscard) { throw new System.NotImplementedException(); }
+        [SerializeField]
+        private tk2dTextMesh missingText;
+        [SerializeField]
+        private SimpleBtn btnBuy;
+        [SerializeField]
+        private SimpleBtn btnClose;
+
+        private static MessageBox instanceCache;
+
+        private CurrencyItem item;
+        private CurrencyManager.REASON_OF_CHANGE reason;
+        private object sender;
+        private Action<object> onBuy;
+        private Action<object> onDiscard;
+
+        public static MessageBox instance
+        {
+            get { return instanceCache; }
+        }
+
+        private void Awake()
+        {
+            instanceCache = this;
+            gameObject.SetActive(false);
+        }
+
+        private void OnEnable()
+        {
+            btnBuy.OnButtonClick += buyAction;
+            btnClose.OnButtonClick += closeAction;
+            CoreDataShop.PurchasesWasUpdated += updateView;
+        }
+
+        private void OnDisable()
+        {
+            btnBuy.OnButtonClick -= buyAction;
+            btnClose.OnButtonClick -= closeAction;
+            CoreDataShop.PurchasesWasUpdated -= updateView;
+        }
+
+        public void showMessageBox(CurrencyItem item, CurrencyManager.REASON_OF_CHANGE reason, object sender, Action<object> onBuy, Action<object> onDiscard)
+        {
+            this.item = item;
+            this.reason = reason;
+            this.sender = sender;
+            this.onBuy = onBuy;
+            this.onDiscard = onDiscard;
+            gameObject.SetActive(true);
+            updateView();
+        }
+
+        /// <summary> The crystals that pay the missing part: for coins at the conversion rate, for crystals the missing crystals. </summary>
+        private CurrencyItem missingInCrystals()
+        {
+            return new CurrencyItem(CurrencyManager.NeedMoreMoney(item), item.CurrencyType).NeedCrystalsForConversion();
+        }
+
+        private void updateView()
+        {
+            missingText.text = new CurrencyItem(CurrencyManager.NeedMoreMoney(item), item.CurrencyType).FormattedValue;
+            missingText.Commit();
+            btnBuy.SetText(missingInCrystals().FormattedValue, 1f);
+        }
+
+        private void buyAction(object obj)
+        {
+            CurrencyItem crystals = missingInCrystals();
+            if (item.CurrencyType == CurrencyType.COINS && CurrencyManager.CanBuyItem(crystals))
+            {
+                CurrencyManager.ConvertMoney(crystals.Money, CurrencyItem.COINS_PER_CRYSTAL, CurrencyType.CRYSTALS, CurrencyType.COINS);
+            }
+            if (CurrencyManager.CanBuyItem(item))
+            {
+                gameObject.SetActive(false);
+                CurrencyManager.TryBuy(item, reason, sender, onBuy, onDiscard);
+                return;
+            }
+            // Not enough crystals either: the store's crystal sack; the view follows once it is paid.
+            CoreDataShop.Purchases[CoreDataShop.PurchaseType.CRYSTAL_SACK].PurchaseAction();
+        }
+
+        private void closeAction(object obj)
+        {
+            gameObject.SetActive(false);
+            if (onDiscard != null)
+                onDiscard(sender);
+        }
     }
 }
-

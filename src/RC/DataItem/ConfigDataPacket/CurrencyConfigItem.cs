@@ -1,15 +1,14 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
 namespace RC.DataItem.ConfigDataPacket
 {
+    /// <summary>
+    /// A currency amount as config data holds it.
+    /// </summary>
+    [Serializable]
     public class CurrencyConfigItem
     {
-        public CurrencyConfigItem() { }
         public int count;
         public RC.Currency.CurrencyType type;
     }
 }
-

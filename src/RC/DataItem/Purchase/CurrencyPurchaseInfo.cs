@@ -1,14 +1,25 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
+using RC.Currency;
 
 namespace RC.DataItem.Purchase
 {
-    public class CurrencyPurchaseInfo : RC.DataItem.Purchase.InApplicationPurchaseInfo
+    /// <summary>
+    /// A store product that grants game currency: a base amount and a sale bonus.
+    /// </summary>
+    public class CurrencyPurchaseInfo : InApplicationPurchaseInfo
     {
-        public RC.Currency.CurrencyItem GameCurrency;
-        public RC.Currency.CurrencyItem GameCurrencySale;
+        public CurrencyPurchaseInfo(string productID, CurrencyItem gameCurrency, CurrencyItem gameCurrencySale) : base(productID, null)
+        {
+            GameCurrency = gameCurrency;
+            GameCurrencySale = gameCurrencySale;
+        }
+
+        public CurrencyItem GameCurrency;
+        public CurrencyItem GameCurrencySale;
+
+        protected override void Provide()
+        {
+            CurrencyManager.AddMoney(GameCurrency, CurrencyManager.REASON_OF_CHANGE.provide_inapp);
+            CurrencyManager.AddMoney(GameCurrencySale, CurrencyManager.REASON_OF_CHANGE.provide_inapp_sale);
+        }
     }
 }
-

@@ -1,13 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 namespace RC.DataItem.Purchase
 {
-    public class PurchaseInfo
+    /// <summary>
+    /// A shop item that is bought through a purchase flow (value of CoreDataShop.Purchases).
+    /// </summary>
+    public abstract class PurchaseInfo
     {
-        public void PurchaseAction() { throw new System.NotImplementedException(); }
+        /// <summary> Starts the purchase flow of this item. </summary>
+        public abstract void PurchaseAction();
     }
 }
-
