@@ -16,33 +16,44 @@ public class ChallengeData : RC.GameMode.IDataOfGameMode
     /// <summary> Tries of each daily challenge level. </summary>
     public static int[] TotalCountOfTry = new int[0];
 
-    private readonly string attemptsKey;
+    private readonly string prefsPrefix;
     private readonly CurrencyItem attemptsPrice;
     private int attempts;
+    private ChallengeStatus[] levelsStatus;
 
-    public ChallengeData(string attemptsKey, int maxAttempts, CurrencyItem attemptsPrice, int attemptsBigIcon)
+    /// <summary> prefsPrefix: the mode's prefs keys are prefsPrefix + "Attempts" and prefsPrefix + "ChallengeLevelsStatus". </summary>
+    public ChallengeData(string prefsPrefix, int maxAttempts, CurrencyItem attemptsPrice, int attemptsBigIcon)
     {
-        this.attemptsKey = attemptsKey;
+        this.prefsPrefix = prefsPrefix;
         this.attemptsPrice = attemptsPrice;
         MaxAttempts = maxAttempts;
         AttemptsBigIcon = attemptsBigIcon;
         attempts = maxAttempts;
     }
 
-    /// <summary> Saved at once under the mode's prefs key. </summary>
+    /// <summary> Saved at once. </summary>
     public int Attempts
     {
         get { return attempts; }
         set
         {
             attempts = value;
-            PlayerPrefs.SetInt(attemptsKey, value);
+            PlayerPrefs.SetInt(prefsPrefix + "Attempts", value);
         }
     }
 
     public int MaxAttempts { get; private set; }
 
-    public ChallengeStatus[] LevelsStatus { get; set; }
+    /// <summary> The status of each challenge level; saved at once. </summary>
+    public ChallengeStatus[] LevelsStatus
+    {
+        get { return levelsStatus; }
+        set
+        {
+            levelsStatus = value;
+            CoreDataSaver.SaveChallengLevels(prefsPrefix + "ChallengeLevelsStatus", value);
+        }
+    }
 
     /// <summary> Each purchase of the day costs the base price once more: the third costs three times it. </summary>
     public CurrencyItem AttemptsPrice

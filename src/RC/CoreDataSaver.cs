@@ -316,6 +316,7 @@ namespace RC
 		public static void SaveChallengLevels(string key, ChallengeData.ChallengeStatus[] isLevelComplete)
 		{
 			PlayerPrefsX.SetIntArray(key, Array.ConvertAll(isLevelComplete, delegate (ChallengeData.ChallengeStatus value) { return (int)value; }));
+			CoreDataProtection.WriteCheckData(key, string.Concat(Array.ConvertAll(isLevelComplete, delegate (ChallengeData.ChallengeStatus value) { return ((int)value).ToString(); })));
 		}
 
 		public static void SaveTournamentLives()

@@ -11,7 +11,7 @@ namespace RC
         private static int countOfLevels = -1;
 
         public GameModeChallenges() : base(CoreData.GameModeId.Challenges, false, false, true,
-            new ChallengeData("MoonAttempts", 3, new CurrencyItem(5, CurrencyType.CRYSTALS), 301))
+            new ChallengeData("Moon", 3, new CurrencyItem(5, CurrencyType.CRYSTALS), 301))
         {
         }
 

@@ -11,6 +11,17 @@ namespace RC
         {
         }
 
-        public static ChallengeData.ChallengeStatus[] LevelsStatus { get; set; }
+        private static ChallengeData.ChallengeStatus[] levelsStatus;
+
+        /// <summary> The status of each event level; saved at once. </summary>
+        public static ChallengeData.ChallengeStatus[] LevelsStatus
+        {
+            get { return levelsStatus; }
+            set
+            {
+                levelsStatus = value;
+                CoreDataSaver.SaveChallengLevels("Xmas2016_LevelsStatus", value);
+            }
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace RC
 
         static GameModeTournament()
         {
-            TourneyData = new ChallengeData("TourneyAttempts", CoreDataLoader.MAX_TOURNAMENT_LIVES, new CurrencyItem(10, CurrencyType.CRYSTALS), 302);
+            TourneyData = new ChallengeData("Tourney", CoreDataLoader.MAX_TOURNAMENT_LIVES, new CurrencyItem(10, CurrencyType.CRYSTALS), 302);
         }
 
         public GameModeTournament() : base(CoreData.GameModeId.Tournament, false, true, false, TourneyData)

@@ -14,6 +14,8 @@ namespace RC.UI
         [SerializeField]
         private tk2dTextMesh missingText;
         [SerializeField]
+        private tk2dTextMesh priceText;
+        [SerializeField]
         private SimpleBtn btnBuy;
         [SerializeField]
         private SimpleBtn btnClose;
@@ -72,7 +74,8 @@ namespace RC.UI
         {
             missingText.text = new CurrencyItem(CurrencyManager.NeedMoreMoney(item), item.CurrencyType).FormattedValue;
             missingText.Commit();
-            btnBuy.SetText(missingInCrystals().FormattedValue, 1f);
+            priceText.text = missingInCrystals().FormattedValue;
+            priceText.Commit();
         }
 
         private void buyAction(object obj)
