@@ -1,13 +1,22 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC.UI
 {
-    public class CircleBar : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// Round progress bar.
+    /// </summary>
+    public class CircleBar : MonoBehaviour
     {
-        public float AngleLength { get; set; }
+        private float angleLength;
+
+        /// <summary>
+        /// Filled arc in degrees, kept within 0..360.
+        /// </summary>
+        public float AngleLength
+        {
+            get { return angleLength; }
+            set { angleLength = Math.Max(0f, Math.Min(360f, value)); }
+        }
     }
 }
-

@@ -1,14 +1,29 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC.UI
 {
-    public class ShadowTextMesh : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// Text drawn twice: the main mesh over a shadow mesh that repeats its text and scale.
+    /// </summary>
+    public class ShadowTextMesh : MonoBehaviour
     {
-        public void setText(string text) { throw new System.NotImplementedException(); }
-        public tk2dTextMesh MainMesh { get; }
+        [SerializeField]
+        private tk2dTextMesh mainMesh;
+        [SerializeField]
+        private tk2dTextMesh shadowMesh;
+
+        public tk2dTextMesh MainMesh
+        {
+            get { return mainMesh; }
+        }
+
+        public void setText(string text)
+        {
+            mainMesh.text = text;
+            mainMesh.Commit();
+            shadowMesh.text = text;
+            shadowMesh.scale = mainMesh.scale;
+            shadowMesh.Commit();
+        }
     }
 }
-

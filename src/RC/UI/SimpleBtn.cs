@@ -1,15 +1,49 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC.UI
 {
-    public class SimpleBtn : UnityEngine.MonoBehaviour
+    /// <summary>
+    /// Button on a tk2dUIItem: each click of the item is raised as OnButtonClick with the button as
+    /// sender, while the button is enabled.
+    /// </summary>
+    public class SimpleBtn : MonoBehaviour
     {
-        public Action<object> OnButtonClick;
-        public void SetText(string text, float scale) { throw new System.NotImplementedException(); }
-        public void UnsubscribeAll() { throw new System.NotImplementedException(); }
+        [SerializeField]
+        private ShadowTextMesh label;
+
+        private tk2dUIItem uiItem;
+
+        public event Action<object> OnButtonClick = sender => { };
+
+        private void OnEnable()
+        {
+            uiItem = GetComponent<tk2dUIItem>();
+            uiItem.OnClick += click;
+        }
+
+        private void OnDisable()
+        {
+            uiItem.OnClick -= click;
+        }
+
+        private void click()
+        {
+            OnButtonClick(this);
+        }
+
+        /// <summary>
+        /// Writes the label at the given scale.
+        /// </summary>
+        public void SetText(string text, float scale)
+        {
+            label.MainMesh.scale = new Vector3(scale, scale, 1f);
+            label.setText(text);
+        }
+
+        public void UnsubscribeAll()
+        {
+            OnButtonClick = sender => { };
+        }
     }
 }
-

@@ -1,16 +1,40 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace RC.UI
 {
-    public class SplashLevelEnded : RC.UI.BaseWindow
+    /// <summary>
+    /// Level-end splash. When it shows the checkpoint screen, it runs that screen's countdown.
+    /// </summary>
+    public class SplashLevelEnded : BaseWindow
     {
+        [SerializeField]
+        private CheckpointLevelEnd checkpointLevelEnd;
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            if (checkpointLevelEnd != null)
+            {
+                StartCoroutine(checkpointCountdown());
+            }
+        }
+
+        /// <summary>
+        /// Waits a frame, so the checkpoint screen has read its checkpoint in its own OnEnable.
+        /// </summary>
+        private IEnumerator checkpointCountdown()
+        {
+            yield return null;
+            if (checkpointLevelEnd.gameObject.activeInHierarchy)
+            {
+                yield return checkpointLevelEnd.CountdownAnimation();
+            }
+        }
+
         public enum HeaderType
         {
             pilotDown
         }
     }
 }
-
