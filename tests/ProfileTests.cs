@@ -242,14 +242,18 @@ public class ProfileTests
         foreach (string text in new[] { "missingText", "priceText" })
             box.Set(text, new GameObject(text).AddComponent<tk2dTextMesh>());
         foreach (string btn in new[] { "btnBuy", "btnClose" })
-            box.Set(btn, new GameObject(btn).AddComponent<SimpleBtn>());
+        {
+            GameObject button = new GameObject(btn);
+            button.AddComponent<tk2dUIItem>();
+            box.Set(btn, button.AddComponent<SimpleBtn>());
+        }
         go.SetActive(true);
         return box;
     }
 
     static void click(MessageBox box, string btn)
     {
-        ((SimpleBtn)box.Get(btn)).OnButtonClick(null);
+        ((SimpleBtn)box.Get(btn)).GetComponent<tk2dUIItem>().SimulateClick();
     }
 
     [Fact]
