@@ -78,11 +78,38 @@ public class tk2dTextMesh : MonoBehaviour
         set { _text = value; }
     }
 
+    [SerializeField]
+    Vector3 _scale = Vector3.one;
+
     public Color color
     {
         get { return _color; }
         set { _color = value; }
     }
+
+    public Vector3 scale
+    {
+        get { return _scale; }
+        set { _scale = value; }
+    }
+
+    /// <summary>
+    /// Size of str at scale 1. No font is loaded: every character advances CharacterWidth and every
+    /// line is LineHeight high.
+    /// </summary>
+    public Vector2 GetMeshDimensionsForString(string str)
+    {
+        string[] lines = str.Split('\n');
+        int longest = 0;
+        foreach (string line in lines)
+        {
+            longest = Math.Max(longest, line.Length);
+        }
+        return new Vector2(longest * CharacterWidth, lines.Length * LineHeight);
+    }
+
+    public const float CharacterWidth = 0.5f;
+    public const float LineHeight = 1f;
 
     /// <summary>The text the mesh shows: what text held at the last Commit (host/tests only).</summary>
     public string CommittedText { get; private set; }

@@ -201,9 +201,9 @@ public class AnimationTests
         Assert.Equal(2, hierarchy.CountOfPlayingDOE);
         Assert.Equal(1, executor.CountOfPlayingDOE);
         Assert.Equal(1, outer.CountOfPlayingDOE);
-        PlayerLoop.Run(0.4f);
+        PlayerLoop.Run(0.3f);
         Assert.Equal(1, hierarchy.CountOfPlayingDOE);
-        PlayerLoop.Run(0.1f);
+        PlayerLoop.Run(0.15f);
         Assert.Equal(new[] { 1, 1, 1 }, new[] { hierarchyDone, executorDone, outerDone });
         Assert.Equal(0, outer.CountOfPlayingDOE);
     }
