@@ -119,14 +119,6 @@ public class tk2dTextMesh : MonoBehaviour
     {
         CommittedText = _text;
     }
-
-    public Vector3 scale = Vector3.one;
-
-    /// <summary>Size of the string at scale 1: a fixed advance per character, one line high.</summary>
-    public Vector2 GetMeshDimensionsForString(string str)
-    {
-        return new Vector2(str.Length * 0.5f, 1f);
-    }
 }
 
 public class tk2dUIItem : MonoBehaviour
