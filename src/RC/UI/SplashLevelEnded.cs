@@ -4,7 +4,8 @@ using UnityEngine;
 namespace RC.UI
 {
     /// <summary>
-    /// Level-end splash. When it shows the checkpoint screen, it runs that screen's countdown.
+    /// Level-end splash. When it shows the checkpoint screen and a checkpoint was taken, it runs that
+    /// screen's countdown.
     /// </summary>
     public class SplashLevelEnded : BaseWindow
     {
@@ -14,7 +15,7 @@ namespace RC.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            if (checkpointLevelEnd != null)
+            if (checkpointLevelEnd != null && CheckPoint.LastTakenCheckpoint != null)
             {
                 StartCoroutine(checkpointCountdown());
             }

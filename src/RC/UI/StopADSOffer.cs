@@ -59,9 +59,8 @@ namespace RC.UI
             if (instanceCache == null)
             {
                 instanceCache = gameObject.GetComponent<StopADSOffer>();
+                gameObject.SetActive(false);
             }
-
-            gameObject.SetActive(false);
         }
 
         protected override void OnEnable()

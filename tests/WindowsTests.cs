@@ -1,0 +1,480 @@
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using DG.Tweening.Core;
+using RC;
+using RC.Currency;
+using RC.DataItem;
+using RC.Level;
+using RC.RoverPart;
+using RC.SDK.AdNetwork;
+using RC.UI;
+using RC2;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+using Analytics = RC.SDK.Analytics;
+
+public class WindowsTests
+{
+    const CurrencyType Crystals = CurrencyType.CRYSTALS;
+    const CurrencyType Coins = CurrencyType.COINS;
+    const MobMediationManager.ADZones CrystalsZone = MobMediationManager.ADZones.failCheckpoint;
+    const MobMediationManager.ADZones CoinsZone = MobMediationManager.ADZones.failCoins;
+
+    static int balance(CurrencyType type) { return CurrencyManager.GetCurrency(type).Balance; }
+
+    static T add<T>(string name, Component parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    static ShadowTextMesh text(Component parent)
+    {
+        var t = add<ShadowTextMesh>("text", parent);
+        return t.Set("mainMesh", add<tk2dTextMesh>("main", t)).Set("shadowMesh", add<tk2dTextMesh>("shadow", t));
+    }
+
+    static SimpleBtn button(Component parent)
+    {
+        var item = add<tk2dUIItem>("button", parent);
+        return item.gameObject.AddComponent<SimpleBtn>().Set("label", text(item));
+    }
+
+    /// <summary> A tap on the button's tk2dUIItem. </summary>
+    static void click(object button) { ((Component)button).GetComponent<tk2dUIItem>().SimulateClick(); }
+
+    static string shown(object text) { return ((ShadowTextMesh)text).MainMesh.CommittedText; }
+
+    static string mesh(object textMesh) { return ((tk2dTextMesh)textMesh).text; }
+
+    static bool active(object component) { return ((Component)component).gameObject.activeSelf; }
+
+    /// <summary> A fresh scene, a profile with these crystals and coins, analytics and a ready test video. </summary>
+    static void newGame(int crystals, int coins = 0)
+    {
+        Helpers.NewScene();
+        Analytics.InitAnalytics(add<Analytics>("Analytics"));
+        Analytics.Events.Clear();
+        SplashManager.Init(add<SplashManager>("SplashManager"));
+        RC.SDK.MobMediationSDK.VideoReady = true;
+        CurrencyManager.ClearAllCurrency();
+        CurrencyManager.SetMoney(crystals, Crystals);
+        CurrencyManager.SetMoney(coins, Coins);
+        CoreData.gameMode = CoreData.GameModes.Normal;
+        CoreData.gameState = CoreData.GameState.mainMenu;
+    }
+
+    static SplashLevelEnded levelEndSplash()
+    {
+        var splashes = add<SplashController>("SplashController");
+        var go = new GameObject("SplashLevelEnded");
+        go.SetActive(false);
+        return splashes.splashLevelEnded = go.AddComponent<SplashLevelEnded>();
+    }
+
+    /// <summary>
+    /// A run that takes a checkpoint with 40 fuel at 120 m (2 crystals: 50 m before the rover), then runs dry
+    /// at 300 m; the game controller opens the level-end splash with its checkpoint screen.
+    /// </summary>
+    static CheckpointLevelEnd failedRun(int crystals, bool takeCheckpoint = true)
+    {
+        newGame(crystals);
+        RoverImpact.AllRoverParts.Clear();
+        BaseLoot.allCollectedLootsList.Clear();
+        CoreData.CurrentLevel = new LevelParam { levelID = 3, energy = 40, energyRealLimit = 80, mileage = 120 };
+        CoreData.gameState = CoreData.GameState.gameRuning;
+        var game = new GameObject("GameController");
+        game.SetActive(false);
+        game.AddComponent<GameController>().Set("carContainer", new GameObject("rover").transform);
+        game.SetActive(true);
+
+        var gizmo = new GameObject("gizmo").transform;
+        gizmo.position = new Vector3(100, 0, 0);
+        var checkPoint = new GameObject("CheckPoint");
+        checkPoint.SetActive(false);
+        checkPoint.AddComponent<CheckPoint>().Set("checkPointLamp", add<tk2dSprite>("lamp")).Set("ckeckPointTextMesh", add<tk2dTextMesh>("text"))
+            .checkpointSettings = new CheckpointSettings { gizmoCenter = gizmo };
+        checkPoint.SetActive(true);
+
+        SplashLevelEnded splash = levelEndSplash();
+        var screen = add<CheckpointLevelEnd>("CheckpointLevelEnd", splash);
+        screen.Set("adButton", button(screen)).Set("adButtonText", text(screen)).Set("adButtonTextIcon", add<tk2dSprite>("icon", screen))
+            .Set("circleBar", add<CircleBar>("bar", screen)).Set("counterText", text(screen))
+            .Set("item", add<tk2dUIItem>("close", screen)).Set("crystalsButton", button(screen));
+        splash.Set("checkpointLevelEnd", screen);
+
+        PlayerLoop.Step();
+        if (takeCheckpoint)
+            checkPoint.SendMessage("OnTriggerEnter2D", add<BoxCollider2D>("cabin"));
+        CoreData.CurrentLevel.energy = 0;
+        CoreData.CurrentLevel.mileage = 300;
+        CoreData.gameState = CoreData.GameState.fuelEmpty;
+        PlayerLoop.Run(2.1f);
+        Assert.True(splash.gameObject.activeSelf);
+        return screen;
+    }
+
+    static MessageBox messageBox()
+    {
+        var box = add<MessageBox>("MessageBox");
+        return box.Set("missingText", add<tk2dTextMesh>("missing", box)).Set("priceText", add<tk2dTextMesh>("price", box))
+            .Set("btnBuy", button(box)).Set("btnClose", button(box));
+    }
+
+    [Fact]
+    public void CrystalsButtonRestartsTheRunFromTheCheckpoint()
+    {
+        CheckpointLevelEnd screen = failedRun(10);
+        Assert.Equal("2" + TextPresets.CRYSTALS, shown(((SimpleBtn)screen.Get("crystalsButton")).Get("label")));
+        Assert.Equal("10", shown(screen.Get("counterText")));
+        Assert.True(active(screen.Get("adButton")));
+
+        click(screen.Get("crystalsButton"));
+        Assert.Equal(8, balance(Crystals));
+        Assert.Equal(CoreData.GameState.restartFromCheckpoint, CoreData.gameState);
+        Assert.Equal(40f, CoreData.CurrentLevel.energy);
+        Assert.Equal(120f, CoreData.CurrentLevel.mileage);
+        Assert.Equal(1, CoreData.CurrentLevel.CountOfUsingCheckpoint);
+    }
+
+    [Fact]
+    public void TooFewCrystalsPauseTheCountdownUntilTheMessageBoxIsDiscardedAndCloseEndsIt()
+    {
+        CheckpointLevelEnd screen = failedRun(1);
+        MessageBox box = messageBox();
+        var bar = (CircleBar)screen.Get("circleBar");
+
+        click(screen.Get("crystalsButton"));
+        Assert.True(box.gameObject.activeSelf);
+        float angle = bar.AngleLength;
+        PlayerLoop.Run(1f);
+        Assert.Equal(angle, bar.AngleLength);
+
+        click(box.Get("btnClose"));
+        PlayerLoop.Run(1f);
+        Assert.InRange(bar.AngleLength, angle + 30, angle + 42); // a second of ten is 36 degrees
+        Assert.Equal(1, balance(Crystals));
+        Assert.Equal(CoreData.GameState.fuelEmpty, CoreData.gameState);
+
+        click(screen.Get("item"));
+        PlayerLoop.Step();
+        Assert.Equal(360f, bar.AngleLength);
+    }
+
+    [Fact]
+    public void CheckpointVideoRestartsTheRunWhenItsRewardArrives()
+    {
+        CheckpointLevelEnd screen = failedRun(0);
+        click(screen.Get("adButton"));
+        Assert.Equal(CoreData.GameState.fuelEmpty, CoreData.gameState);
+
+        PlayerLoop.Step();
+        Assert.Equal(CoreData.GameState.restartFromCheckpoint, CoreData.gameState);
+        Assert.Equal(40f, CoreData.CurrentLevel.energy);
+        Assert.Equal(1, CoreData.CurrentLevel.CountOfUsingCheckpoint);
+        Assert.Contains("finish_watch_ad(SplashLevelEnded, rewarded, checkpoint, 0)", Analytics.Events);
+    }
+
+    [Fact]
+    public void WithoutATakenCheckpointTheScreenShowsZeroAndIgnoresClicks()
+    {
+        CheckpointLevelEnd screen = failedRun(10, false);
+        PlayerLoop.Run(1f);
+        Assert.Equal("0", shown(screen.Get("counterText")));
+        Assert.Equal(360f, ((CircleBar)screen.Get("circleBar")).AngleLength);
+
+        click(screen.Get("crystalsButton"));
+        click(screen.Get("adButton"));
+        PlayerLoop.Step();
+        Assert.Equal(10, balance(Crystals));
+        Assert.Equal(CoreData.GameState.fuelEmpty, CoreData.gameState);
+    }
+
+    [Fact]
+    public void LevelEndAdRewardsGiveCrystalsTheCoinsBonusAndARefuel()
+    {
+        newGame(0);
+        SplashLevelEnded splash = levelEndSplash();
+        CoreData.CurrentLevel = new LevelParam { energyRealLimit = 80, totalDeathsByGazoline = 1 };
+        var config = new LevelEndedConfiguration();
+
+        Assert.True(config.AdForCrystal(5, CrystalsZone));
+        Assert.Equal("GET FREE CRYSTALS\n5" + TextPresets.CRYSTALS, config.adButtonText);
+        config.onAdRewardedVideoResultSuccess();
+        Assert.Equal(5, balance(Crystals));
+
+        Assert.True(config.AdForCoins(70, CoinsZone));
+        Assert.Equal("GET FREE COINS\n70" + TextPresets.COINS, config.adButtonText);
+        config.onAdRewardedVideoResultSuccess();
+        Assert.Equal(CoreData.GetVideoViewBonus(Coins), balance(Coins));
+
+        CoreData.gameState = CoreData.GameState.fuelEmpty;
+        splash.OpenSplash();
+        Assert.True(config.AdForRefuel());
+        Assert.Equal("REFUEL THE ROVER", config.adButtonText);
+        config.onAdRewardedVideoResultSuccess();
+        Assert.False(splash.gameObject.activeSelf);
+        Assert.Equal(80f, CoreData.CurrentLevel.energy);
+        Assert.Equal(0, CoreData.CurrentLevel.totalDeathsByGazoline);
+        Assert.Equal(CoreData.GameState.returnToGame, CoreData.gameState);
+    }
+
+    [Fact]
+    public void LevelEndAdFallsBackToCoinsNeverForAnEmptyTankAndIsOffWithoutAVideo()
+    {
+        newGame(0);
+        CoreData.CurrentLevel = new LevelParam { energyRealLimit = 80 };
+        var config = new LevelEndedConfiguration();
+        try
+        {
+            CoreData.COINS_TO_CRYSTAL_COEF = 0; // the roll (1..99) never wins the crystals
+            Assert.True(config.AdForCrystalOrCoins(5, CrystalsZone, 70, CoinsZone));
+            Assert.Equal(CoinsZone, config.adZone);
+            CoreData.COINS_TO_CRYSTAL_COEF = 99;
+            Assert.True(config.AdForCrystalOrCoins(5, CrystalsZone, 70, CoinsZone));
+            Assert.Equal(CrystalsZone, config.adZone);
+
+            CoreData.REFUEL_COEF = 99;
+            Assert.True(config.AdsForRefuelOrCoins(CoreData.GameState.fuelEmpty, 70));
+            Assert.Equal(MobMediationManager.ADZones.failRefuel, config.adZone);
+            Assert.True(config.AdsForRefuelOrCoins(CoreData.GameState.pilotDown, 70));
+            Assert.Equal(CoinsZone, config.adZone);
+            CoreData.CurrentLevel.energyRealLimit = 0;
+            Assert.False(config.AdsForRefuelOrCoins(CoreData.GameState.fuelEmpty, 70));
+
+            RC.SDK.MobMediationSDK.VideoReady = false;
+            Assert.False(config.AdForCrystalOrCoins(5, CrystalsZone, 70, CoinsZone));
+            Assert.False(config.enableAdButton);
+        }
+        finally
+        {
+            CoreData.COINS_TO_CRYSTAL_COEF = 30;
+            CoreData.REFUEL_COEF = 50;
+        }
+    }
+
+    static NoDailyLivesMessage noLivesWindow()
+    {
+        var window = add<NoDailyLivesMessage>("NoDailyLivesMessage");
+        return window.Set("btnWatchVideo", button(window)).Set("btnPay", button(window)).Set("iconOfAttempts", add<tk2dSprite>("icon", window))
+            .Set("currencyTextMesh", add<tk2dTextMesh>("price", window)).Set("countLifeMesh", add<tk2dTextMesh>("lives", window));
+    }
+
+    [Fact]
+    public void NoDailyLivesPaymentAddsAttemptsAndStartsTheGame()
+    {
+        newGame(20);
+        ChallengeData.TodayLiveBoughtCount = 0;
+        CoreData.gameMode = CoreData.GameModes.Moon;
+        RC.GameMode.IDataOfGameMode data = CoreData.gameMode.Data;
+        data.Attempts = 0;
+        NoDailyLivesMessage window = noLivesWindow();
+
+        window.ShowMessage();
+        Assert.Equal(301, ((tk2dSprite)window.Get("iconOfAttempts")).spriteId);
+        Assert.Equal(new CurrencyItem(5, Crystals).FormattedValue, mesh(window.Get("currencyTextMesh")));
+        Assert.Equal("+3", mesh(window.Get("countLifeMesh")));
+
+        click(window.Get("btnPay"));
+        Assert.Equal(3, data.Attempts);
+        Assert.Equal(15, balance(Crystals));
+        Assert.False(window.gameObject.activeSelf);
+        Assert.Equal(CoreData.GameState.startGame, CoreData.gameState);
+    }
+
+    [Fact]
+    public void NoDailyLivesWithoutAVideoCentresPayAndAVideoRewardAddsAttempts()
+    {
+        newGame(0);
+        CoreData.gameMode = CoreData.GameModes.Moon;
+        CoreData.gameMode.Data.Attempts = 0;
+        NoDailyLivesMessage window = noLivesWindow();
+        var pay = (SimpleBtn)window.Get("btnPay");
+        pay.transform.localPosition = new Vector3(2, -1, 0);
+        RC.SDK.MobMediationSDK.VideoReady = false;
+        window.ShowMessage();
+        Assert.False(active(window.Get("btnWatchVideo")));
+        Assert.Equal(0f, pay.transform.localPosition.x);
+        Assert.Equal(-1f, pay.transform.localPosition.y);
+        window.CloseSplash();
+
+        RC.SDK.MobMediationSDK.VideoReady = true;
+        window = noLivesWindow();
+        window.ShowMessage();
+        click(window.Get("btnWatchVideo"));
+        Assert.Equal(0, CoreData.gameMode.Data.Attempts);
+        PlayerLoop.Step();
+        Assert.Equal(3, CoreData.gameMode.Data.Attempts);
+        Assert.Equal(CoreData.GameState.startGame, CoreData.gameState);
+    }
+
+    [Fact]
+    public void OpeningRateMeFillsTheFirstStepLeavesItClosedAndCountsTheClose()
+    {
+        newGame(0);
+        var rateMe = add<RateMe>("RateMe");
+        foreach (string btn in new[] { "btn_I_Do", "btn_I_dont_mind", "btn_Great", "btn_NeedImprovements" })
+            rateMe.Set(btn, button(rateMe));
+        rateMe.Set("messageTextCaption", add<tk2dTextMesh>("caption", rateMe)).Set("messageText", add<tk2dTextMesh>("message", rateMe));
+        int closes = CoreData.MainData.CountOfClosingRateMeSplash;
+
+        rateMe.OpenSplash();
+        Assert.False(rateMe.gameObject.activeSelf);
+        Assert.Equal(closes + 1, CoreData.MainData.CountOfClosingRateMeSplash);
+        Assert.Equal("Do you like the game?", mesh(rateMe.Get("messageTextCaption")));
+        Assert.True(active(rateMe.Get("btn_Great")));
+        Assert.False(active(rateMe.Get("btn_I_Do")));
+    }
+
+    [Fact]
+    public void StopAdsOfferCloneShowsTheCrystalSackAndClosesOnTheStoresAnswer()
+    {
+        newGame(0);
+        var template = add<StopADSOffer>("StopADSOffer");
+        template.Set("btnBuy", button(template)).Set("btnText", add<tk2dTextMesh>("price", template)).Set("titleText", text(template))
+            .Set("annotationText", add<tk2dTextMesh>("note", template)).Set("titleIcon", add<tk2dSprite>("icon", template));
+        var menu = new GameObject("menu").transform;
+
+        StopADSOffer offer = StopADSOffer.Instantiate(new Vector3(0, 3, 0), menu);
+        Assert.NotSame(template, offer);
+        Assert.False(template.gameObject.activeSelf);
+        Assert.True(offer.gameObject.activeSelf);
+        Assert.Same(menu, offer.transform.parent);
+        Assert.Equal("600" + TextPresets.CRYSTALS + " +", shown(offer.Get("titleText")));
+        Assert.Equal("Ads will be removed", mesh(offer.Get("annotationText")));
+
+        click(offer.Get("btnBuy"));
+        Assert.False(offer.gameObject.activeSelf);
+        Assert.Equal(0, balance(Crystals));
+    }
+
+    [Fact]
+    public void XmasOfferShowsOnceInTheMainMenuWhileTheEventRunsAndOpensTheEventPage()
+    {
+        newGame(0);
+        SpecialEventItem xmas = CoreDataShop.Xmas2016EventItem;
+        var pages = add<Pages>("Pages");
+        pages.MainMenu = new GameObject("MainMenu");
+        pages.XmasEvent = new GameObject("XmasEvent");
+        pages.XmasEvent.SetActive(false);
+        PageController.MoveToPageFunc(pages.MainMenu);
+        var splashes = add<SplashController>("SplashController");
+        var offer = add<XmasEventOffer>("XmasEventOffer");
+        offer.Set("btn_open", button(offer)).splashName = SplashController.SplashNames.XmasEventOffer;
+        splashes.Set("splashes", new BaseWindow[] { offer });
+        try
+        {
+            Assert.False(XmasEventOffer.ShowXmasEventOffer());
+            CoreDataShop.Xmas2016EventItem = new SpecialEventItem("Xmas2016", DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), 20);
+            Assert.True(XmasEventOffer.ShowXmasEventOffer());
+            Assert.True(offer.gameObject.activeSelf);
+            Assert.True(splashes.HasOpenedSplases);
+            Assert.False(XmasEventOffer.ShowXmasEventOffer());
+
+            click(offer.Get("btn_open"));
+            Assert.False(offer.gameObject.activeSelf);
+            Assert.False(splashes.HasOpenedSplases);
+            Assert.Equal(Pages.Id.XmasEvent, PageController.CurrentPage);
+            Assert.False(pages.MainMenu.activeSelf);
+            Assert.True(pages.XmasEvent.activeSelf);
+        }
+        finally
+        {
+            CoreDataShop.Xmas2016EventItem = xmas;
+        }
+    }
+
+    [Fact]
+    public void TrophyTaskNotificationFillsItsTextsGrantsTheExperienceAndOpens()
+    {
+        newGame(0);
+        var note = add<TrophyTskNotification>("TrophyTskNotification");
+        foreach (string mesh in new[] { "messageTitle", "messageText", "completedText" })
+            note.Set(mesh, add<tk2dTextMesh>(mesh, note));
+        int experience = ExperienceManager.ExperienceTotal;
+
+        note.ShowNotificationBox(new TrophyData(1, "Rookie", "trophy_rookie", new List<CoreDataShop.TrophyTask>()),
+            new BaseTrophyTask(CoreDataShop.TrophyTask.buy_first_part, "task_buy_first_part", new ExperienceItem(30)));
+        Assert.Equal("Rookie", ((tk2dTextMesh)note.Get("messageTitle")).CommittedText);
+        Assert.Equal("\"Buy your first part\"", ((tk2dTextMesh)note.Get("messageText")).CommittedText);
+        Assert.Equal("TASK COMPLETED", ((tk2dTextMesh)note.Get("completedText")).CommittedText);
+        Assert.Equal(experience + 30, ExperienceManager.ExperienceTotal);
+        Assert.True(note.gameObject.activeSelf);
+    }
+
+    /// <summary> A gift splash whose DOEOpeningClosing closes it with a 0.2 s fade, as set in the inspector. </summary>
+    static T giftSplash<T>() where T : SplashBase
+    {
+        var go = new GameObject(typeof(T).Name);
+        var tweens = go.AddComponent<DOEOpeningClosing>();
+        tweens.OnOpen = new UnityEvent();
+        tweens.OnClose = new UnityEvent();
+        tweens.HasOnClose = true;
+        var fade = add<DOEAnimation>("panel", tweens);
+        fade.animationType = DOTweenAnimationType.Fade;
+        fade.target = fade.gameObject.AddComponent<tk2dSprite>();
+        fade.duration = 0.2f;
+        fade.easeType = Ease.Linear;
+        fade.autoPlay = false;
+        fade.autoKill = false;
+        fade.isValid = true;
+        tweens.OnClose.AddPersistentListener(fade, "DOERestart");
+        T splash = go.AddComponent<T>();
+        splash.tweenManager = tweens;
+        return splash.Set("titleText", text(splash)).Set("titleTextWidth", 20f).Set("partIcon", add<tk2dSprite>("icon", splash))
+            .Set("okBtn", button(splash)).Set("countText", text(splash));
+    }
+
+    [Fact]
+    public void GiftQueueSkipsNoneShowsThePartThenTheCoinsThenClosesAndBothAreHeld()
+    {
+        newGame(0, 10);
+        CoreDataAssetLoader.loadPartsAsset();
+        GamePartData.UserParts.Clear();
+        SplashGift splash = giftSplash<SplashGift>();
+        splash.Clear().AddLast(new SplashGift.Gift(999, null)).AddLast(new SplashGift.Gift((int)CoreDataShop.PartType.cabin, null))
+            .AddLast(new SplashGift.Gift(7, "50 coins", Coins, 50, null));
+
+        splash.OpenSplash();
+        Assert.Equal("Cabin", shown(splash.titleText));
+        Assert.Equal((int)CoreDataShop.PartType.cabin, splash.partIcon.spriteId);
+        Assert.False(splash.countText.gameObject.activeSelf);
+
+        click(splash.okBtn);
+        Assert.Equal("Cabin", shown(splash.titleText)); // the next gift waits for the close tween
+        PlayerLoop.Run(0.3f);
+        Assert.True(splash.gameObject.activeSelf);
+        Assert.Equal("50 coins", shown(splash.titleText));
+        Assert.Equal("50", shown(splash.countText));
+
+        click(splash.okBtn);
+        PlayerLoop.Run(0.3f);
+        Assert.False(splash.gameObject.activeSelf);
+        Assert.Equal(1, GamePartData.UserParts[CoreDataShop.PartType.cabin]);
+        Assert.Equal(60, balance(Coins));
+    }
+
+    [Fact]
+    public void LotteryPrizeGrantsAndLogsTheFirstPrizeAndDropsTheRest()
+    {
+        newGame(0, 10);
+        CoreDataAssetLoader.loadPartsAsset();
+        GamePartData.UserParts.Clear();
+        SplashLotteryPrize splash = giftSplash<SplashLotteryPrize>();
+        splash.lotteryCoinsTextMesh = text(splash);
+        splash.Clear().AddLast(new SplashLotteryPrize.Gift((int)CoreDataShop.PartType.cabin, null))
+            .AddLast(new SplashLotteryPrize.Gift(7, "50 coins", Coins, 50, null));
+
+        splash.OpenSplash();
+        Assert.Equal(CoreDataShop.AllParts[CoreDataShop.PartType.cabin].IconForMenuID, splash.partIcon.spriteId);
+        click(splash.okBtn);
+        PlayerLoop.Run(0.3f);
+        Assert.False(splash.gameObject.activeSelf);
+        Assert.Equal(1, GamePartData.UserParts[CoreDataShop.PartType.cabin]);
+        Assert.Equal(10, balance(Coins));
+        Assert.Contains("use_ticket(4, 1)", Analytics.Events);
+    }
+}
