@@ -25,6 +25,7 @@ public class ProfileTests
     static string newProfile()
     {
         Helpers.NewScene();
+        RC.SDK.Analytics.InitAnalytics(new GameObject("Analytics").AddComponent<RC.SDK.Analytics>());
         forgetProfile();
         return PlayerPrefs.Path;
     }
