@@ -92,7 +92,7 @@ public class ProfileTests
         Assert.Equal(2, GamePartData.UserParts[CoreDataShop.PartType.wheel_base]);
         Assert.Equal(121, CoreDataShop.ActiveEquipmentPack[CoreDataShop.EquipmentPackType.helmet]);
         Assert.Equal(new[] { 120, 121, 162, 164, 49 }.OrderBy(i => i), CoreDataShop.ListPurchasedEquipmentId.OrderBy(i => i));
-        Assert.Equal(350, coins);
+        Assert.Equal(CoreDataLoader.coinsStartingBalance + 250, coins);
     }
 
     [Fact]
@@ -160,7 +160,7 @@ public class ProfileTests
         saveLevel(3, 40f);
         CurrencyManager.AddMoney(50, CurrencyType.COINS, Silent);
 
-        restart(path, file => setPref(setPref(setPref(file, "Part_5", "1", "9"), "Currency_COINS", "150", "5000"), "Level_2", "3=300", "3=999"));
+        restart(path, file => setPref(setPref(setPref(file, "Part_5", null, "9"), "Currency_COINS", null, "5000"), "Level_2", "3=300", "3=999"));
 
         Assert.Equal(0, GamePartData.UserParts[Turbine]);
         Assert.Equal(1, GamePartData.UserParts[Cabin]);
@@ -169,10 +169,10 @@ public class ProfileTests
         Assert.Equal(0, coins);
     }
 
-    /// <summary> Changes a value in the prefs file as a player would by hand. </summary>
+    /// <summary> Changes a value in the prefs file as a player would by hand (the whole value when from is null). </summary>
     static string setPref(string file, string key, string from, string to)
     {
-        return Regex.Replace(file, "(?m)^(\\w\t" + Regex.Escape(key) + "\t)(.*)$", m => m.Groups[1].Value + m.Groups[2].Value.Replace(from, to));
+        return Regex.Replace(file, "(?m)^(\\w\t" + Regex.Escape(key) + "\t)(.*)$", m => m.Groups[1].Value + (from == null ? to : m.Groups[2].Value.Replace(from, to)));
     }
 
     [Fact]
@@ -255,6 +255,24 @@ public class ProfileTests
     static void click(MessageBox box, string btn)
     {
         ((SimpleBtn)box.Get(btn)).GetComponent<tk2dUIItem>().SimulateClick();
+    }
+
+    [Fact]
+    public void StarterPackPaidInTheStoreIsProvidedAndCheckedAgainOnEachLoad()
+    {
+        string path = newProfile();
+        CoreDataLoader.LoadAllData();
+        CoreDataShop.Purchases[CoreDataShop.PurchaseType.STARTER_PACK].PurchaseAction(); // the store answers unpaid
+        Assert.Equal(0, GamePartData.UserParts[Turbine]);
+
+        RC.SDK.NativeStore.Instance.MarkPaid("starter_pack");
+        CoreDataShop.Purchases[CoreDataShop.PurchaseType.STARTER_PACK].PurchaseAction();
+        Assert.Equal(new[] { 1, 1, 4 }, new[] { GamePartData.UserParts[Turbine], GamePartData.UserParts[Cabin], GamePartData.UserParts[CoreDataShop.PartType.wheel_base] });
+        Assert.Contains(165, CoreDataShop.ListPurchasedEquipmentId);
+
+        restart(path);
+        CoreDataLoader.LoadAllData();
+        Assert.Equal(new[] { 1, 1, 4 }, new[] { GamePartData.UserParts[Turbine], GamePartData.UserParts[Cabin], GamePartData.UserParts[CoreDataShop.PartType.wheel_base] });
     }
 
     [Fact]
@@ -447,11 +465,13 @@ public class ProfileTests
     [Fact]
     public void SpinsComeAtTheNextSlotAndTheDailyRestartAtAComingMidnight()
     {
+        List<DateTime> spinsTimes = TimerPresets.SpinsTimes;
         TimerPresets.SpinsTimes = new List<DateTime> { new DateTime(2000, 1, 1, 18, 0, 0), new DateTime(2000, 1, 1, 5, 0, 0) };
         DateTime today = DateTime.Now.Date;
         Assert.Equal(today.AddHours(5), TimerPresets.TimeToGiveSpin(today.AddDays(-3).AddHours(20)));
         Assert.Equal(today.AddHours(18), TimerPresets.TimeToGiveSpin(today.AddHours(5)));
         Assert.Equal(today.AddDays(1).AddHours(5), TimerPresets.TimeToGiveSpin(today.AddHours(19)));
+        TimerPresets.SpinsTimes = spinsTimes;
 
         float seconds = TimerPresets.RestartNewDailyTime;
         DateTime restart = DateTime.Now.AddSeconds(seconds);
