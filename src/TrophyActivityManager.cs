@@ -1,6 +1,5 @@
-using System.Collections.Generic;
 using RC;
-using RC.DataItem;
+using RC.UI;
 using UnityEngine;
 
 /// <summary>
@@ -32,6 +31,6 @@ public class TrophyActivityManager : MonoBehaviour
         {
             CoreDataLoader.GetTrophyTaskData(task);
         }
-        if (RC.UI.SplashDevMenu.isLogDebugInfo) Debug.Log("TrophyActivityManager.ReloadData : " + CoreDataShop.AllTrophies.Count + " trophies, " + CoreDataShop.AllTrophyTask.Count + " tasks");
+        if (SplashDevMenu.isLogDebugInfo) Debug.Log("TrophyActivityManager.ReloadData : " + CoreDataShop.AllTrophies.Count + " trophies, " + CoreDataShop.AllTrophyTask.Count + " tasks");
     }
 }

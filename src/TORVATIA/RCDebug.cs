@@ -14,12 +14,12 @@ namespace TORVATIA
         private static TextWriter fileWriter;
 
         /// <summary>
-        /// Starts appending to the log file; later calls keep the writer already started.
+        /// Starts the log file of this run; later calls keep the writer already started.
         /// </summary>
         public static void StartLogWriter()
         {
             if (fileWriter != null) return;
-            fileWriter = new StreamWriter(new FileStream(LogPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
+            fileWriter = new StreamWriter(new FileStream(LogPath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
             Console.SetOut(TextWriter.Synchronized(new LogWriter(Console.Out, fileWriter)));
         }
 
