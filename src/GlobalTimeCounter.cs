@@ -74,11 +74,6 @@ public class GlobalTimeCounter : MonoBehaviour
         stopwatches[name] = Time.time;
     }
 
-    public static void StopStopwatch(string name)
-    {
-        stopwatches.Remove(name);
-    }
-
     public static bool IsStopwatchEnabled(string name)
     {
         return stopwatches.ContainsKey(name);

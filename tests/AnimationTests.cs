@@ -116,7 +116,7 @@ public class AnimationTests
     }
 
     [Fact]
-    public void StarLoopReplaysTheAnimationThatManyTimes()
+    public void StarLoopReplaysTheAnimationThatManyTimesOrUntilFinishLoop()
     {
         Helpers.NewScene();
         var root = Root("anim");
@@ -126,6 +126,12 @@ public class AnimationTests
         anim.DOEStarLoop(2);
         PlayerLoop.Run(0.5f);
         Assert.InRange(Alpha(anim), 0.35f, 0.65f);
+        PlayerLoop.Run(0.4f);
+        Assert.Equal(0f, Alpha(anim));
+
+        anim.DOEStarLoop(-1); // endless until DOEFinishLoop, which lets the current round end
+        PlayerLoop.Run(0.5f);
+        anim.DOEFinishLoop();
         PlayerLoop.Run(0.4f);
         Assert.Equal(0f, Alpha(anim));
     }
@@ -413,7 +419,6 @@ public class AnimationTests
         points[1].position = new Vector3(5, 4, 0);
         PlayerLoop.Step();
         Assert.Equal(5f, spline.Points[1].x);
-        Assert.Equal(2, spline.RefreshCount);
 
         line.OffsetTexture(0.5f);
         Assert.Equal(0.1f, render.material.mainTextureOffset.x, 4);

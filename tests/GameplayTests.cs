@@ -166,7 +166,6 @@ public class GameplayTests
     {
         var level = NewRun();
         level.maxLevelLenght = 100;
-        GlobalTimeCounter.StopStopwatch("LevelStopwatch");
         Controller(new GameObject("Car").transform);
         var cabin = Cabin(0, 0);
         MoveTo(cabin, 40);
@@ -190,7 +189,7 @@ public class GameplayTests
         CoreData.gameMode = CoreData.GameModes.Tournament;
         MoveTo(cabin, 400);
         Assert.Equal(200f, level.mileage);
-        Assert.Equal(3, level.RealTimePoint.Count);
+        Assert.Equal(new[] { 0, 0.06, 0.1 }, level.RealTimePoint.Select(t => Math.Round(t, 3))); // LevelStopwatch from GameController.Start
     }
 
     [Fact]
@@ -236,8 +235,12 @@ public class GameplayTests
         Cabin(0, 0);
         var battery = Loot(BaseLoot.LootType.Battary, 30);
         PlayerLoop.Step();
+        int empty = 0;
+        level.energyIsEmpty += (s, e) => empty++;
 
         level.energy = 0;
+        level.energy = -1;
+        Assert.Equal(1, empty);
         Assert.Equal(State.fuelEmpty, CoreData.gameState);
         PlayerLoop.Step();
         Assert.True(GameController.needActiveSplashEnd);
@@ -245,6 +248,8 @@ public class GameplayTests
         Assert.Equal(8f, level.energy);
         Assert.Equal(1, level.totalJerrycansCollected);
         Assert.Equal(State.gameRuning, CoreData.gameState);
+        var sources = AudioManager.Instance.gameObject.GetComponents<AudioSource>();
+        Assert.Contains(sources, s => s.loop && s.isPlaying);
         Assert.Contains("Loot_Battary", Played());
         PlayerLoop.Run(3f);
         Assert.False(levelEnd.gameObject.activeSelf);
@@ -255,7 +260,8 @@ public class GameplayTests
         Assert.Equal(2f, battery.transform.position.y);
 
         level.energy = 0;
-        Assert.DoesNotContain(AudioManager.Instance.gameObject.GetComponents<AudioSource>(), s => s.loop && s.isPlaying);
+        Assert.Equal(2, empty);
+        Assert.DoesNotContain(sources, s => s.loop && s.isPlaying);
         PlayerLoop.Run(3f);
         Assert.True(levelEnd.gameObject.activeSelf);
     }

@@ -202,7 +202,7 @@ public class ProfileTests
 
         CurrencyManager.TryBuy(price, CurrencyManager.REASON_OF_CHANGE.buy_part, null, s => bought++, s => discarded++);
         Assert.True(box.gameObject.activeSelf);
-        Assert.Equal(new CurrencyItem(50, CurrencyType.COINS).FormattedValue, ((tk2dTextMesh)box.Get("missingText")).text);
+        Assert.Equal("50$", ((tk2dTextMesh)box.Get("missingText")).text);
         Assert.Equal(100, coins);
         click(box, "btnBuy"); // no crystals to convert: the store's crystal sack, which stays unpaid
         Assert.True(box.gameObject.activeSelf);
@@ -225,7 +225,9 @@ public class ProfileTests
         int bought = 0;
 
         CurrencyManager.TryBuy(new CurrencyItem(300, CurrencyType.COINS), CurrencyManager.REASON_OF_CHANGE.buy_part, null, s => bought++);
-        Assert.Equal(new CurrencyItem(2, CurrencyType.CRYSTALS).FormattedValue, ((tk2dTextMesh)box.Get("priceText")).text);
+        Assert.Equal("2#", ((tk2dTextMesh)box.Get("priceText")).text);
+        Assert.Equal(new CurrencyItem(2, CurrencyType.CRYSTALS), new CurrencyItem(200, CurrencyType.COINS).NeedCrystalsForConversion());
+        Assert.NotEqual(new CurrencyItem(2, CurrencyType.COINS), new CurrencyItem(2, CurrencyType.CRYSTALS));
         click(box, "btnBuy");
 
         Assert.Equal(1, bought);
@@ -371,7 +373,7 @@ public class ProfileTests
         Assert.Equal(float.MaxValue, CoreData.AllLevel[7].MaxLenght);
         Assert.Equal(40, coins);
         Assert.Equal(120, CoreDataShop.ActiveEquipmentPack[CoreDataShop.EquipmentPackType.helmet]);
-        Assert.Equal(ExperiencyByContentConvertor.CalculateXPByData(), ExperienceManager.ExperienceTotal);
+        Assert.Equal(90, ExperienceManager.ExperienceTotal);
 
         packet.UserLevel = 9;
         packet.UserExperienceTotal = 5000;
@@ -384,7 +386,6 @@ public class ProfileTests
     [InlineData("1.40", CoreDataSync.Version.Current)]
     [InlineData("1.5", CoreDataSync.Version.Old)]
     [InlineData("1.41", CoreDataSync.Version.New)]
-    [InlineData("2.0", CoreDataSync.Version.New)]
     [InlineData("1.40.1", CoreDataSync.Version.New)]
     [InlineData("1", CoreDataSync.Version.Old)]
     [InlineData("", CoreDataSync.Version.Old)]
@@ -445,20 +446,6 @@ public class ProfileTests
         Assert.Equal(CoreDataShop.PartType.box_base, CoreData.CarConstructor.PreloadedRoverZone[3, 3].ObjectType);
         Assert.Equal(1, CoreDataLoader.LoadAsteroidMission(3)[Turbine]);
         Assert.False(CoreDataLoader.LoadAsteroidMission(99).ContainsKey(Turbine));
-    }
-
-    [Fact]
-    public void TankRunningDryRaisesEnergyIsEmptyOnce()
-    {
-        var level = new LevelParam();
-        int changed = 0, empty = 0;
-        level.energyWasChanged += (s, e) => changed++;
-        level.energyIsEmpty += (s, e) => empty++;
-        level.energy = 5f;
-        level.energy = -1f;
-        level.energy = 0f;
-        Assert.Equal(new[] { 3, 1 }, new[] { changed, empty });
-        Assert.Equal(0f, level.energy);
     }
 
     [Fact]

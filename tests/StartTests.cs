@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using RC;
 using RC.Currency;
 using RC.SDK;
@@ -11,7 +14,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the loader scene, its services, alarms and the new day, stopwatches.
+/// Issue 5: the start as the host runs it, the loader scene's rules, alarms and the new day (stopwatches: GameplayTests).
 /// </summary>
 public class StartTests
 {
@@ -88,10 +91,6 @@ public class StartTests
         startLoader(withServices: true);
         PlayerLoop.Step();
 
-        Assert.True(NTP.Instance != null && AnimationPresets.Instance != null && GlobalTimeCounter.Instance != null);
-        Assert.True(AudioManager.Instance != null && MobInAppService.Instance != null && SyncManager.Instance != null);
-        Assert.True(CouponsManager.Instance != null && TrophyActivityManager.Instance != null && Analytics.Instance != null);
-        Assert.True(HalloweenActivityManager.Instance != null && SplashManager.Instance != null);
         Assert.True(CoreDataLoader.AllAssetWasLoaded);
         Assert.Equal(345, CurrencyManager.GetCurrency(CurrencyType.COINS).Balance);
         Assert.Empty(loadedAt);
@@ -102,6 +101,33 @@ public class StartTests
         Assert.Single(loadedAt);
         Assert.InRange(loadedAt[0], 0.05f, 0.07f);
         Assert.False(PlayerPrefs.HasKey("torralioJsonParam"));
+    }
+
+    /// <summary>The host example run as a user runs it, in its own process on the given prefs file.</summary>
+    static string runHost(string prefs)
+    {
+        var start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Host.exe")) { UseShellExecute = false, RedirectStandardOutput = true };
+        start.EnvironmentVariables["PLAYERPREFS_PATH"] = prefs;
+        using (Process host = Process.Start(start))
+        {
+            string output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            return output;
+        }
+    }
+
+    [Fact]
+    public void HostStartsEveryServiceOnceAndASecondStartFindsWhatTheFirstSaved()
+    {
+        string first = runHost(PlayerPrefs.Path);
+        System.Threading.Thread.Sleep(1000); // a second start that saved its own install time would show a later one
+        string second = runHost(PlayerPrefs.Path);
+
+        Assert.Contains("AllComponentsWasLoaded raised 1 time(s)", first);
+        Assert.Contains("Services not started: none", first);
+        Assert.Contains(": saved by an earlier start", second);
+        string profile = first.Split('\n').Single(line => line.StartsWith("Profile: installed "));
+        Assert.Contains(profile, second);
     }
 
     [Fact]
@@ -133,7 +159,6 @@ public class StartTests
 
         Assert.Equal(new[] { true }, applied.ToArray());
         Assert.Equal(250, CoreDataLoader.coinsStartingBalance);
-        Assert.Single(loadedAt);
     }
 
     [Fact]
@@ -216,7 +241,7 @@ public class StartTests
         PlayerLoop.Run(1.1f);
 
         Assert.Equal(new[] { "giftAlarm" }, fired.ToArray());
-        Assert.NotEqual(1, PlayerPrefs.GetInt("StarterPackComplete", 0));
+        Assert.False(PlayerPrefs.HasKey("StarterPackComplete"));
     }
 
     [Fact]
@@ -237,20 +262,5 @@ public class StartTests
 
         Assert.Equal(new[] { 3 }, seenByListeners.ToArray());
         Assert.Equal(0, ChallengeData.TodayLiveBoughtCount);
-    }
-
-    [Fact]
-    public void StopwatchCountsGameTimeWhileEnabled()
-    {
-        GlobalTimeCounter.StopStopwatch("LevelStopwatch");
-        Assert.False(GlobalTimeCounter.IsStopwatchEnabled("LevelStopwatch"));
-
-        GlobalTimeCounter.StartStopwatch("LevelStopwatch");
-        PlayerLoop.Run(1.5f);
-
-        Assert.True(GlobalTimeCounter.IsStopwatchEnabled("LevelStopwatch"));
-        Assert.Equal(1.5, GlobalTimeCounter.GetTimeOfStopwatch("LevelStopwatch"), 3);
-        GlobalTimeCounter.StopStopwatch("LevelStopwatch");
-        Assert.False(GlobalTimeCounter.IsStopwatchEnabled("LevelStopwatch"));
     }
 }

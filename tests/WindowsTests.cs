@@ -83,6 +83,7 @@ public class WindowsTests
     {
         newGame(crystals);
         RoverImpact.AllRoverParts.Clear();
+        RoverImpact.countOfActivePart = new Dictionary<CoreDataShop.PartType, int> { { CoreDataShop.PartType.wheel_base, 2 } };
         BaseLoot.allCollectedLootsList.Clear();
         CoreData.CurrentLevel = new LevelParam { levelID = 3, energy = 40, energyRealLimit = 80, mileage = 120 };
         CoreData.gameState = CoreData.GameState.gameRuning;
@@ -131,8 +132,17 @@ public class WindowsTests
         Assert.Equal("2" + TextPresets.CRYSTALS, shown(((SimpleBtn)screen.Get("crystalsButton")).Get("label")));
         Assert.Equal("10", shown(screen.Get("counterText")));
         Assert.True(active(screen.Get("adButton")));
+        RoverImpact.countOfActivePart.Clear();
+        var battery = add<Loot>("battery").Set("lootTypeCash", BaseLoot.LootType.Battary).Set("icon", add<tk2dSprite>("icon")).Set("glow", add<tk2dSprite>("glow"));
+        battery.gameObject.SetActive(false);
+        BaseLoot.allCollectedLootsList.Add(battery); // picked up after the checkpoint
+        int resets = 0;
+        CheckpointLevelEnd.OnReset += () => resets++;
 
         click(screen.Get("crystalsButton"));
+        Assert.Equal(1, resets);
+        Assert.True(active(battery));
+        Assert.Equal(2, RoverImpact.GetCountOfActivePart(CoreDataShop.PartType.wheel_base));
         Assert.Equal(8, balance(Crystals));
         Assert.Equal(CoreData.GameState.restartFromCheckpoint, CoreData.gameState);
         Assert.Equal(40f, CoreData.CurrentLevel.energy);
@@ -209,7 +219,7 @@ public class WindowsTests
         Assert.True(config.AdForCoins(70, CoinsZone));
         Assert.Equal("GET FREE COINS\n70" + TextPresets.COINS, config.adButtonText);
         config.onAdRewardedVideoResultSuccess();
-        Assert.Equal(CoreData.GetVideoViewBonus(Coins), balance(Coins));
+        Assert.Equal(100, balance(Coins));
 
         CoreData.gameState = CoreData.GameState.fuelEmpty;
         splash.OpenSplash();
@@ -275,7 +285,7 @@ public class WindowsTests
 
         window.ShowMessage();
         Assert.Equal(301, ((tk2dSprite)window.Get("iconOfAttempts")).spriteId);
-        Assert.Equal(new CurrencyItem(5, Crystals).FormattedValue, mesh(window.Get("currencyTextMesh")));
+        Assert.Equal("5#", mesh(window.Get("currencyTextMesh")));
         Assert.Equal("+3", mesh(window.Get("countLifeMesh")));
 
         click(window.Get("btnPay"));
@@ -461,20 +471,20 @@ public class WindowsTests
     public void LotteryPrizeGrantsAndLogsTheFirstPrizeAndDropsTheRest()
     {
         newGame(0, 10);
-        CoreDataAssetLoader.loadPartsAsset();
-        GamePartData.UserParts.Clear();
+        CoreDataAssetLoader.loadEquipmentAsset();
+        CoreDataShop.ListPurchasedEquipmentId.Clear();
         SplashLotteryPrize splash = giftSplash<SplashLotteryPrize>();
         splash.lotteryCoinsTextMesh = text(splash);
-        splash.Clear().AddLast(new SplashLotteryPrize.Gift((int)CoreDataShop.PartType.cabin, null))
+        splash.Clear().AddLast(new SplashLotteryPrize.Gift(121, null))
             .AddLast(new SplashLotteryPrize.Gift(7, "50 coins", Coins, 50, null));
 
         splash.OpenSplash();
-        Assert.Equal(CoreDataShop.AllParts[CoreDataShop.PartType.cabin].IconForMenuID, splash.partIcon.spriteId);
+        Assert.Equal(121, splash.partIcon.spriteId);
         click(splash.okBtn);
         PlayerLoop.Run(0.3f);
         Assert.False(splash.gameObject.activeSelf);
-        Assert.Equal(1, GamePartData.UserParts[CoreDataShop.PartType.cabin]);
+        Assert.Equal(new[] { 121 }, CoreDataShop.ListPurchasedEquipmentId);
         Assert.Equal(10, balance(Coins));
-        Assert.Contains("use_ticket(4, 1)", Analytics.Events);
+        Assert.Contains("use_ticket(121, 1)", Analytics.Events);
     }
 }
