@@ -27,7 +27,7 @@ public static class Program
         Component[] services =
         {
             prefab<NTP>(prefabs), prefab<AnimationPresets>(prefabs), prefab<GlobalTimeCounter>(prefabs),
-            prefab<AudioManager>(prefabs).Set("clips", new AudioClip[0]), prefab<MobInAppService>(prefabs),
+            prefab<AudioManager>(prefabs), prefab<MobInAppService>(prefabs),
             prefab<SyncManager>(prefabs), prefab<CouponsManager>(prefabs), prefab<TrophyActivityManager>(prefabs),
             prefab<Analytics>(prefabs), prefab<HalloweenActivityManager>(prefabs), prefab<SplashManager>(prefabs),
         };

@@ -5,7 +5,7 @@ using RC;
 /// </summary>
 public class EquipComplect : RC.DataItem.EquipmentData
 {
-    public EquipComplect(int id, CoreDataShop.EquipmentPackType packType, string localizationCodeName) : base(id, packType)
+    public EquipComplect(int id, string localizationCodeName) : base(id)
     {
         LocalizationCodeName = localizationCodeName;
     }

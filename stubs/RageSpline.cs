@@ -1,5 +1,5 @@
 // Stands in for the RageSpline asset: a spline of points, each with a position and a handle, in world
-// space; RefreshMesh would rebuild the mesh, here it counts the rebuilds and keeps the points.
+// space; RefreshMesh would rebuild the mesh; nothing is drawn here.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,9 +10,6 @@ public class RageSpline : MonoBehaviour
 
     /// <summary>Each point's handle (control point).</summary>
     public readonly List<Vector3> Handles = new List<Vector3>();
-
-    /// <summary>How many times the mesh was rebuilt.</summary>
-    public int RefreshCount { get; private set; }
 
     public void ClearPoints()
     {
@@ -34,6 +31,5 @@ public class RageSpline : MonoBehaviour
 
     public void RefreshMesh()
     {
-        RefreshCount++;
     }
 }

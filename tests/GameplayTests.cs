@@ -531,12 +531,12 @@ public class GameplayTests
         var torso = CoreDataShop.EquipmentElementType.hero_torso;
         CoreDataShop.AllEquipComplect = new Dictionary<int, EquipComplect>
         {
-            { 10, new EquipComplect(10, CoreDataShop.EquipmentPackType.helmet, "h") },
-            { 700, new EquipComplect(700, CoreDataShop.EquipmentPackType.helmet, "big") },
-            { 20, new EquipComplect(20, CoreDataShop.EquipmentPackType.top_part, "t") { Parts = { { torso, 31 } } } },
-            { 21, new EquipComplect(21, CoreDataShop.EquipmentPackType.top_part, "t2") { Parts = { { torso, 32 } } } },
-            { 30, new EquipComplect(30, CoreDataShop.EquipmentPackType.cockpit, "c") },
-            { 556, new EquipComplect(556, CoreDataShop.EquipmentPackType.cockpit, "bigfoot") },
+            { 10, new EquipComplect(10, "h") },
+            { 700, new EquipComplect(700, "big") },
+            { 20, new EquipComplect(20, "t") { Parts = { { torso, 31 } } } },
+            { 21, new EquipComplect(21, "t2") { Parts = { { torso, 32 } } } },
+            { 30, new EquipComplect(30, "c") },
+            { 556, new EquipComplect(556, "bigfoot") },
         };
         CoreDataShop.ActiveEquipmentPack = new Dictionary<CoreDataShop.EquipmentPackType, int>
         {

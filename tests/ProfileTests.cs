@@ -436,9 +436,9 @@ public class ProfileTests
         Assert.True(raised);
         Assert.Equal("part_turbine", CoreDataShop.AllParts[Turbine].LocalizationCodeName);
         Assert.Equal(121, CoreDataShop.AllEquipComplect[121].Parts[CoreDataShop.EquipmentElementType.hero_head]);
-        Assert.Equal(new[] { CoreDataShop.TrophyTask.finish_first_level, CoreDataShop.TrophyTask.buy_first_part }, CoreDataShop.AllTrophies[1].Tasks.ToArray());
+        Assert.Equal("trophy_rookie", CoreDataShop.AllTrophies[1].LocalizationCodeName);
         Assert.Equal(30, CoreDataShop.AllTrophyTask[CoreDataShop.TrophyTask.buy_first_part].Experience.Experience);
-        Assert.Equal(2500, CoreDataShop.AllPlanets[2].Price.Money);
+        Assert.Equal(11, CoreDataShop.AllPlanets[2].LevelsID[0]);
 
         CoreDataLoader.LoadDailyMission(3);
         Assert.Equal(CoreDataShop.PartType.turbine, CoreData.CarConstructor.PreloadedRoverZone[2, 2].ObjectType);

@@ -59,7 +59,7 @@ public class StartTests
             initializer.Set("NTPpref", prefab<NTP>(prefabs).gameObject)
                 .Set("animationPresets", prefab<AnimationPresets>(prefabs))
                 .Set("globalTimeCounter", prefab<GlobalTimeCounter>(prefabs))
-                .Set("audioManager", prefab<AudioManager>(prefabs).Set("clips", new AudioClip[0]))
+                .Set("audioManager", prefab<AudioManager>(prefabs))
                 .Set("mobInAppService", prefab<MobInAppService>(prefabs))
                 .Set("syncManager", prefab<SyncManager>(prefabs))
                 .Set("couponsManager", prefab<CouponsManager>(prefabs))

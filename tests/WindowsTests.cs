@@ -406,7 +406,7 @@ public class WindowsTests
             note.Set(mesh, add<tk2dTextMesh>(mesh, note));
         int experience = ExperienceManager.ExperienceTotal;
 
-        note.ShowNotificationBox(new TrophyData(1, "Rookie", "trophy_rookie", new List<CoreDataShop.TrophyTask>()),
+        note.ShowNotificationBox(new TrophyData(1, "Rookie", "trophy_rookie"),
             new BaseTrophyTask(CoreDataShop.TrophyTask.buy_first_part, "task_buy_first_part", new ExperienceItem(30)));
         Assert.Equal("Rookie", ((tk2dTextMesh)note.Get("messageTitle")).CommittedText);
         Assert.Equal("\"Buy your first part\"", ((tk2dTextMesh)note.Get("messageText")).CommittedText);

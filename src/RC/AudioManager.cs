@@ -17,7 +17,7 @@ namespace RC
 
         #region private values
 
-        [SerializeField] private AudioClip[] clips;
+        [SerializeField] private AudioClip[] clips = new AudioClip[0];
 
         private AudioSource fxSource;
         private AudioSource hitSource;

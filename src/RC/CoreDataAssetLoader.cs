@@ -20,14 +20,14 @@ namespace RC
             CoreDataShop.AllEquipComplect.Clear();
             foreach (XElement element in elements("Equipment", "complect"))
             {
-                var complect = new EquipComplect(intAttribute(element, "id"), enumAttribute<CoreDataShop.EquipmentPackType>(element, "pack"), element.Attribute("name").Value);
+                var complect = new EquipComplect(intAttribute(element, "id"), element.Attribute("name").Value);
                 foreach (XElement part in element.Elements("part"))
                 {
                     complect.Parts.Add(enumAttribute<CoreDataShop.EquipmentElementType>(part, "element"), intAttribute(part, "sprite"));
                 }
                 CoreDataShop.AllEquipComplect.Add(complect.ID, complect);
             }
-            log("loadEquipmentAsset", CoreDataShop.AllEquipComplect.Count);
+            if (SplashDevMenu.isLogDebugInfo) Debug.Log("CoreDataAssetLoader.loadEquipmentAsset : " + CoreDataShop.AllEquipComplect.Count + " loaded");
         }
 
         public static void loadPartsAsset()
@@ -36,9 +36,9 @@ namespace RC
             foreach (XElement element in elements("Parts", "part"))
             {
                 var type = enumAttribute<CoreDataShop.PartType>(element, "type");
-                CoreDataShop.AllParts.Add(type, new PartData(type, element.Attribute("name").Value, intAttribute(element, "icon")));
+                CoreDataShop.AllParts.Add(type, new PartData(element.Attribute("name").Value, intAttribute(element, "icon")));
             }
-            log("loadPartsAsset", CoreDataShop.AllParts.Count);
+            if (SplashDevMenu.isLogDebugInfo) Debug.Log("CoreDataAssetLoader.loadPartsAsset : " + CoreDataShop.AllParts.Count + " loaded");
         }
 
         public static void loadTrophyTaskAsset()
@@ -49,7 +49,7 @@ namespace RC
                 var id = enumAttribute<CoreDataShop.TrophyTask>(element, "id");
                 CoreDataShop.AllTrophyTask.Add(id, new BaseTrophyTask(id, element.Attribute("description").Value, new ExperienceItem(intAttribute(element, "xp"))));
             }
-            log("loadTrophyTaskAsset", CoreDataShop.AllTrophyTask.Count);
+            if (SplashDevMenu.isLogDebugInfo) Debug.Log("CoreDataAssetLoader.loadTrophyTaskAsset : " + CoreDataShop.AllTrophyTask.Count + " loaded");
         }
 
         public static void loadTrophyPackAsset()
@@ -57,12 +57,10 @@ namespace RC
             CoreDataShop.AllTrophies.Clear();
             foreach (XElement element in elements("TrophyPacks", "trophy"))
             {
-                var tasks = element.Attribute("tasks").Value.Split(',')
-                    .Select(task => (CoreDataShop.TrophyTask)Enum.Parse(typeof(CoreDataShop.TrophyTask), task.Trim())).ToList();
                 int id = intAttribute(element, "id");
-                CoreDataShop.AllTrophies.Add(id, new TrophyData(id, element.Attribute("name").Value, element.Attribute("loc").Value, tasks));
+                CoreDataShop.AllTrophies.Add(id, new TrophyData(id, element.Attribute("name").Value, element.Attribute("loc").Value));
             }
-            log("loadTrophyPackAsset", CoreDataShop.AllTrophies.Count);
+            if (SplashDevMenu.isLogDebugInfo) Debug.Log("CoreDataAssetLoader.loadTrophyPackAsset : " + CoreDataShop.AllTrophies.Count + " loaded");
         }
 
         public static void loadPlanetConfigAsset()
@@ -72,10 +70,9 @@ namespace RC
             {
                 int id = intAttribute(element, "id");
                 List<int> levels = element.Attribute("levels").Value.Split(',').Select(level => Convert.ToInt32(level, CultureInfo.InvariantCulture)).ToList();
-                var price = new CurrencyItem(intAttribute(element, "price"), enumAttribute<CurrencyType>(element, "currency"));
-                CoreDataShop.AllPlanets.Add(id, new PlanetData(id, element.Attribute("name").Value, levels, price));
+                CoreDataShop.AllPlanets.Add(id, new PlanetData(id, levels));
             }
-            log("loadPlanetConfigAsset", CoreDataShop.AllPlanets.Count);
+            if (SplashDevMenu.isLogDebugInfo) Debug.Log("CoreDataAssetLoader.loadPlanetConfigAsset : " + CoreDataShop.AllPlanets.Count + " loaded");
         }
 
         private static IEnumerable<XElement> elements(string docFileName, string tag)
@@ -91,12 +88,6 @@ namespace RC
         private static T enumAttribute<T>(XElement element, string name)
         {
             return (T)Enum.Parse(typeof(T), element.Attribute(name).Value);
-        }
-
-        private static void log(string method, int count)
-        {
-            if (SplashDevMenu.isLogDebugInfo)
-                Debug.Log("CoreDataAssetLoader." + method + " : " + count + " loaded");
         }
     }
 }

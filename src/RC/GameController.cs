@@ -21,8 +21,7 @@ namespace RC
 
         [SerializeField]
         Transform carContainer;
-        [SerializeField]
-        float levelEndDelay = 2f;
+        const float levelEndDelay = 2f;
 
         CoreData.GameState lastState;
         Coroutine waitingLevelEnd;

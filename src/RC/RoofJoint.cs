@@ -25,10 +25,5 @@ namespace RC
             EnableRoofJoint = enable;
             roof.SetActive(enable);
         }
-
-        void OnJointBreak2D()
-        {
-            EnableRoofJoint = false;
-        }
     }
 }

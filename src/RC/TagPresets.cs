@@ -1,5 +1,8 @@
 namespace RC
 {
+    /// <summary>
+    /// The scene tags the code compares with.
+    /// </summary>
     public static class TagPresets
     {
         /// <summary>

@@ -2,6 +2,9 @@ using UnityEngine;
 
 namespace RC2
 {
+    /// <summary>
+    /// Helpers of the UI and effects: random points, scene singletons, text fitting and icon placing.
+    /// </summary>
     public static class RC2Utill
     {
         /// <summary>

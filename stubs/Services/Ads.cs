@@ -26,6 +26,7 @@ public class SplashManager : MonoBehaviour
     public static void loadAd(int adId)
     {
         Debug.Log("SplashManager.loadAd : " + adId);
+        if (!RC.SDK.MobMediationSDK.VideoReady) return;
         Instance.playingAdId = adId;
         Instance.adEnded = null;
     }
@@ -55,7 +56,7 @@ public class SplashManager : MonoBehaviour
 
 /// <summary>
 /// Receives the Android ad callbacks. ShowVideo's callback is called when the video ends: with the ad that a window
-/// just started, at that ad's end; otherwise at once.
+/// just started, at that ad's end; otherwise at once, when a video is ready.
 /// </summary>
 public class YAdsController : MonoBehaviour
 {
@@ -67,7 +68,7 @@ public class YAdsController : MonoBehaviour
             SplashManager.Instance.adEnded = onSuccess;
             return;
         }
-        onSuccess();
+        if (RC.SDK.MobMediationSDK.VideoReady) onSuccess();
     }
 }
 

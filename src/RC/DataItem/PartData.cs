@@ -5,14 +5,12 @@ namespace RC.DataItem
     /// </summary>
     public class PartData
     {
-        public PartData(CoreDataShop.PartType type, string localizationCodeName, int iconForMenuID)
+        public PartData(string localizationCodeName, int iconForMenuID)
         {
-            Type = type;
             LocalizationCodeName = localizationCodeName;
             IconForMenuID = iconForMenuID;
         }
 
-        public CoreDataShop.PartType Type;
         public string LocalizationCodeName;
         public int IconForMenuID;
     }

@@ -3,16 +3,15 @@ using System.Collections.Generic;
 namespace RC.DataItem
 {
     /// <summary>
-    /// A trophy of a trophy pack: its tasks and its state (value of CoreDataShop.AllTrophies).
+    /// A trophy of a trophy pack and its state (value of CoreDataShop.AllTrophies).
     /// </summary>
     public class TrophyData
     {
-        public TrophyData(int id, string name, string localizationCodeName, List<CoreDataShop.TrophyTask> tasks)
+        public TrophyData(int id, string name, string localizationCodeName)
         {
             ID = id;
             Name = name;
             LocalizationCodeName = localizationCodeName;
-            Tasks = tasks;
             State = TrophyState.NOT_COMPLETE;
         }
 
@@ -25,7 +24,6 @@ namespace RC.DataItem
         public int ID { get; private set; }
         public string Name { get; private set; }
         public string LocalizationCodeName { get; private set; }
-        public List<CoreDataShop.TrophyTask> Tasks { get; private set; }
 
         /// <summary> The number of a saved trophy entry ("number=value"). </summary>
         public enum TrophyDataType
