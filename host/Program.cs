@@ -21,22 +21,9 @@ public static class Program
     {
         Console.WriteLine("PlayerPrefs " + Path.GetFullPath(PlayerPrefs.Path) + (File.Exists(PlayerPrefs.Path) ? ": saved by an earlier start" : ": none yet, first start"));
 
-        // Prefabs are assets, not scene objects: children of an inactive holder, so none of them wakes up.
-        GameObject prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        Component[] services =
-        {
-            prefab<NTP>(prefabs), prefab<AnimationPresets>(prefabs), prefab<GlobalTimeCounter>(prefabs),
-            prefab<AudioManager>(prefabs), prefab<MobInAppService>(prefabs),
-            prefab<SyncManager>(prefabs), prefab<CouponsManager>(prefabs), prefab<TrophyActivityManager>(prefabs),
-            prefab<Analytics>(prefabs), prefab<HalloweenActivityManager>(prefabs), prefab<SplashManager>(prefabs),
-        };
-        string[] fields = { "NTPpref", "animationPresets", "globalTimeCounter", "audioManager", "mobInAppService", "syncManager",
-            "couponsManager", "trophyActivityManager", "analyticsManager", "halloweenActivityManager", "splashManager" };
-
         // The loader scene. Objects whose fields the scene file sets are built inactive and woken once set up.
         GameSystemInitializer initializer = inactive<GameSystemInitializer>("GameSystemInitializer");
-        for (int i = 0; i < fields.Length; i++) initializer.Set(fields[i], i == 0 ? (object)services[i].gameObject : services[i]);
+        Component[] services = SetServicePrefabs(initializer);
         SplashPrivacy privacy = inactive<SplashPrivacy>("SplashPrivacy");
         GameObject okButton = new GameObject("OKButton");
         okButton.transform.parent = privacy.transform;
@@ -77,6 +64,27 @@ public static class Program
         // Unity writes PlayerPrefs when the application quits.
         PlayerPrefs.Save();
         Console.WriteLine("PlayerPrefs saved; the log is kept in " + RCDebug.LogPath);
+    }
+
+    /// <summary>
+    /// Puts the service prefabs into GameSystemInitializer's fields, as the scene file does, and returns them in its order.
+    /// Prefabs are assets, not scene objects: children of an inactive holder, so none of them wakes up.
+    /// </summary>
+    public static Component[] SetServicePrefabs(GameSystemInitializer initializer)
+    {
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        Component[] services =
+        {
+            prefab<NTP>(prefabs), prefab<AnimationPresets>(prefabs), prefab<GlobalTimeCounter>(prefabs),
+            prefab<AudioManager>(prefabs), prefab<MobInAppService>(prefabs),
+            prefab<SyncManager>(prefabs), prefab<CouponsManager>(prefabs), prefab<TrophyActivityManager>(prefabs),
+            prefab<Analytics>(prefabs), prefab<HalloweenActivityManager>(prefabs), prefab<SplashManager>(prefabs),
+        };
+        string[] fields = { "NTPpref", "animationPresets", "globalTimeCounter", "audioManager", "mobInAppService", "syncManager",
+            "couponsManager", "trophyActivityManager", "analyticsManager", "halloweenActivityManager", "splashManager" };
+        for (int i = 0; i < fields.Length; i++) initializer.Set(fields[i], i == 0 ? (object)services[i].gameObject : services[i]);
+        return services;
     }
 
     static T prefab<T>(GameObject holder) where T : Component

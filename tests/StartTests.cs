@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using RC;
 using RC.Currency;
-using RC.SDK;
 using TORVATIA;
-using TORVATIA.Data;
 using TORVATIA.SDK;
 using TORVATIA.UI;
 using UnityEngine;
@@ -35,13 +33,6 @@ public class StartTests
         AlarmListner.CheckAlarms = () => { };
     }
 
-    static T prefab<T>(GameObject holder) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.transform.parent = holder.transform;
-        return go.AddComponent<T>();
-    }
-
     /// <summary>
     /// Builds the loader scene as the scene file holds it and wakes it. With extentionsAwake its
     /// ExtentionsInitializer has already run before the loader, so no config load is under way (a late one comes
@@ -54,19 +45,7 @@ public class StartTests
         GameSystemInitializer initializer = systems.AddComponent<GameSystemInitializer>();
         if (withServices)
         {
-            GameObject prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
-            initializer.Set("NTPpref", prefab<NTP>(prefabs).gameObject)
-                .Set("animationPresets", prefab<AnimationPresets>(prefabs))
-                .Set("globalTimeCounter", prefab<GlobalTimeCounter>(prefabs))
-                .Set("audioManager", prefab<AudioManager>(prefabs))
-                .Set("mobInAppService", prefab<MobInAppService>(prefabs))
-                .Set("syncManager", prefab<SyncManager>(prefabs))
-                .Set("couponsManager", prefab<CouponsManager>(prefabs))
-                .Set("trophyActivityManager", prefab<TrophyActivityManager>(prefabs))
-                .Set("analyticsManager", prefab<Analytics>(prefabs))
-                .Set("halloweenActivityManager", prefab<HalloweenActivityManager>(prefabs))
-                .Set("splashManager", prefab<SplashManager>(prefabs));
+            Program.SetServicePrefabs(initializer);
         }
         GameObject extentions = new GameObject("ExtentionsInitializer");
         extentions.SetActive(extentionsAwake);
@@ -198,7 +177,9 @@ public class StartTests
     {
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
-        GlobalTimeCounter.InitGlobalTimeCounter(prefab<GlobalTimeCounter>(prefabs));
+        GameObject prefab = new GameObject("GlobalTimeCounter");
+        prefab.transform.parent = prefabs.transform;
+        GlobalTimeCounter.InitGlobalTimeCounter(prefab.AddComponent<GlobalTimeCounter>());
         return GlobalTimeCounter.Instance;
     }
 

@@ -64,15 +64,20 @@ namespace RC.UI
             updateView();
         }
 
+        private CurrencyItem missing()
+        {
+            return new CurrencyItem(CurrencyManager.NeedMoreMoney(item), item.CurrencyType);
+        }
+
         /// <summary> The crystals that pay the missing part: for coins at the conversion rate, for crystals the missing crystals. </summary>
         private CurrencyItem missingInCrystals()
         {
-            return new CurrencyItem(CurrencyManager.NeedMoreMoney(item), item.CurrencyType).NeedCrystalsForConversion();
+            return missing().NeedCrystalsForConversion();
         }
 
         private void updateView()
         {
-            missingText.text = new CurrencyItem(CurrencyManager.NeedMoreMoney(item), item.CurrencyType).FormattedValue;
+            missingText.text = missing().FormattedValue;
             missingText.Commit();
             priceText.text = missingInCrystals().FormattedValue;
             priceText.Commit();
