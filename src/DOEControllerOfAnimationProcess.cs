@@ -22,6 +22,8 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
 
     private float startCoroutine;
 
+    private float waitOfCoroutine;
+
     private bool isPlaying = false;
 
     private bool isLooping = false;
@@ -74,15 +76,16 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
     }
 
     /// <summary>
-    /// A reversed tween needs the time it has run so far to get back, so the wait restarts with it.
+    /// A reversed tween still needs Duration() less what was left of the current wait, so the wait
+    /// restarts with that.
     /// </summary>
     public void Reverse() {
         if(coroutine == null) {
             return;
         }
-        float elapsed = Time.time - startCoroutine;
+        float left = waitOfCoroutine - (Time.time - startCoroutine);
         ForceStop();
-        coroutine = executable.StartCoroutine(onComplateCoroutine(elapsed));
+        coroutine = executable.StartCoroutine(onComplateCoroutine(Duration() - left));
     }
 
     public void FinishLoop() {
@@ -116,6 +119,7 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
 
     IEnumerator onComplateCoroutine(float seconds) {
         startCoroutine = Time.time;
+        waitOfCoroutine = seconds;
         yield return new WaitForSeconds(seconds);
         FinishPlayDOE();
     }

@@ -113,6 +113,19 @@ public class AnimationTests
         PlayerLoop.Run(0.12f);
         Assert.Equal(1f, Alpha(anim));
         Assert.Equal(1, done);
+
+        // Flipped twice, the wait is what the tween still needs: 0.4 s back, 0.2 s forth, then 0.8 s on.
+        anim.DOERestartOrFlip();
+        PlayerLoop.Run(0.4f);
+        anim.DOERestartOrFlip();
+        PlayerLoop.Run(0.2f);
+        anim.DOERestartOrFlip();
+        PlayerLoop.Run(0.4f);
+        Assert.InRange(Alpha(anim), 0.35f, 0.45f);
+        Assert.Equal(1, done);
+        PlayerLoop.Run(0.42f);
+        Assert.Equal(0f, Alpha(anim));
+        Assert.Equal(2, done);
     }
 
     [Fact]
