@@ -31,7 +31,6 @@ public class GameplayTests
         CoreData.gameState = State.gameRuning;
         CoreData.COINS_TO_CRYSTAL_COEF = 30;
         CarBlackBox.ClearAllStats();
-        CarBlackBox.DeleteCollision(1);
         return CoreData.CurrentLevel;
     }
 
@@ -200,29 +199,31 @@ public class GameplayTests
         PlayerLoop.Run(1f);
         Assert.Equal(0f, CarBlackBox.flightTime);
 
-        var touch = Hit(Collider("Ground"), Collider("Wheel"));
+        var wheel = On(Go("Wheel"));
+        wheel.AddComponent<Part>();
+        var touch = Hit(Collider("Ground"), wheel.AddComponent<BoxCollider2D>());
         Action<float> fly = seconds =>
         {
-            CarBlackBox.DeleteCollision(1);
+            wheel.SendMessage("OnCollisionExit2D", touch);
             PlayerLoop.Run(seconds);
-            CarBlackBox.UpdateCollision(touch, 1);
+            wheel.SendMessage("OnCollisionEnter2D", touch);
             PlayerLoop.Step();
         };
-        CarBlackBox.UpdateCollision(touch, 1);
+        wheel.SendMessage("OnCollisionEnter2D", touch);
         PlayerLoop.Step();
-        CarBlackBox.DeleteCollision(1);
-        PlayerLoop.Run(1f);
-        Assert.Equal(1f, CarBlackBox.flightTime, 3);
-        CarBlackBox.UpdateCollision(touch, 1);
+        wheel.SendMessage("OnCollisionExit2D", touch);
+        PlayerLoop.Run(1.2f);
+        Assert.Equal(1.2f, CarBlackBox.flightTime, 3);
+        wheel.SendMessage("OnCollisionStay2D", touch);
         PlayerLoop.Step();
-        Assert.Equal(1f, level.flightTime, 3);
-        Assert.Equal(1f, level.totalFlyTime, 3);
+        Assert.Equal(1.2f, level.flightTime, 3);
+        Assert.Equal(1.2f, level.totalFlyTime, 3);
 
         fly(0.3f);
-        Assert.Equal(1f, level.totalFlyTime, 3);
+        Assert.Equal(1.2f, level.totalFlyTime, 3);
         fly(0.6f);
-        Assert.Equal(1f, level.flightTime, 3);
-        Assert.Equal(2f, level.totalFlyTime, 3);
+        Assert.Equal(1.2f, level.flightTime, 3);
+        Assert.Equal(2.4f, level.totalFlyTime, 3);
     }
 
     [Fact]

@@ -13,6 +13,11 @@ namespace UnityEngine
     {
         [NonSerialized] internal string objName;
         [NonSerialized] internal bool destroyed;
+        static int lastInstanceID;
+        readonly int instanceID = ++lastInstanceID;
+
+        /// <summary>A number of its own for each object.</summary>
+        public int GetInstanceID() { return instanceID; }
 
         public string name
         {

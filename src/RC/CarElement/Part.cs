@@ -4,7 +4,7 @@ namespace RC.CarElement
 {
     /// <summary>
     /// A part of the rover in play; from its Start until it is destroyed RoverImpact lists it and
-    /// counts it by type.
+    /// counts it by type. Its contacts go to CarBlackBox under its instance id.
     /// </summary>
     public class Part : MonoBehaviour
     {
@@ -14,6 +14,21 @@ namespace RC.CarElement
         {
             RoverImpact.AllRoverParts.Add(this);
             RoverImpact.countOfActivePart[Info.Type] = RoverImpact.GetCountOfActivePart(Info.Type) + 1;
+        }
+
+        void OnCollisionEnter2D(Collision2D collision)
+        {
+            CarBlackBox.UpdateCollision(collision, GetInstanceID());
+        }
+
+        void OnCollisionStay2D(Collision2D collision)
+        {
+            CarBlackBox.UpdateCollision(collision, GetInstanceID());
+        }
+
+        void OnCollisionExit2D(Collision2D collision)
+        {
+            CarBlackBox.DeleteCollision(GetInstanceID());
         }
 
         void OnDestroy()
