@@ -226,10 +226,11 @@ public class StartTests
     }
 
     [Fact]
-    public void NewDayIsRaisedOnceListenersFirstThenTodayLiveBoughtCountIsZeroed()
+    public void NewDayIsRaisedOnceListenersFirstThenTodayLiveBoughtCountIsZeroedAndSaved()
     {
         PlayerPrefs.SetString("GlobalTimeCounterDay", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
-        ChallengeData.TodayLiveBoughtCount = 3;
+        PlayerPrefs.SetInt("TodayLiveBoughtCount", 2);
+        ChallengeData.TodayLiveBoughtCount = 2;
         var seenByListeners = new List<int>();
         AlarmListner.NewDayHasCome += () => seenByListeners.Add(ChallengeData.TodayLiveBoughtCount);
 
@@ -241,7 +242,17 @@ public class StartTests
         new GameObject("AlarmListner").AddComponent<AlarmListner>();
         PlayerLoop.Run(3f);
 
-        Assert.Equal(new[] { 3 }, seenByListeners.ToArray());
+        Assert.Equal(new[] { 2 }, seenByListeners.ToArray());
         Assert.Equal(0, ChallengeData.TodayLiveBoughtCount);
+
+        // A restart the same day loads the zeroed count: the first purchase costs the base price.
+        PlayerPrefs.Save();
+        string savedPrefs = PlayerPrefs.Path;
+        Helpers.NewScene();
+        PlayerPrefs.Path = savedPrefs;
+        ChallengeData.TodayLiveBoughtCount = 2;
+        CoreDataLoader.LoadAllData();
+        Assert.Equal(0, ChallengeData.TodayLiveBoughtCount);
+        Assert.Equal(5, CoreData.GameModes.Moon.ChallengeData.AttemptsPrice.Money);
     }
 }

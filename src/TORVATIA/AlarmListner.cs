@@ -57,12 +57,13 @@ namespace TORVATIA
         }
 
         /// <summary>
-        /// Listeners are notified before today's purchase count is reset to zero.
+        /// Listeners are notified before today's purchase count is reset to zero and saved.
         /// </summary>
         private void newDayHasCome()
         {
             NewDayHasCome();
             ChallengeData.TodayLiveBoughtCount = 0;
+            RC.CoreDataSaver.SaveMoonTodayLiveBoughtCount();
         }
 
         #endregion
