@@ -61,9 +61,10 @@ public class DOEOpeningClosing : DOEExecutorComponent
 
     public void Open()
     {
-        // Activation comes first so the open animations can run on an active object.
-        gameObject.SetActive(true);
+        // Activation comes first so the open animations can run on an active object; a close asked
+        // during the activation stands.
         isClosing = false;
+        gameObject.SetActive(true);
         if (isOpening)
         {
             return;

@@ -465,6 +465,11 @@ public class WindowsTests
         Assert.False(splash.gameObject.activeSelf);
         Assert.Equal(1, GamePartData.UserParts[CoreDataShop.PartType.cabin]);
         Assert.Equal(60, balance(Coins));
+
+        // Only a None gift: the close asked while it opens stands.
+        splash.Clear().AddLast(new SplashGift.Gift(999, null)).OpenSplash();
+        PlayerLoop.Run(0.3f);
+        Assert.False(splash.gameObject.activeSelf);
     }
 
     [Fact]
