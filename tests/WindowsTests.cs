@@ -151,7 +151,7 @@ public class WindowsTests
     }
 
     [Fact]
-    public void TooFewCrystalsPauseTheCountdownUntilTheMessageBoxIsDiscardedAndCloseEndsIt()
+    public void TooFewCrystalsPauseTheCountdownUntilTheMessageBoxIsDiscardedAndCloseOrTheTimeEndsIt()
     {
         CheckpointLevelEnd screen = failedRun(1);
         MessageBox box = messageBox();
@@ -172,6 +172,17 @@ public class WindowsTests
         click(screen.Get("item"));
         PlayerLoop.Step();
         Assert.Equal(360f, bar.AngleLength);
+        // The offer has ended: a click later takes nothing, after the close tap or once the time runs out.
+        CurrencyManager.SetMoney(30, Crystals);
+        click(screen.Get("crystalsButton"));
+        Assert.Equal(30, balance(Crystals));
+        Assert.Equal(CoreData.GameState.fuelEmpty, CoreData.gameState);
+
+        screen = failedRun(30);
+        PlayerLoop.Run(10f);
+        click(screen.Get("crystalsButton"));
+        Assert.Equal(30, balance(Crystals));
+        Assert.Equal(CoreData.GameState.fuelEmpty, CoreData.gameState);
     }
 
     [Fact]

@@ -5,7 +5,7 @@ namespace RC.UI
 {
     /// <summary>
     /// Level-end splash. When it shows the checkpoint screen and a checkpoint was taken, it runs that
-    /// screen's countdown.
+    /// screen's countdown and hides the screen once the countdown ends, so the offer ends with it.
     /// </summary>
     public class SplashLevelEnded : BaseWindow
     {
@@ -30,6 +30,7 @@ namespace RC.UI
             if (checkpointLevelEnd.gameObject.activeInHierarchy)
             {
                 yield return checkpointLevelEnd.CountdownAnimation();
+                checkpointLevelEnd.gameObject.SetActive(false);
             }
         }
 
