@@ -342,6 +342,7 @@ public class ProfileTests
         GamePartData.AddNewPart(Turbine);
         CurrencyManager.SetMoney(300, CurrencyType.COINS);
         CoreDataShop.PurchaseEquipment(121);
+        PlayerPrefs.SetInt("GarageSlotState3", 1);
 
         CoreDataSync.ClearSyncData();
 
@@ -351,6 +352,8 @@ public class ProfileTests
         Assert.Equal(CoreDataLoader.coinsStartingBalance, coins);
         Assert.DoesNotContain(121, CoreDataShop.ListPurchasedEquipmentId);
         Assert.Contains(120, CoreDataShop.ListPurchasedEquipmentId);
+        restart(PlayerPrefs.Path);
+        Assert.Equal(0, PlayerPrefs.GetInt("GarageSlotState3"));
     }
 
     [Fact]

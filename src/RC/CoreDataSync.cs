@@ -263,7 +263,7 @@ public class CoreDataSync
         PlayerPrefs.DeleteKey("MoonChallengeLevelsStatus");
         PlayerPrefs.DeleteKey("GarageSlotState1");
         PlayerPrefs.DeleteKey("GarageSlotState2");
-        PlayerPrefs.DeleteKey("GarageSlotState");
+        PlayerPrefs.DeleteKey("GarageSlotState3");
         PlayerPrefs.DeleteKey("SeqiAP");
         PlayerPrefs.DeleteKey("MoneyiAP");
         PlayerPrefs.DeleteKey("countOfStartingGame");
