@@ -94,6 +94,7 @@ public class GameplayTests
         var controller = Go("SplashController");
         var levelEnd = Go("SplashLevelEnded", 0, 0, controller.transform);
         var splash = levelEnd.AddComponent<SplashLevelEnded>();
+        splash.Set("adButton", WindowsTests.button(splash));
         controller.AddComponent<SplashController>().splashLevelEnded = splash;
         On(controller);
         return splash;

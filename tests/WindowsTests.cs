@@ -7,7 +7,6 @@ using RC.Currency;
 using RC.DataItem;
 using RC.Level;
 using RC.RoverPart;
-using RC.SDK.AdNetwork;
 using RC.UI;
 using RC2;
 using UnityEngine;
@@ -19,8 +18,6 @@ public class WindowsTests
 {
     const CurrencyType Crystals = CurrencyType.CRYSTALS;
     const CurrencyType Coins = CurrencyType.COINS;
-    const MobMediationManager.ADZones CrystalsZone = MobMediationManager.ADZones.failCheckpoint;
-    const MobMediationManager.ADZones CoinsZone = MobMediationManager.ADZones.failCoins;
 
     static int balance(CurrencyType type) { return CurrencyManager.GetCurrency(type).Balance; }
 
@@ -37,7 +34,7 @@ public class WindowsTests
         return t.Set("mainMesh", add<tk2dTextMesh>("main", t)).Set("shadowMesh", add<tk2dTextMesh>("shadow", t));
     }
 
-    static SimpleBtn button(Component parent)
+    internal static SimpleBtn button(Component parent)
     {
         var item = add<tk2dUIItem>("button", parent);
         return item.gameObject.AddComponent<SimpleBtn>().Set("label", text(item));
@@ -72,7 +69,8 @@ public class WindowsTests
         var splashes = add<SplashController>("SplashController");
         var go = new GameObject("SplashLevelEnded");
         go.SetActive(false);
-        return splashes.splashLevelEnded = go.AddComponent<SplashLevelEnded>();
+        var splash = go.AddComponent<SplashLevelEnded>();
+        return splashes.splashLevelEnded = splash.Set("adButton", button(splash));
     }
 
     /// <summary>
@@ -215,65 +213,55 @@ public class WindowsTests
     }
 
     [Fact]
-    public void LevelEndAdRewardsGiveCrystalsTheCoinsBonusAndARefuel()
+    public void LevelEndSplashOffersTheFailedRunsVideoAndItsRewardComesOnce()
     {
         newGame(0);
         SplashLevelEnded splash = levelEndSplash();
+        var adButton = (SimpleBtn)splash.Get("adButton");
         CoreData.CurrentLevel = new LevelParam { energyRealLimit = 80, totalDeathsByGazoline = 1 };
-        var config = new LevelEndedConfiguration();
-
-        Assert.True(config.AdForCrystal(5, CrystalsZone));
-        Assert.Equal("GET FREE CRYSTALS\n5" + TextPresets.CRYSTALS, config.adButtonText);
-        config.onAdRewardedVideoResultSuccess();
-        Assert.Equal(5, balance(Crystals));
-
-        Assert.True(config.AdForCoins(70, CoinsZone));
-        Assert.Equal("GET FREE COINS\n70" + TextPresets.COINS, config.adButtonText);
-        config.onAdRewardedVideoResultSuccess();
-        Assert.Equal(100, balance(Coins));
-
-        CoreData.gameState = CoreData.GameState.fuelEmpty;
-        splash.OpenSplash();
-        Assert.True(config.AdForRefuel());
-        Assert.Equal("REFUEL THE ROVER", config.adButtonText);
-        config.onAdRewardedVideoResultSuccess();
-        Assert.False(splash.gameObject.activeSelf);
-        Assert.Equal(80f, CoreData.CurrentLevel.energy);
-        Assert.Equal(0, CoreData.CurrentLevel.totalDeathsByGazoline);
-        Assert.Equal(CoreData.GameState.returnToGame, CoreData.gameState);
-    }
-
-    [Fact]
-    public void LevelEndAdFallsBackToCoinsNeverForAnEmptyTankAndIsOffWithoutAVideo()
-    {
-        newGame(0);
-        CoreData.CurrentLevel = new LevelParam { energyRealLimit = 80 };
-        var config = new LevelEndedConfiguration();
+        var game = new GameObject("GameController");
+        game.SetActive(false);
+        game.AddComponent<GameController>().Set("carContainer", new GameObject("rover").transform);
+        game.SetActive(true);
+        // The game controller opens the splash two seconds after the run ends; true when the ad button shows.
+        Func<CoreData.GameState, bool> endRun = state =>
+        {
+            splash.CloseSplash();
+            CoreData.gameState = CoreData.GameState.gameRuning;
+            PlayerLoop.Step();
+            CoreData.gameState = state;
+            PlayerLoop.Run(2.1f);
+            Assert.True(splash.gameObject.activeSelf);
+            return active(adButton);
+        };
         try
         {
-            CoreData.COINS_TO_CRYSTAL_COEF = 0; // the roll (1..99) never wins the crystals
-            Assert.True(config.AdForCrystalOrCoins(5, CrystalsZone, 70, CoinsZone));
-            Assert.Equal(CoinsZone, config.adZone);
-            CoreData.COINS_TO_CRYSTAL_COEF = 99;
-            Assert.True(config.AdForCrystalOrCoins(5, CrystalsZone, 70, CoinsZone));
-            Assert.Equal(CrystalsZone, config.adZone);
-
+            CoreData.REFUEL_COEF = 0; // the roll (1..99) never wins the refuel, and an empty tank gets no coins
+            Assert.False(endRun(CoreData.GameState.fuelEmpty));
             CoreData.REFUEL_COEF = 99;
-            Assert.True(config.AdsForRefuelOrCoins(CoreData.GameState.fuelEmpty, 70));
-            Assert.Equal(MobMediationManager.ADZones.failRefuel, config.adZone);
-            Assert.True(config.AdsForRefuelOrCoins(CoreData.GameState.pilotDown, 70));
-            Assert.Equal(CoinsZone, config.adZone);
-            CoreData.CurrentLevel.energyRealLimit = 0;
-            Assert.False(config.AdsForRefuelOrCoins(CoreData.GameState.fuelEmpty, 70));
+            Assert.True(endRun(CoreData.GameState.fuelEmpty));
+            Assert.Equal("REFUEL THE ROVER", shown(adButton.Get("label")));
+            click(adButton);
+            Assert.False(splash.gameObject.activeSelf);
+            Assert.Equal(80f, CoreData.CurrentLevel.energy);
+            Assert.Equal(1, CoreData.CurrentLevel.countOfRefuel);
+            Assert.Equal(0, CoreData.CurrentLevel.totalDeathsByGazoline);
+            Assert.Equal(CoreData.GameState.returnToGame, CoreData.gameState);
+
+            Assert.True(endRun(CoreData.GameState.pilotDown));
+            Assert.Equal("GET FREE COINS\n100" + TextPresets.COINS, shown(adButton.Get("label")));
+            click(adButton);
+            Assert.Equal(100, balance(Coins));
 
             RC.SDK.MobMediationSDK.VideoReady = false;
-            Assert.False(config.AdForCrystalOrCoins(5, CrystalsZone, 70, CoinsZone));
-            Assert.False(config.enableAdButton);
+            Assert.False(endRun(CoreData.GameState.pilotDown));
+            click(adButton);
+            Assert.Equal(100, balance(Coins));
         }
         finally
         {
-            CoreData.COINS_TO_CRYSTAL_COEF = 30;
             CoreData.REFUEL_COEF = 50;
+            RC.SDK.MobMediationSDK.VideoReady = true;
         }
     }
 

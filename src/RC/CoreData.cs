@@ -30,8 +30,7 @@ namespace RC
 
         private static readonly Dictionary<CurrencyType, int> videoViewBonus = new Dictionary<CurrencyType, int>
         {
-            { CurrencyType.COINS, 100 },
-            { CurrencyType.CRYSTALS, 2 }
+            { CurrencyType.COINS, 100 }
         };
 
         /// <summary> The first start of the game on this device, kept in prefs from then on. </summary>
