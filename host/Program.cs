@@ -25,9 +25,6 @@ public static class Program
         GameSystemInitializer initializer = inactive<GameSystemInitializer>("GameSystemInitializer");
         Component[] services = SetServicePrefabs(initializer);
         SplashPrivacy privacy = inactive<SplashPrivacy>("SplashPrivacy");
-        GameObject okButton = new GameObject("OKButton");
-        okButton.transform.parent = privacy.transform;
-        privacy.Set("okButton", okButton.AddComponent<tk2dUIItem>());
         GameLoaderController loader = inactive<GameLoaderController>("GameLoader")
             .Set("gameSystemInitializer", initializer)
             .Set("extentionsInitializer", inactive<ExtentionsInitializer>("ExtentionsInitializer"))

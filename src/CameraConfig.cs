@@ -1,6 +1,5 @@
 /// <summary>
-/// Screen and camera metrics that screen-sized elements are fitted to; the values are those of the
-/// reference screen until the camera setup measures the real one.
+/// The reference screen's metrics, which screen-sized elements are fitted to.
 /// </summary>
 public static class CameraConfig
 {

@@ -1,4 +1,3 @@
-using RC;
 using UnityEngine;
 
 /// <summary>
@@ -8,31 +7,16 @@ public class SplashBase : MonoBehaviour
 {
     public DOEOpeningClosing tweenManager;
 
-    /// <summary>
-    /// A splash starts hidden until OpenSplash.
-    /// </summary>
     protected virtual void Awake()
     {
-        gameObject.SetActive(false);
     }
 
-    /// <summary>
-    /// An enabled splash counts as opened in the SplashController.
-    /// </summary>
     protected virtual void OnEnable()
     {
-        if (SplashController.Instance != null)
-        {
-            SplashController.Instance.SplashOpened(this);
-        }
     }
 
     protected virtual void OnDisable()
     {
-        if (SplashController.Instance != null)
-        {
-            SplashController.Instance.SplashClosed(this);
-        }
     }
 
     /// <summary>
