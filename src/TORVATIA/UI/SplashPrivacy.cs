@@ -4,7 +4,7 @@ using UnityEngine;
 namespace TORVATIA.UI
 {
     /// <summary>
-    /// The privacy policy splash; OKPolicyBtnClick is raised when its OK button accepts the policy.
+    /// The privacy policy splash; the loader listens to its OKPolicyBtnClick.
     /// </summary>
     public class SplashPrivacy : MonoBehaviour
     {
