@@ -266,12 +266,12 @@ public class CarBlackBox : MonoBehaviour
         }
 
         // On landing the flight length is rounded to 0.1 s; if it reaches the delay, the level
-        // keeps the longer of the old and new flight and adds that value to the total.
+        // keeps the longer of the old and new flight and adds the new one to the total.
         if (!noCollisions && Math.Abs(startFlightTime) > EPSILON) {
             float flightTimeCache = (float) Math.Round(Mathf.Abs(startFlightTime - Time.time), 1);
             if (flightTimeCache >= flyRewardDelayStatic) {
                 CoreData.CurrentLevel.flightTime = (CoreData.CurrentLevel.flightTime > flightTimeCache) ? CoreData.CurrentLevel.flightTime : flightTimeCache;
-                CoreData.CurrentLevel.totalFlyTime += CoreData.CurrentLevel.flightTime;
+                CoreData.CurrentLevel.totalFlyTime += flightTimeCache;
             }
             startFlightTime = 0;
         }

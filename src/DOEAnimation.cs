@@ -126,9 +126,7 @@ public class DOEAnimation : DOTweenAnimation, IDOEExecutable {
     }
 
     public void DOEPlay() {
-        // When the controller is not playing, the tween plays without tryRun, so no tween is
-        // created and no manager is notified on this path.
-        if(!controller.IsPlaying || tryRun()) {
+        if(tryRun()) {
             if(tween != null) {
                 tween.Play();
             }

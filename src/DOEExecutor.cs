@@ -84,7 +84,7 @@ public class DOEExecutor : DOEAbstractManager, IDOEExecutable {
     }
 
     protected void execut(Action e) {
-        // Only assigns Source; the delegate itself is never invoked here. Throws on a null
+        // Like the UnityEvent overload: Source first, then the delegate runs. Throws on a null
         // delegate.
         Delegate[] invokationList = e.GetInvocationList();
         foreach(var invokation in invokationList) {
@@ -93,5 +93,6 @@ public class DOEExecutor : DOEAbstractManager, IDOEExecutable {
                 doeTarget.Source = this;
             }
         }
+        e();
     }
 }

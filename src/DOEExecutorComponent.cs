@@ -76,6 +76,7 @@ public class DOEExecutorComponent : MonoBehaviour, DOEAbstractManager, IDOEExecu
                 doeTarget.Source = this;
             }
         }
+        e();
     }
 
 }

@@ -129,10 +129,9 @@ public class DOEHierarchyManager : MonoBehaviour, DOEAbstractManager, IDOEExecut
 
     public void DOEPause()
     {
-        // Toggles each child, so calling this on paused children resumes them.
         foreach (var item in children)
         {
-            item.DOETogglePause();
+            item.DOEPause();
         }
     }
 
@@ -204,7 +203,7 @@ public class DOEHierarchyManager : MonoBehaviour, DOEAbstractManager, IDOEExecut
 
     /// <summary>
     /// With a null or empty id every DOEAnimation below is returned and also stored in children;
-    /// otherwise the filter compares against this component's own id, not the argument.
+    /// otherwise only those with the given id are returned.
     /// </summary>
     public DOEAnimation[] Find(string id)
     {
@@ -216,7 +215,7 @@ public class DOEHierarchyManager : MonoBehaviour, DOEAbstractManager, IDOEExecut
         }
         else
         {
-            tweens = tweens.Where((DOEAnimation tween) => { return tween.id == this.id; }).ToArray();
+            tweens = tweens.Where((DOEAnimation tween) => { return tween.id == id; }).ToArray();
         }
 
         return tweens;

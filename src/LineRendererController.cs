@@ -74,9 +74,10 @@ public class LineRendererController : MonoBehaviour
         }
 
         var currentMainTextureOffset = myRenderer.material.mainTextureOffset;
-        // The offset is reset to zero once it passes ±100, so it never grows without bound.
+        // The offset drops its whole turns once it passes ±100, so it never grows without bound and
+        // the texture does not jump.
         if (currentMainTextureOffset.x > 100 || myRenderer.material.mainTextureOffset.x < -100) {
-            myRenderer.material.mainTextureOffset = new Vector2(0, 0);
+            myRenderer.material.mainTextureOffset = new Vector2(currentMainTextureOffset.x % 1, 0);
         }
         // Reading renderer.material creates a per-renderer material instance, so this scroll does
         // not affect other users of the shared material.

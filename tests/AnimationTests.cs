@@ -82,11 +82,17 @@ public class AnimationTests
         Assert.Equal(0f, Alpha(anim));
         Assert.Equal(0, manager.CountOfPlayingDOE);
         Assert.Equal(1, done);
+        anim.DOERewind();
+        anim.DOEPlay(); // a play from idle is a run too
+        Assert.Equal(1, manager.CountOfPlayingDOE);
+        PlayerLoop.Run(0.45f);
+        Assert.Equal(0f, Alpha(anim));
+        Assert.Equal(2, done);
 
         anim.DOEPlayBackwards();
         PlayerLoop.Run(0.45f);
         Assert.Equal(1f, Alpha(anim));
-        Assert.Equal(2, done);
+        Assert.Equal(3, done);
         // For a backwards tween the start is the completed end and the other way round.
         anim.DOERewind();
         Assert.Equal(0f, Alpha(anim));
@@ -204,7 +210,7 @@ public class AnimationTests
     {
         Helpers.NewScene();
         var root = Root("menu");
-        FadeAnim(Child(root, "a"), 0.2f);
+        var a = FadeAnim(Child(root, "a"), 0.2f);
         FadeAnim(Child(root, "b"), 0.4f);
         var hierarchy = root.AddComponent<DOEHierarchyManager>();
         root.SetActive(true);
@@ -225,6 +231,19 @@ public class AnimationTests
         PlayerLoop.Run(0.15f);
         Assert.Equal(new[] { 1, 1, 1 }, new[] { hierarchyDone, executorDone, outerDone });
         Assert.Equal(0, outer.CountOfPlayingDOE);
+
+        // A subclass hands its animations to execut as an Action: they run and are counted.
+        var actions = new ActionExecutor { OnComplete = () => executorDone++ };
+        actions.Run(a.DOERestart);
+        Assert.Equal(1, actions.CountOfPlayingDOE);
+        PlayerLoop.Run(0.25f);
+        Assert.Equal(0f, Alpha(a));
+        Assert.Equal(2, executorDone);
+    }
+
+    class ActionExecutor : DOEExecutor
+    {
+        public void Run(Action animations) { execut(animations); }
     }
 
     [Fact]
@@ -342,6 +361,12 @@ public class AnimationTests
         particles.DOEComplate();
         Assert.All(copies, c => Assert.Equal(new[] { 2f, 0f }, new[] { c.transform.localScale.x, c.color.a }));
         Assert.Equal(1f, prefab.color.a);
+
+        particles.DOERewind();
+        particles.DOEPlay();
+        PlayerLoop.Run(0.55f);
+        Assert.Equal(2, done);
+        Assert.All(copies, c => Assert.Equal(0f, c.color.a));
     }
 
     [Fact]
@@ -439,7 +464,7 @@ public class AnimationTests
         Assert.Equal(0.07f, render.material.mainTextureOffset.x, 4);
         render.material.mainTextureOffset = new Vector2(100.5f, 0);
         line.OffsetTexture(0.05f);
-        Assert.Equal(0.05f, render.material.mainTextureOffset.x, 4);
+        Assert.Equal(0.55f, render.material.mainTextureOffset.x, 4);
     }
 
     [Fact]

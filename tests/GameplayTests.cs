@@ -224,7 +224,7 @@ public class GameplayTests
         Assert.Equal(1.2f, level.totalFlyTime, 3);
         fly(0.6f);
         Assert.Equal(1.2f, level.flightTime, 3);
-        Assert.Equal(2.4f, level.totalFlyTime, 3);
+        Assert.Equal(1.8f, level.totalFlyTime, 3);
     }
 
     [Fact]
@@ -410,6 +410,12 @@ public class GameplayTests
         Assert.False(broken.activeSelf);
 
         RoofJoint.EnableRoofJoint = false;
+        CoreData.gameState = State.finish; // a hit after the finish flag
+        head.SendMessage("OnCollisionEnter2D", Hit(rock, own));
+        Assert.Equal(State.finish, CoreData.gameState);
+        Assert.False(broken.activeSelf);
+
+        CoreData.gameState = State.gameRuning;
         head.SendMessage("OnCollisionEnter2D", Hit(rock, own));
         head.SendMessage("OnCollisionEnter2D", Hit(rock, own));
         Assert.Equal(State.pilotDown, CoreData.gameState);

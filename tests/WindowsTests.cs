@@ -311,8 +311,9 @@ public class WindowsTests
         window.CloseSplash();
 
         RC.SDK.MobMediationSDK.VideoReady = true;
-        window = noLivesWindow();
         window.ShowMessage();
+        Assert.True(active(window.Get("btnWatchVideo")));
+        Assert.Equal(2f, pay.transform.localPosition.x);
         click(window.Get("btnWatchVideo"));
         Assert.Equal(0, CoreData.gameMode.Data.Attempts);
         PlayerLoop.Step();
@@ -321,7 +322,7 @@ public class WindowsTests
     }
 
     [Fact]
-    public void OpeningRateMeFillsTheFirstStepLeavesItClosedAndCountsTheClose()
+    public void RateMeAsksFirstThenSendsToTheStoreOrToFeedbackAndCountsEachClose()
     {
         newGame(0);
         var rateMe = add<RateMe>("RateMe");
@@ -329,13 +330,30 @@ public class WindowsTests
             rateMe.Set(btn, button(rateMe));
         rateMe.Set("messageTextCaption", add<tk2dTextMesh>("caption", rateMe)).Set("messageText", add<tk2dTextMesh>("message", rateMe));
         int closes = CoreData.MainData.CountOfClosingRateMeSplash;
+        RC.SDK.HelpshiftSDK.Requests.Clear();
 
         rateMe.OpenSplash();
-        Assert.False(rateMe.gameObject.activeSelf);
-        Assert.Equal(closes + 1, CoreData.MainData.CountOfClosingRateMeSplash);
+        Assert.True(rateMe.gameObject.activeSelf);
+        Assert.Equal(closes, CoreData.MainData.CountOfClosingRateMeSplash);
         Assert.Equal("Do you like the game?", mesh(rateMe.Get("messageTextCaption")));
         Assert.True(active(rateMe.Get("btn_Great")));
         Assert.False(active(rateMe.Get("btn_I_Do")));
+
+        click(rateMe.Get("btn_Great"));
+        Assert.False(active(rateMe.Get("btn_Great")));
+        click(rateMe.Get("btn_I_dont_mind"));
+        Assert.False(rateMe.gameObject.activeSelf);
+        Assert.Equal(closes + 1, CoreData.MainData.CountOfClosingRateMeSplash);
+        Assert.Equal(-1, CoreData.MainData.CountOfRacing);
+        Assert.Equal(URLPresets.GooglePlay_Rate_RoverCraft, Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
+
+        rateMe.OpenSplash();
+        Assert.True(active(rateMe.Get("btn_NeedImprovements")));
+        click(rateMe.Get("btn_NeedImprovements"));
+        click(rateMe.Get("btn_I_dont_mind"));
+        Assert.Equal(250, balance(Coins));
+        Assert.Equal(new[] { "ShowConversation" }, RC.SDK.HelpshiftSDK.Requests);
+        Assert.Equal(closes + 2, CoreData.MainData.CountOfClosingRateMeSplash);
     }
 
     [Fact]

@@ -56,9 +56,8 @@ namespace DOE
 
         public void DOEPlay()
         {
-            // Plain play only asks the controller when something is already playing; a refused run
-            // leaves the current tweens going.
-            if (controller.IsPlaying && !controller.TryRun())
+            // A refused run leaves the current tweens going.
+            if (!controller.TryRun())
             {
                 return;
             }

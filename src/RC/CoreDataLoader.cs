@@ -480,9 +480,9 @@ namespace RC
         {
             try
             {
-                // Both effects and music default to on when the "SoundMusic" key is missing, even
-                // if "SoundEffect" exists; a stored 0 turns the setting off.
-                CoreDataOptions.soundEffectActive = !PlayerPrefs.HasKey("SoundMusic") || Convert.ToBoolean(PlayerPrefs.GetInt("SoundEffect"));
+                // Effects default to on when the "SoundEffect" key is missing; a stored 0 turns the
+                // setting off.
+                CoreDataOptions.soundEffectActive = !PlayerPrefs.HasKey("SoundEffect") || Convert.ToBoolean(PlayerPrefs.GetInt("SoundEffect"));
             }
             catch (Exception ex)
             {

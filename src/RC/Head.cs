@@ -48,6 +48,11 @@ namespace RC
                 return;
             }
 
+            // A finished run stays finished.
+            if (CoreData.gameState == CoreData.GameState.finish) {
+                return;
+            }
+
             foreach (ContactPoint2D contactPoint in collision.contacts) {
                 int hitLayer = contactPoint.collider.gameObject.layer;
 

@@ -262,8 +262,8 @@ namespace RC.UI
 				}
 			}
 			this.pause = false;
-			// When the loop ran out of time the counter shows (int)(-0.01) + 1 = 1, not 0.
-			this.counterText.setText(((int)this.secondsToEnd + 1).ToString());
+			// The countdown ends at 0 with a full bar, as a screen without a checkpoint shows it.
+			this.counterText.setText("0");
 			this.circleBar.AngleLength = 360;
 		}
 

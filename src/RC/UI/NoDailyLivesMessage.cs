@@ -26,6 +26,8 @@ namespace RC.UI
 
         private RC.GameMode.IDataOfGameMode data;
 
+        private Vector3 payPosition;
+
         private static NoDailyLivesMessage instanceCache;
         private NoDailyLivesMessage()
         {
@@ -67,11 +69,11 @@ namespace RC.UI
             GlobalTimeCounter.NewDayHasCome += updateView;
 
             // With no rewarded video ready the video button is hidden and the pay button is moved
-            // to x = 0 so it sits alone in the centre. The move is not undone when the window
-            // closes.
+            // to x = 0 so it sits alone in the centre. Both are put back when the window closes.
             if (!RC.SDK.MobMediationSDK.IsRewardedVideoAvalible(MobMediationManager.ADZones.challengeLives))
             {
                 btnWatchVideo.gameObject.SetActive(false);
+                payPosition = btnPay.transform.localPosition;
                 btnPay.transform.localPosition = new Vector3(0f, btnPay.transform.localPosition.y, btnPay.transform.localPosition.z);
             }
 
@@ -85,6 +87,12 @@ namespace RC.UI
             btnPay.OnButtonClick -= clickPayAction;
             btnWatchVideo.OnButtonClick -= clickWatchVideoAction;
             GlobalTimeCounter.NewDayHasCome -= updateView;
+
+            if (!btnWatchVideo.gameObject.activeSelf)
+            {
+                btnWatchVideo.gameObject.SetActive(true);
+                btnPay.transform.localPosition = payPosition;
+            }
         }
 
         private void clickWatchVideoAction(object sender)

@@ -56,9 +56,6 @@ namespace RC.UI
             btn_NeedImprovements.OnButtonClick += clickBtn_NeedImprovementsAction;
 
             SetLikeTheGameContent();
-            // CloseSplash is called as soon as the window is enabled, which also bumps
-            // CountOfClosingRateMeSplash on every enable.
-            CloseSplash();
         }
 
         protected override void OnDisable()
@@ -78,8 +75,8 @@ namespace RC.UI
         }
 
         /// <summary>
-        /// Every close, including the one in OnEnable and the ones from dontRateAction and
-        /// OpenHelpShift, adds one to CountOfClosingRateMeSplash.
+        /// Every close, including the ones from dontRateAction, rateAppAction and OpenHelpShift, adds
+        /// one to CountOfClosingRateMeSplash.
         /// </summary>
         public override void CloseSplash()
         {
