@@ -54,25 +54,25 @@ namespace RC
 			// Entries are written as "field=value" and each number names the field, so the array
 			// order need not follow the numbers; readers should match by number, not position.
 			string[] saveLineData = {
-				1+"="+CoreData.CurrentLevel.levelID,
-				3+"="+CoreData.CurrentLevel.recordMileage,
-				4+"="+CoreData.CurrentLevel.recordFlightTime,
-				6+"="+CoreData.CurrentLevel.userLevel,
-				2+"="+CoreData.CurrentLevel.purchased,
-				5+"="+CoreData.CurrentLevel.maxLevelLenght,
-				7+"="+CoreData.CurrentLevel.countOfTry,
-				8+"="+CoreData.CurrentLevel.missionWasComplete,
-				10+"="+CoreData.CurrentLevel.totalRaceStarts,
-				11+"="+CoreData.CurrentLevel.totalDeathsByGazoline,
-				12+"="+CoreData.CurrentLevel.totalDeathsByPilotDown,
-				13+"="+CoreData.CurrentLevel.totalPartsWereBrake,
-				14+"="+CoreData.CurrentLevel.totalFinishLevelCount,
-				15+"="+CoreData.CurrentLevel.totalCoinsCollected,
-				16+"="+CoreData.CurrentLevel.totalJerrycansCollected,
-				17+"="+CoreData.CurrentLevel.totalFlyTime,
-				18+"="+CoreData.CurrentLevel.totalDistanceTravelled,
-				19+"="+CoreData.CurrentLevel.totalDeliveredSkullFrame,
-				20+"="+CoreData.CurrentLevel.unlockedByUserLevel
+				(int)LevelData.DataType.LevelId+"="+CoreData.CurrentLevel.levelID,
+				(int)LevelData.DataType.RecordMileage+"="+CoreData.CurrentLevel.recordMileage,
+				(int)LevelData.DataType.RecordFlightTime+"="+CoreData.CurrentLevel.recordFlightTime,
+				(int)LevelData.DataType.UserLevel+"="+CoreData.CurrentLevel.userLevel,
+				(int)LevelData.DataType.Purchased+"="+CoreData.CurrentLevel.purchased,
+				(int)LevelData.DataType.MaxLenght+"="+CoreData.CurrentLevel.maxLevelLenght,
+				(int)LevelData.DataType.CountOfTry+"="+CoreData.CurrentLevel.countOfTry,
+				(int)LevelData.DataType.WasComplete+"="+CoreData.CurrentLevel.missionWasComplete,
+				(int)LevelData.DataType.TotalRaceStarts+"="+CoreData.CurrentLevel.totalRaceStarts,
+				(int)LevelData.DataType.TotalDeathsByGazoline+"="+CoreData.CurrentLevel.totalDeathsByGazoline,
+				(int)LevelData.DataType.TotalDeathsByPilotDown+"="+CoreData.CurrentLevel.totalDeathsByPilotDown,
+				(int)LevelData.DataType.TotalPartsWereBrake+"="+CoreData.CurrentLevel.totalPartsWereBrake,
+				(int)LevelData.DataType.TotalFinishLevelCount+"="+CoreData.CurrentLevel.totalFinishLevelCount,
+				(int)LevelData.DataType.TotalCoinsCollected+"="+CoreData.CurrentLevel.totalCoinsCollected,
+				(int)LevelData.DataType.TotalJerrycansCollected+"="+CoreData.CurrentLevel.totalJerrycansCollected,
+				(int)LevelData.DataType.TotalFlyTime+"="+CoreData.CurrentLevel.totalFlyTime,
+				(int)LevelData.DataType.TotalDistanceTravelled+"="+CoreData.CurrentLevel.totalDistanceTravelled,
+				(int)LevelData.DataType.TotalDeliveredSkullFrame+"="+CoreData.CurrentLevel.totalDeliveredSkullFrame,
+				(int)LevelData.DataType.UnlockedByUserLevel+"="+CoreData.CurrentLevel.unlockedByUserLevel
 			};
 
 
@@ -116,25 +116,25 @@ namespace RC
 				allLevelIds.Add(levelID);
 
 			string[] saveLineData = {
-				1+"="+CoreData.AllLevel[levelID].LevelId,
-				3+"="+CoreData.AllLevel[levelID].RecordMileage,
-				4+"="+CoreData.AllLevel[levelID].RecordFlightTime,
-				6+"="+CoreData.AllLevel[levelID].UserLevel,
-				2+"="+CoreData.AllLevel[levelID].Purchased,
-				5+"="+CoreData.AllLevel[levelID].MaxLenght,
-				7+"="+CoreData.AllLevel[levelID].CountOfTry,
-				8+"="+CoreData.AllLevel[levelID].WasComplete,
-				10+"="+CoreData.AllLevel[levelID].TotalRaceStarts,
-				11+"="+CoreData.AllLevel[levelID].TotalDeathsByGazoline,
-				12+"="+CoreData.AllLevel[levelID].TotalDeathsByPilotDown,
-				13+"="+CoreData.AllLevel[levelID].TotalPartsWereBrake,
-				14+"="+CoreData.AllLevel[levelID].TotalFinishLevelCount,
-				15+"="+CoreData.AllLevel[levelID].TotalCoinsCollected,
-				16+"="+CoreData.AllLevel[levelID].TotalJerrycansCollected,
-				17+"="+CoreData.AllLevel[levelID].TotalFlyTime,
-				18+"="+CoreData.AllLevel[levelID].TotalDistanceTravelled,
-				19+"="+CoreData.AllLevel[levelID].TotalDeliveredSkullFrame,
-				20+"="+CoreData.AllLevel[levelID].UnlockedByUserLevel
+				(int)LevelData.DataType.LevelId+"="+CoreData.AllLevel[levelID].LevelId,
+				(int)LevelData.DataType.RecordMileage+"="+CoreData.AllLevel[levelID].RecordMileage,
+				(int)LevelData.DataType.RecordFlightTime+"="+CoreData.AllLevel[levelID].RecordFlightTime,
+				(int)LevelData.DataType.UserLevel+"="+CoreData.AllLevel[levelID].UserLevel,
+				(int)LevelData.DataType.Purchased+"="+CoreData.AllLevel[levelID].Purchased,
+				(int)LevelData.DataType.MaxLenght+"="+CoreData.AllLevel[levelID].MaxLenght,
+				(int)LevelData.DataType.CountOfTry+"="+CoreData.AllLevel[levelID].CountOfTry,
+				(int)LevelData.DataType.WasComplete+"="+CoreData.AllLevel[levelID].WasComplete,
+				(int)LevelData.DataType.TotalRaceStarts+"="+CoreData.AllLevel[levelID].TotalRaceStarts,
+				(int)LevelData.DataType.TotalDeathsByGazoline+"="+CoreData.AllLevel[levelID].TotalDeathsByGazoline,
+				(int)LevelData.DataType.TotalDeathsByPilotDown+"="+CoreData.AllLevel[levelID].TotalDeathsByPilotDown,
+				(int)LevelData.DataType.TotalPartsWereBrake+"="+CoreData.AllLevel[levelID].TotalPartsWereBrake,
+				(int)LevelData.DataType.TotalFinishLevelCount+"="+CoreData.AllLevel[levelID].TotalFinishLevelCount,
+				(int)LevelData.DataType.TotalCoinsCollected+"="+CoreData.AllLevel[levelID].TotalCoinsCollected,
+				(int)LevelData.DataType.TotalJerrycansCollected+"="+CoreData.AllLevel[levelID].TotalJerrycansCollected,
+				(int)LevelData.DataType.TotalFlyTime+"="+CoreData.AllLevel[levelID].TotalFlyTime,
+				(int)LevelData.DataType.TotalDistanceTravelled+"="+CoreData.AllLevel[levelID].TotalDistanceTravelled,
+				(int)LevelData.DataType.TotalDeliveredSkullFrame+"="+CoreData.AllLevel[levelID].TotalDeliveredSkullFrame,
+				(int)LevelData.DataType.UnlockedByUserLevel+"="+CoreData.AllLevel[levelID].UnlockedByUserLevel
 			};
 
 			PlayerPrefsX.SetIntArray("AllLevels", allLevelIds.ToArray());
@@ -435,7 +435,7 @@ namespace RC
 			// The state is stored as its int value, so renumbering the enum changes how saved
 			// trophies read back.
 			string[] saveLineData = {
-				1 + "=" + (int)trData.State
+				(int)TrophyData.TrophyDataType.State + "=" + (int)trData.State
 			};
 			PlayerPrefsX.SetStringArray("Trophy_" + trData.ID.ToString(), saveLineData);
 			CoreDataProtection.WriteCheckData("Trophy_" + trData.ID.ToString(), saveLineData[0].ToString());
@@ -447,7 +447,7 @@ namespace RC
 		public static void SetTrophyTaskData(BaseTrophyTask trTskData)
 		{
 			string[] saveLineData = {
-				1 + "=" + (int)trTskData.State
+				(int)BaseTrophyTask.TrophyTaskDataType.State + "=" + (int)trTskData.State
 			};
 			PlayerPrefsX.SetStringArray("TrophyTask_" + ((int)trTskData.ID).ToString(), saveLineData);
 			CoreDataProtection.WriteCheckData("TrophyTask_" + ((int)trTskData.ID).ToString(), saveLineData[0].ToString());
