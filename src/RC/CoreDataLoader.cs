@@ -81,14 +81,14 @@ namespace RC
 
         public static void LoadAllData()
         {
-            var gV = PlayerPrefs.GetString("GVer",string.Empty);
+            var savedVersion = PlayerPrefs.GetString("GVer",string.Empty);
             // Every version other than "1.40", including a first install with no "GVer", resets
             // the race counter before the counters are loaded below.
-            if (("1.40") != gV)
+            if (("1.40") != savedVersion)
             {
                 CoreData.MainData.CountOfRacing = 0;
             }
-            switch (gV)
+            switch (savedVersion)
             {
                 // The empty string is the default when "GVer" was never written, so installs older
                 // than versioning are treated like 1.1 to 1.3.
@@ -225,9 +225,9 @@ namespace RC
                         // only, concatenated as stored, so changing which fields are saved means
                         // changing this string and the saver together. Arrays of 8 or fewer
                         // entries skip the check entirely.
-                        string str = levelData[0].ToString() + levelData[1].ToString() + 
+                        string levelCheckValue = levelData[0].ToString() + levelData[1].ToString() + 
                                      levelData[2].ToString() + levelData[4].ToString() + levelData[7].ToString();
-                        if (!CoreDataProtection.CheckData("Level_" + lvlId, str))
+                        if (!CoreDataProtection.CheckData("Level_" + lvlId, levelCheckValue))
                         {
                             levelData = new string[0];
                             PlayerPrefs.DeleteKey("Level_" + lvlId);
@@ -248,97 +248,97 @@ namespace RC
                     }
                     foreach (string data in levelData)
                     {
-                        string[] data2 = data.Split('=');
-                        if (data2.Length > 0 && data2.Length < 2)
+                        string[] entryParts = data.Split('=');
+                        if (entryParts.Length > 0 && entryParts.Length < 2)
                         {
                             switch (i)
                             {
                                 case 0:
-                                    level.LevelId = Convert.ToInt32(data2[0]);
+                                    level.LevelId = Convert.ToInt32(entryParts[0]);
                                     break;
                                 case 1:
-                                    level.RecordMileage = TextFormatter.ConvertStringToFloat(data2[0]);
+                                    level.RecordMileage = TextFormatter.ConvertStringToFloat(entryParts[0]);
                                     break;
                                 case 2:
-                                    level.RecordFlightTime = TextFormatter.ConvertStringToFloat(data2[0]);
+                                    level.RecordFlightTime = TextFormatter.ConvertStringToFloat(entryParts[0]);
                                     break;
                                 case 3:
-                                    level.UserLevel = Convert.ToInt32(data2[0]);
+                                    level.UserLevel = Convert.ToInt32(entryParts[0]);
                                     break;
                                 case 4:
-                                    level.Purchased = Convert.ToBoolean(data2[0]);
+                                    level.Purchased = Convert.ToBoolean(entryParts[0]);
                                     break;
                                 case 5:
-                                    level.MaxLenght = TextFormatter.ConvertStringToFloat(data2[0]);
+                                    level.MaxLenght = TextFormatter.ConvertStringToFloat(entryParts[0]);
                                     break;
                                 case 6:
-                                    level.CountOfTry = Convert.ToInt32(data2[0]);
+                                    level.CountOfTry = Convert.ToInt32(entryParts[0]);
                                     break;
                                 case 7:
-                                    level.WasComplete = Convert.ToBoolean(data2[0]);
+                                    level.WasComplete = Convert.ToBoolean(entryParts[0]);
                                     break;
                             }
                         }
                         else
                         {
-                            switch ((LevelData.DataType) Convert.ToInt32(data2[0]))
+                            switch ((LevelData.DataType) Convert.ToInt32(entryParts[0]))
                             {
                                 case LevelData.DataType.LevelId:
-                                    level.LevelId = Convert.ToInt32(data2[1]);
+                                    level.LevelId = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.RecordMileage:
-                                    level.RecordMileage = TextFormatter.ConvertStringToFloat(data2[1]);
+                                    level.RecordMileage = TextFormatter.ConvertStringToFloat(entryParts[1]);
                                     break;
                                 case LevelData.DataType.RecordFlightTime:
-                                    level.RecordFlightTime = TextFormatter.ConvertStringToFloat(data2[1]);
+                                    level.RecordFlightTime = TextFormatter.ConvertStringToFloat(entryParts[1]);
                                     break;
                                 case LevelData.DataType.UserLevel:
-                                    level.UserLevel = Convert.ToInt32(data2[1]);
+                                    level.UserLevel = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.Purchased:
-                                    level.Purchased = Convert.ToBoolean(data2[1]);
+                                    level.Purchased = Convert.ToBoolean(entryParts[1]);
                                     break;
                                 case LevelData.DataType.MaxLenght:
-                                    level.MaxLenght = TextFormatter.ConvertStringToFloat(data2[1]);
+                                    level.MaxLenght = TextFormatter.ConvertStringToFloat(entryParts[1]);
                                     break;
                                 case LevelData.DataType.CountOfTry:
-                                    level.CountOfTry = Convert.ToInt32(data2[1]);
+                                    level.CountOfTry = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.WasComplete:
-                                    level.WasComplete = Convert.ToBoolean(data2[1]);
+                                    level.WasComplete = Convert.ToBoolean(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalRaceStarts:
-                                    level.TotalRaceStarts = Convert.ToInt32(data2[1]);
+                                    level.TotalRaceStarts = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalDeathsByGazoline:
-                                    level.TotalDeathsByGazoline = Convert.ToInt32(data2[1]);
+                                    level.TotalDeathsByGazoline = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalDeathsByPilotDown:
-                                    level.TotalDeathsByPilotDown = Convert.ToInt32(data2[1]);
+                                    level.TotalDeathsByPilotDown = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalPartsWereBrake:
-                                    level.TotalPartsWereBrake = Convert.ToInt32(data2[1]);
+                                    level.TotalPartsWereBrake = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalFinishLevelCount:
-                                    level.TotalFinishLevelCount = Convert.ToInt32(data2[1]);
+                                    level.TotalFinishLevelCount = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalCoinsCollected:
-                                    level.TotalCoinsCollected = Convert.ToInt32(data2[1]);
+                                    level.TotalCoinsCollected = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalJerrycansCollected:
-                                    level.TotalJerrycansCollected = Convert.ToInt32(data2[1]);
+                                    level.TotalJerrycansCollected = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalFlyTime:
-                                    level.TotalFlyTime = Convert.ToSingle(data2[1]);
+                                    level.TotalFlyTime = Convert.ToSingle(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalDistanceTravelled:
-                                    level.TotalDistanceTravelled = Convert.ToSingle(data2[1]);
+                                    level.TotalDistanceTravelled = Convert.ToSingle(entryParts[1]);
                                     break;
                                 case LevelData.DataType.TotalDeliveredSkullFrame:
-                                    level.TotalDeliveredSkullFrame = Convert.ToInt32(data2[1]);
+                                    level.TotalDeliveredSkullFrame = Convert.ToInt32(entryParts[1]);
                                     break;
                                 case LevelData.DataType.UnlockedByUserLevel:
-                                    level.UnlockedByUserLevel = Convert.ToBoolean(data2[1]);
+                                    level.UnlockedByUserLevel = Convert.ToBoolean(entryParts[1]);
                                     break;
                             }
                         }
@@ -532,12 +532,12 @@ namespace RC
                     // The protection value is the ids concatenated with no separator, so for
                     // example {12, 3} and {1, 23} both give "123".
                     CoreDataShop.ListPurchasedEquipmentId = PlayerPrefsX.GetIntArray("PurchasedEquipment").ToList();
-                    string str = string.Empty;
+                    string strCheckValue = string.Empty;
                     foreach (int id in CoreDataShop.ListPurchasedEquipmentId)
                     {
-                        str += id.ToString();
+                        strCheckValue += id.ToString();
                     }
-                    if (!CoreDataProtection.CheckData("PurchasedEquipment", str))
+                    if (!CoreDataProtection.CheckData("PurchasedEquipment", strCheckValue))
                     {
                         CoreDataShop.ListPurchasedEquipmentId = new List<int>();
                         PlayerPrefs.DeleteKey("PurchasedEquipment");
@@ -1091,25 +1091,25 @@ namespace RC
 
                 if (arrStringTrophy.Length > 0)
                 {
-                    string str = arrStringTrophy[0];
+                    string firstEntry = arrStringTrophy[0];
 
                     // Only the first "type=value" entry is checked; if it fails the whole trophy
                     // record is dropped and its state is left as is.
-                    if (!CoreDataProtection.CheckData(key, str.ToString()))
+                    if (!CoreDataProtection.CheckData(key, firstEntry.ToString()))
                     {
                         arrStringTrophy = new string[0];
                         PlayerPrefs.DeleteKey(key);
                     }
                 }
-                foreach (string trophies in arrStringTrophy)
+                foreach (string entry in arrStringTrophy)
                 {
-                    string[] tempArray = trophies.Split('=');
+                    string[] entryParts = entry.Split('=');
                     TrophyData.TrophyDataType dataTrophyType =
-                        (TrophyData.TrophyDataType) Convert.ToInt32(tempArray[0]);
+                        (TrophyData.TrophyDataType) Convert.ToInt32(entryParts[0]);
                     switch (dataTrophyType)
                     {
                         case TrophyData.TrophyDataType.State:
-                            trPoolData.SetState((TrophyData.TrophyState) Convert.ToInt32(tempArray[1]));
+                            trPoolData.SetState((TrophyData.TrophyState) Convert.ToInt32(entryParts[1]));
                             break;
                     }
                 }
@@ -1143,25 +1143,25 @@ namespace RC
 
                 if (arrTrophyTaskData.Length > 0)
                 {
-                    string str = arrTrophyTaskData[0];
+                    string firstEntry = arrTrophyTaskData[0];
 
                     // Same check as for trophies: only the first entry is protected.
-                    if (!CoreDataProtection.CheckData(key, str.ToString()))
+                    if (!CoreDataProtection.CheckData(key, firstEntry.ToString()))
                     {
                         arrTrophyTaskData = new string[0];
                         PlayerPrefs.DeleteKey(key);
                     }
                 }
-                foreach (string trophies in arrTrophyTaskData)
+                foreach (string entry in arrTrophyTaskData)
                 {
-                    string[] tempArray = trophies.Split('=');
+                    string[] entryParts = entry.Split('=');
                     BaseTrophyTask.TrophyTaskDataType dataTrophyTaskType =
-                        (BaseTrophyTask.TrophyTaskDataType) Convert.ToInt32(tempArray[0]);
+                        (BaseTrophyTask.TrophyTaskDataType) Convert.ToInt32(entryParts[0]);
                     switch (dataTrophyTaskType)
                     {
                         case BaseTrophyTask.TrophyTaskDataType.State:
                             trPoolData.State =
-                                (BaseTrophyTask.TrophyTaskState) Convert.ToInt32(tempArray[1]);
+                                (BaseTrophyTask.TrophyTaskState) Convert.ToInt32(entryParts[1]);
                             break;
                     }
                 }
