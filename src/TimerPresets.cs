@@ -10,10 +10,10 @@ public class TimerPresets
 			// Adding a day and an hour, then cutting to midnight, gives a coming midnight. At
 			// 10:00 this is 14 hours away; at 23:30 it is the midnight after next, 24.5 hours
 			// away.
-			DateTime dateTime = DateTime.Now.AddDays(1.0).AddHours(1.0);
-			DateTime dateTime2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 0, 0, 0);
+			DateTime dayAndHourLater = DateTime.Now.AddDays(1.0).AddHours(1.0);
+			DateTime targetMidnight = new DateTime(dayAndHourLater.Year, dayAndHourLater.Month, dayAndHourLater.Day, 0, 0, 0);
 			// Abs keeps the result non-negative.
-			return Math.Abs((float)((dateTime2 - DateTime.Now).TotalSeconds));
+			return Math.Abs((float)((targetMidnight - DateTime.Now).TotalSeconds));
 		}
 	}
 
@@ -23,30 +23,30 @@ public class TimerPresets
 	/// </summary>
 	public static DateTime TimeToGiveSpin(DateTime prevTime)
 	{
-		DateTime dateTime = DateTime.Now.Date;
+		DateTime today = DateTime.Now.Date;
 		TimerPresets.SpinsTimes.Sort(delegate(DateTime firstTime, DateTime secondTime)
 		{
 			return firstTime.CompareTo(secondTime);
 		});
 		// If prevTime falls before today, this returns today's first slot, even one already
 		// passed.
-		if (dateTime > prevTime)
+		if (today > prevTime)
 		{
-			DateTime dateTime2 = TimerPresets.SpinsTimes[0];
-			return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime2.Hour, dateTime2.Minute, dateTime2.Second);
+			DateTime todayFirstSlot = TimerPresets.SpinsTimes[0];
+			return new DateTime(today.Year, today.Month, today.Day, todayFirstSlot.Hour, todayFirstSlot.Minute, todayFirstSlot.Second);
 		}
-		foreach (DateTime dateTime3 in TimerPresets.SpinsTimes)
+		foreach (DateTime spinTime in TimerPresets.SpinsTimes)
 		{
 			// The comparison is strict, so a prevTime exactly on a slot moves on to the next slot.
-			if (prevTime.TimeOfDay < dateTime3.TimeOfDay)
+			if (prevTime.TimeOfDay < spinTime.TimeOfDay)
 			{
-				return new DateTime(prevTime.Year, prevTime.Month, prevTime.Day, dateTime3.Hour, dateTime3.Minute, dateTime3.Second);
+				return new DateTime(prevTime.Year, prevTime.Month, prevTime.Day, spinTime.Hour, spinTime.Minute, spinTime.Second);
 			}
 		}
 		// No slot is left that day, so this returns the first slot of the following day.
 		prevTime = prevTime.AddDays(1.0);
-		DateTime dateTime4 = TimerPresets.SpinsTimes[0];
-		return new DateTime(prevTime.Year, prevTime.Month, prevTime.Day, dateTime4.Hour, dateTime4.Minute, dateTime4.Second);
+		DateTime nextDayFirstSlot = TimerPresets.SpinsTimes[0];
+		return new DateTime(prevTime.Year, prevTime.Month, prevTime.Day, nextDayFirstSlot.Hour, nextDayFirstSlot.Minute, nextDayFirstSlot.Second);
 	}
 
 	/// <summary>
