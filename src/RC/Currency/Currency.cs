@@ -22,8 +22,8 @@ namespace RC.Currency
 			{
 				// A hash mismatch resets the balance to zero. SetBalance also saves that zero to
 				// prefs.
-				int num = CoreDataProtection.CalculateHash(this.CurrencyType.ToString(), this.balance.ToString());
-				if (this.balanceHash != num)
+				int hash = CoreDataProtection.CalculateHash(this.CurrencyType.ToString(), this.balance.ToString());
+				if (this.balanceHash != hash)
 				{
 					this.SetBalance(0);
 				}
@@ -122,21 +122,21 @@ namespace RC.Currency
 
 		public void LoadFromPrefs()
 		{
-			string text = "Currency_" + this.CurrencyType;
+			string key = "Currency_" + this.CurrencyType;
 			// A missing key yields DefaultMoney. A value failing the check becomes zero and its
 			// key is removed.
-			int num = PlayerPrefs.GetInt(text, this.DefaultMoney);
-			if (!CoreDataProtection.CheckData(text, num.ToString()))
+			int savedBalance = PlayerPrefs.GetInt(key, this.DefaultMoney);
+			if (!CoreDataProtection.CheckData(key, savedBalance.ToString()))
 			{
-				num = 0;
-				PlayerPrefs.DeleteKey(text);
+				savedBalance = 0;
+				PlayerPrefs.DeleteKey(key);
 			}
 			if (SplashDevMenu.isLogDebugInfo)
 			{
-				Debug.Log("Currency.LoadFromPrefs : Load currency " + this.CurrencyType + " balance " + num);
+				Debug.Log("Currency.LoadFromPrefs : Load currency " + this.CurrencyType + " balance " + savedBalance);
 			}
 			// Routing the load through SetBalance recomputes the hash and saves again.
-			this.SetBalance(num);
+			this.SetBalance(savedBalance);
 		}
 
 		public void SaveToPrefs()
@@ -151,11 +151,11 @@ namespace RC.Currency
 					this.balance
 				}));
 			}
-			string text = "Currency_" + this.CurrencyType;
-			PlayerPrefs.SetInt(text, this.balance);
+			string key = "Currency_" + this.CurrencyType;
+			PlayerPrefs.SetInt(key, this.balance);
 			// The check data must be written alongside the value, or the next LoadFromPrefs treats
 			// the value as tampered and zeroes it.
-			CoreDataProtection.WriteCheckData(text, this.balance.ToString());
+			CoreDataProtection.WriteCheckData(key, this.balance.ToString());
 			if (SplashDevMenu.isLogDebugInfo)
 			{
 				Debug.Log("Currency.SaveToPrefs : Save currency complete");
