@@ -35,10 +35,9 @@ namespace RC.Currency
 		/// </summary>
 		public CurrencyItem NeedCrystalsForConversion(CurrencyItem resultOfConversion = null)
 		{
-			CurrencyType currencyType = this.CurrencyType;
-			if (currencyType != CurrencyType.COINS)
+			if (this.CurrencyType != CurrencyType.COINS)
 			{
-				if (currencyType == CurrencyType.CRYSTALS)
+				if (this.CurrencyType == CurrencyType.CRYSTALS)
 				{
 					if (resultOfConversion != null)
 					{
@@ -58,13 +57,13 @@ namespace RC.Currency
 			else
 			{
 				// Float division can lose precision on very large coin amounts.
-				int num = (int)Mathf.Ceil((float)this.Money / (float)CurrencyItem.COINS_PER_CRYSTAL);
+				int crystals = (int)Mathf.Ceil((float)this.Money / CurrencyItem.COINS_PER_CRYSTAL);
 				if (resultOfConversion != null)
 				{
-					resultOfConversion.Money = num * CurrencyItem.COINS_PER_CRYSTAL;
+					resultOfConversion.Money = crystals * CurrencyItem.COINS_PER_CRYSTAL;
 					resultOfConversion.CurrencyType = CurrencyType.COINS;
 				}
-				return new CurrencyItem(num, CurrencyType.CRYSTALS);
+				return new CurrencyItem(crystals, CurrencyType.CRYSTALS);
 			}
 		}
 
