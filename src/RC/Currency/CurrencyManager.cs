@@ -18,10 +18,7 @@ namespace RC.Currency
 			case CurrencyType.COINS:
 				return new Currency(CurrencyType.COINS, CoreDataLoader.coinsStartingBalance);
 			case CurrencyType.CRYSTALS:
-			{
-				Currency currency = new Currency(CurrencyType.CRYSTALS, 0);
-				return currency;
-			}
+				return new Currency(CurrencyType.CRYSTALS, 0);
 			default:
 				return new Currency(currencyType, 0);
 			}
@@ -143,7 +140,7 @@ namespace RC.Currency
 		public static CurrencyItem ConvertMoney(CurrencyItem source, float convertionRate, CurrencyType targetCurrency)
 		{
 			// The cast truncates toward zero. For example, 3 at rate 0.3 gives 0.
-			return new CurrencyItem((int)((float)source.Money * convertionRate), targetCurrency);
+			return new CurrencyItem((int)(source.Money * convertionRate), targetCurrency);
 		}
 
 		public static void ConvertMoney(int amount, float convertionRate, CurrencyType fromCurrency, CurrencyType targetCurrency)
@@ -151,7 +148,7 @@ namespace RC.Currency
 			// The amount is clamped to the source balance. The target is credited before the
 			// source is debited, and both are logged as convert_currency.
 			amount = Math.Min(amount, CurrencyManager.GetCurrency(fromCurrency).Balance);
-			CurrencyManager.AddMoney((int)((float)amount * convertionRate), targetCurrency, CurrencyManager.REASON_OF_CHANGE.convert_currency);
+			CurrencyManager.AddMoney((int)(amount * convertionRate), targetCurrency, CurrencyManager.REASON_OF_CHANGE.convert_currency);
 			CurrencyManager.Buy(amount, fromCurrency, CurrencyManager.REASON_OF_CHANGE.convert_currency);
 		}
 
