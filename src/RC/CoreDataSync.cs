@@ -522,19 +522,17 @@ public class CoreDataSync
         {
             if (localVersions.Length > i && syncVersions.Length > i)
             {
-                // The names are crossed: localV holds the packet's part and syncV holds this
-                // build's part, so "syncV > localV" means this build is ahead.
-                int localV = 0;
-                if (!Int32.TryParse(syncVersions[i], out localV))
+                int syncV = 0;
+                if (!Int32.TryParse(syncVersions[i], out syncV))
                     return Version.Old;
 
-                int syncV = 0;
-                if (!Int32.TryParse(localVersions[i], out syncV))
+                int localV = 0;
+                if (!Int32.TryParse(localVersions[i], out localV))
                     return Version.New;
 
-                if (syncV > localV)
+                if (localV > syncV)
                     return Version.Old;
-                else if (syncV < localV)
+                else if (localV < syncV)
                     return Version.New;
             }
             else if (syncVersions.Length > i && localVersions.Length == i)
