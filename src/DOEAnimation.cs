@@ -206,18 +206,18 @@ public class DOEAnimation : DOTweenAnimation, IDOEExecutable {
         DOEPlay();
     }
 
-    public void DOEStarLoop(int i) {
+    public void DOEStarLoop(int countOfLoop) {
         if(tween != null) {
             // The rewind delegate captures the tween field, so it restarts whatever tween is
             // current when it runs, not the one present now.
-            if(controller.TryRunLoop(duration, i, () => tween.Restart(true))){
+            if(controller.TryRunLoop(duration, countOfLoop, () => tween.Restart(true))){
                 tween.Play();
             }
         }
     }
 
-    public void DOESetLoop(int i) {
-       controller.CountOfLoop = i;
+    public void DOESetLoop(int countOfLoop) {
+       controller.CountOfLoop = countOfLoop;
     }
     public void DOEFinishLoop() {
         controller.FinishLoop();
@@ -267,9 +267,9 @@ public class DOEAnimation : DOTweenAnimation, IDOEExecutable {
     public void DOESleepAndPlayById(string param) {
         // Expects "id;seconds", for example "door;1.5" for a 1.5 second delay; seconds parse with
         // the invariant culture, so a comma as decimal separator fails.
-        string[] ps = param.Split(';');
-        string id = ps[0];
-        float seconds = float.Parse(ps[1], CultureInfo.InvariantCulture);
+        string[] parts = param.Split(';');
+        string id = parts[0];
+        float seconds = float.Parse(parts[1], CultureInfo.InvariantCulture);
         coroutine = StartCoroutine(sleepAndPlayByIdCoroutine(seconds, id));
     }
     public void DOESleepAndPlayById(string id, float seconds) {
