@@ -20,7 +20,7 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
 
     private Coroutine coroutine;
 
-    private float startCoroutine;
+    private float startTimeOfCoroutine;
 
     private float waitOfCoroutine;
 
@@ -83,7 +83,7 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
         if(coroutine == null) {
             return;
         }
-        float left = waitOfCoroutine - (Time.time - startCoroutine);
+        float left = waitOfCoroutine - (Time.time - startTimeOfCoroutine);
         ForceStop();
         coroutine = executable.StartCoroutine(onComplateCoroutine(Duration() - left));
     }
@@ -118,7 +118,7 @@ public partial class DOEControllerOfAnimationProcess<T> where T : MonoBehaviour,
     }
 
     IEnumerator onComplateCoroutine(float seconds) {
-        startCoroutine = Time.time;
+        startTimeOfCoroutine = Time.time;
         waitOfCoroutine = seconds;
         yield return new WaitForSeconds(seconds);
         FinishPlayDOE();
