@@ -30,9 +30,9 @@ namespace DOE
             p.Float("Alpha", ref alpha);
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
-            return obj.GetComponent<tk2dBaseSprite>().DOFade(alpha, Duration);
+            return target.GetComponent<tk2dBaseSprite>().DOFade(alpha, Duration);
         }
     }
 }

@@ -167,7 +167,7 @@ namespace DOE
             /// Adds one tween per creator for the given object and returns the longest creator
             /// duration.
             /// </summary>
-            public float Init(List<Tween> tweens, MonoBehaviour obj)
+            public float Init(List<Tween> tweens, MonoBehaviour particle)
             {
                 float duration = 0;
 
@@ -179,7 +179,7 @@ namespace DOE
                 foreach (DOETweenCreator creator in creators)
                 {
                     duration = Mathf.Max(duration, creator.Duration);
-                    tweens.Add(creator.CreateTween(obj).SetAutoKill(false));
+                    tweens.Add(creator.CreateTween(particle).SetAutoKill(false));
                 }
 
                 return duration;

@@ -30,9 +30,9 @@ namespace DOE
             p.RangFloat("Alpha", ref from, ref to);
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
-            return obj.GetComponent<tk2dBaseSprite>().DOFade(UnityEngine.Random.Range(from, to), Duration);
+            return target.GetComponent<tk2dBaseSprite>().DOFade(UnityEngine.Random.Range(from, to), Duration);
         }
     }
 }

@@ -20,9 +20,9 @@ namespace DOE
             }
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
-            return obj.transform.DOLocalRotate(RC2Utill.GetRandomVector3(from, to), Duration);
+            return target.transform.DOLocalRotate(RC2Utill.GetRandomVector3(from, to), Duration);
         }
     }
 }

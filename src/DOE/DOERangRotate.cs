@@ -20,9 +20,9 @@ namespace DOE
             }
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
-            return obj.transform.DORotate(RC2Utill.GetRandomVector3(from, to), Duration);
+            return target.transform.DORotate(RC2Utill.GetRandomVector3(from, to), Duration);
         }
     }
 }

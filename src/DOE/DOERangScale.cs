@@ -20,9 +20,9 @@ namespace DOE
             }
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
-            return obj.transform.DOScale(RC2Utill.GetRandomVector3(from, to), Duration);
+            return target.transform.DOScale(RC2Utill.GetRandomVector3(from, to), Duration);
         }
     }
 }

@@ -29,9 +29,9 @@ namespace DOE
             p.Vector3("Scale", ref scale);
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
-            return obj.transform.DOScale(scale, Duration);
+            return target.transform.DOScale(scale, Duration);
         }
     }
 }

@@ -295,11 +295,11 @@ namespace DOE
             get;
         }
 
-        protected abstract Tween createTween(MonoBehaviour obj);
+        protected abstract Tween createTween(MonoBehaviour target);
 
-        public Tween CreateTween(MonoBehaviour obj)
+        public Tween CreateTween(MonoBehaviour target)
         {
-            Tween tween = createTween(obj);
+            Tween tween = createTween(target);
 
             // A custom ease uses the stored curve; any other value is a built-in DOTween ease.
             if (Ease == Ease.INTERNAL_Custom)
@@ -343,11 +343,11 @@ namespace DOE
             }
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
             // The end position is random between from and to, chosen each time a tween is made, so
             // every particle gets its own target.
-            return obj.transform.DOMove(RC2Utill.GetRandomVector3(from, to), Duration);
+            return target.transform.DOMove(RC2Utill.GetRandomVector3(from, to), Duration);
         }
     }
 
@@ -363,9 +363,9 @@ namespace DOE
             }
         }
 
-        protected override Tween createTween(MonoBehaviour obj)
+        protected override Tween createTween(MonoBehaviour target)
         {
-            return obj.transform.DOLocalMove(RC2Utill.GetRandomVector3(from, to), Duration);
+            return target.transform.DOLocalMove(RC2Utill.GetRandomVector3(from, to), Duration);
         }
     }
 }
