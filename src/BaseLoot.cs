@@ -405,7 +405,7 @@ public abstract class BaseLoot : MonoBehaviour
 		coinsCoutMesh.text = "+" + TextFormatter.FormatNumber(coins);
 		coinsCoutMesh.Commit();
 		// Switches the box to the Money00 sprite after it opens.
-		icon.SetSprite(67);
+		icon.SetSprite((int)LootType.Money00);
 	}
 
 	private void addCoinsForMoneyLoot()
@@ -445,7 +445,7 @@ public abstract class BaseLoot : MonoBehaviour
 			return;
 
 		SpecialLoot specialLoot = CoreData.CurrentLevel.SpecialEvent.Loot;
-		showSpecialLoot(specialLoot, 89);
+		showSpecialLoot(specialLoot, (int)LootType.Pumpkin);
 	}
 
 	private void tokenReaction()
@@ -454,7 +454,7 @@ public abstract class BaseLoot : MonoBehaviour
 			return;
 
 		SpecialLoot specialLoot = CoreDataShop.Xmas2016EventItem.Loot;
-		showSpecialLoot(specialLoot, 108);
+		showSpecialLoot(specialLoot, (int)LootType.Token);
 	}
 
 	private void showSpecialLoot(SpecialLoot specialLoot, int spriteId)
