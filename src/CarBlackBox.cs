@@ -268,10 +268,10 @@ public class CarBlackBox : MonoBehaviour
         // On landing the flight length is rounded to 0.1 s; if it reaches the delay, the level
         // keeps the longer of the old and new flight and adds the new one to the total.
         if (!noCollisions && Math.Abs(startFlightTime) > EPSILON) {
-            float flightTimeCache = (float) Math.Round(Mathf.Abs(startFlightTime - Time.time), 1);
-            if (flightTimeCache >= flyRewardDelayStatic) {
-                CoreData.CurrentLevel.flightTime = (CoreData.CurrentLevel.flightTime > flightTimeCache) ? CoreData.CurrentLevel.flightTime : flightTimeCache;
-                CoreData.CurrentLevel.totalFlyTime += flightTimeCache;
+            float flightDuration = (float) Math.Round(Mathf.Abs(startFlightTime - Time.time), 1);
+            if (flightDuration >= flyRewardDelayStatic) {
+                CoreData.CurrentLevel.flightTime = (CoreData.CurrentLevel.flightTime > flightDuration) ? CoreData.CurrentLevel.flightTime : flightDuration;
+                CoreData.CurrentLevel.totalFlyTime += flightDuration;
             }
             startFlightTime = 0;
         }
@@ -279,9 +279,9 @@ public class CarBlackBox : MonoBehaviour
         // While still airborne, the live flightTime is published only after the delay has passed,
         // so short hops never show.
         if (noCollisions && Math.Abs(startFlightTime) > EPSILON) {
-            float flightTimeCache = (float) Math.Round(Mathf.Abs(startFlightTime - Time.time), 1);
-            if (flightTimeCache >= flyRewardDelayStatic) {
-                flightTime = flightTimeCache;
+            float flightDuration = (float) Math.Round(Mathf.Abs(startFlightTime - Time.time), 1);
+            if (flightDuration >= flyRewardDelayStatic) {
+                flightTime = flightDuration;
             }
         }
     }
@@ -366,13 +366,13 @@ public class CarBlackBox : MonoBehaviour
     /// e.g. 0.2 m in 0.02 s is 10 m/s, which is 36 km/h.
     /// </summary>
     void calculateSpeed() {
-        float metric = cabinTransformPosition.x / METRIC_COEFF - previousMileageX;
+        float metricX = cabinTransformPosition.x / METRIC_COEFF - previousMileageX;
         float metricY = cabinTransformPosition.y / METRIC_COEFF - previousMileageY;
-        float vectorSpeed = (float) Math.Sqrt(metric * metric + metricY * metricY);
+        float vectorSpeed = (float) Math.Sqrt(metricX * metricX + metricY * metricY);
 
         // The magnitude includes vertical motion, but the sign follows x only, so moving left
         // reads as negative speed.
-        float directionModifier = (metric < 0) ? -1 : 1;
+        float directionModifier = (metricX < 0) ? -1 : 1;
 
         exactSpeed = (vectorSpeed / Time.fixedDeltaTime) * 3.6f * directionModifier;
         // Lerping by fixedDeltaTime smooths the displayed speed heavily, about 2% of the gap per
