@@ -111,7 +111,7 @@ public class CheckPoint : MonoBehaviour
 	public float CheckPointDistance()
 	{
 		// Divides the horizontal gap between this checkpoint's start point and the car by 2.
-		return (RoverStartPosition().x - GameController.carContainerTransform.position.x) / 2;
+		return (RoverStartPosition().x - GameController.carContainerTransform.position.x) / CarBlackBox.METRIC_COEFF;
 	}
 
 
@@ -200,9 +200,9 @@ public class CheckPoint : MonoBehaviour
 	    
 		// Rounds up to whole blocks of 50. For a distance of 120 that gives 3 blocks, so 150 ×
 		// countOfTry.
-		int hundredsOfmeters = (int) Mathf.Ceil(checkPointDistance / 50);
+		int fiftyMetreBlocks = (int) Mathf.Ceil(checkPointDistance / 50);
 
-		return hundredsOfmeters * 50 * countOfTry;
+		return fiftyMetreBlocks * 50 * countOfTry;
 
     }
 
