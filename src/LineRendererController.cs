@@ -40,8 +40,7 @@ public class LineRendererController : MonoBehaviour
 
         // The summed segment lengths are measured in 2D and ignore z.
         for (int i = 0; i < transformsList.Length - 1; i++) {
-            Transform t1 = transformsList[i];
-            totalLineLength += Vector2.Distance(t1.position, transformsList[i + 1].position);
+            totalLineLength += Vector2.Distance(transformsList[i].position, transformsList[i + 1].position);
         }
 
         if (closedLoop) {
