@@ -75,8 +75,8 @@ namespace TORVATIA
             // from an earlier scene is kept.
             if (NTPpref != null && NTP.Instance == null)
             {
-                GameObject obj = Instantiate(NTPpref);
-                if (SplashDevMenu.isLogDebugInfo) Debug.Log("GameSystemInitializer.initNTPServer : GameLoader: NTP init complete." + obj.name);
+                GameObject ntp = Instantiate(NTPpref);
+                if (SplashDevMenu.isLogDebugInfo) Debug.Log("GameSystemInitializer.initNTPServer : GameLoader: NTP init complete." + ntp.name);
             }
         }
 
@@ -89,8 +89,8 @@ namespace TORVATIA
             // exists yet.
             if (animationPresets != null && AnimationPresets.Instance == null)
             {
-                AnimationPresets obj = Instantiate(animationPresets);
-                if (SplashDevMenu.isLogDebugInfo) Debug.Log("GameSystemInitializer.initNTPServer : GameLoader: AnimationPresets init complete." + obj.name);
+                AnimationPresets presets = Instantiate(animationPresets);
+                if (SplashDevMenu.isLogDebugInfo) Debug.Log("GameSystemInitializer.initNTPServer : GameLoader: AnimationPresets init complete." + presets.name);
             }
         }
 
