@@ -129,7 +129,7 @@ public class SplashGift : SplashBase
 	#endregion
 
 	#region Actions
-	private void okBtnClick (object obj)
+	private void okBtnClick (object sender)
 	{
 		if (currentGift != null) {
 			currentGift.PressOk ();

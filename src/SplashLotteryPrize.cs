@@ -150,7 +150,7 @@ public class SplashLotteryPrize : SplashBase
     #endregion
 
     #region Actions
-    private void okBtnClick(object obj)
+    private void okBtnClick(object sender)
     {
         if (currentGift != null)
         {
