@@ -15,7 +15,7 @@ using Xunit;
 using State = RC.CoreData.GameState;
 
 /// <summary>
-/// Gameplay (issue 6): the level scene's components built as the scene holds them, physics and renderer
+/// Gameplay: the level scene's components built as the scene holds them, physics and renderer
 /// messages sent with SendMessage, frames stepped with PlayerLoop.
 /// </summary>
 public class GameplayTests

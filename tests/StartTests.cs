@@ -12,7 +12,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the start as the host runs it, the loader scene's rules, alarms and the new day (stopwatches: GameplayTests).
+/// The start as the host runs it, the loader scene's rules, alarms and the new day (stopwatches: GameplayTests).
 /// </summary>
 public class StartTests
 {

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine (part 5: UnityEvent with the persistent listeners a scene file holds).
+// A plain stand-in for the Unity engine (UnityEvent with the persistent listeners a scene file holds).
 // Not Unity.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine (part 3: vectors, rotation, colours, Mathf, Random, AnimationCurve).
+// A plain stand-in for the Unity engine (vectors, rotation, colours, Mathf, Random, AnimationCurve).
 // Not Unity.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine (part 1: objects, GameObjects, components, Transform, colliders,
+// A plain stand-in for the Unity engine (objects, GameObjects, components, Transform, colliders,
 // renderers, audio, inspector attributes). Not Unity: nothing is rendered, simulated or played.
 using System;
 using System.Collections;

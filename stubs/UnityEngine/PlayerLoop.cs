@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine (part 2: the frame loop, Time, coroutines and yield instructions).
+// A plain stand-in for the Unity engine (the frame loop, Time, coroutines and yield instructions).
 // Not Unity: the host and the tests drive the frames through PlayerLoop.
 using System;
 using System.Collections;

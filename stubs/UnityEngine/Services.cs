@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine (part 4: PlayerPrefs, Resources, Application, SystemInfo, Debug,
+// A plain stand-in for the Unity engine (PlayerPrefs, Resources, Application, SystemInfo, Debug,
 // Gizmos, Android's Java bridge, SceneManager and AsyncOperation). Not Unity.
 using System;
 using System.Collections.Generic;
