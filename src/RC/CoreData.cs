@@ -92,10 +92,10 @@ namespace RC
             /// <summary> One builder cell: a part and its rotation. </summary>
             public class PartShortInfo
             {
-                public PartShortInfo(CoreDataShop.PartType type, float prop)
+                public PartShortInfo(CoreDataShop.PartType type, float rotatePosition)
                 {
                     ObjectType = type;
-                    RotatePosition = prop;
+                    RotatePosition = rotatePosition;
                 }
 
                 public CoreDataShop.PartType ObjectType;

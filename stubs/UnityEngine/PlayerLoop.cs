@@ -107,14 +107,14 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Scripts()
         {
-            var list = new List<MonoBehaviour>();
+            var scripts = new List<MonoBehaviour>();
             foreach (var go in GameObject.all.ToArray())
                 foreach (var c in go.components)
                 {
                     var mb = c as MonoBehaviour;
-                    if ((object)mb != null) list.Add(mb);
+                    if ((object)mb != null) scripts.Add(mb);
                 }
-            return list;
+            return scripts;
         }
 
         static void RunStarts()

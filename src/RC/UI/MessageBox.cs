@@ -83,7 +83,7 @@ namespace RC.UI
             priceText.Commit();
         }
 
-        private void buyAction(object obj)
+        private void buyAction(object button)
         {
             CurrencyItem crystals = missingInCrystals();
             if (item.CurrencyType == CurrencyType.COINS && CurrencyManager.CanBuyItem(crystals))
@@ -100,7 +100,7 @@ namespace RC.UI
             CoreDataShop.Purchases[CoreDataShop.PurchaseType.CRYSTAL_SACK].PurchaseAction();
         }
 
-        private void closeAction(object obj)
+        private void closeAction(object button)
         {
             gameObject.SetActive(false);
             if (onDiscard != null)
