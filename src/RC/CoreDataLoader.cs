@@ -223,7 +223,7 @@ namespace RC
                     {
                         // The protection value for a level is built from entries 0, 1, 2, 4 and 7
                         // only, concatenated as stored, so changing which fields are saved means
-                        // changing this string and the saver together. Arrays of 8 or fewer
+                        // changing this string and the saver together. Arrays of 7 or fewer
                         // entries skip the check entirely.
                         string levelCheckValue = levelData[0].ToString() + levelData[1].ToString() + 
                                      levelData[2].ToString() + levelData[4].ToString() + levelData[7].ToString();
@@ -420,11 +420,11 @@ namespace RC
                 try
                 {
                     var propKey = "PropPart_" + (int) part;
-                    int prop = PlayerPrefs.GetInt(propKey, 0);
+                    int partLevel = PlayerPrefs.GetInt(propKey, 0);
                     
-                    if (!CoreDataProtection.CheckData(propKey, prop.ToString()))
+                    if (!CoreDataProtection.CheckData(propKey, partLevel.ToString()))
                     {
-                        prop = 0;
+                        partLevel = 0;
                         PlayerPrefs.DeleteKey(propKey);
                     }
 
@@ -432,11 +432,11 @@ namespace RC
                     // back at once so the stored value and its protection stay in step.
                     if (GamePartData.PartsLevels.ContainsKey(part))
                     {
-                        GamePartData.PartsLevels[part] = prop;
+                        GamePartData.PartsLevels[part] = partLevel;
                     }
                     else
                     {
-                        GamePartData.PartsLevels.Add(part, prop);
+                        GamePartData.PartsLevels.Add(part, partLevel);
                     }
 
                     CoreDataSaver.SaveProperty(part);
@@ -675,8 +675,8 @@ namespace RC
                 for (var i = 0; i < 10; i++)
                 {
                     CoreDataShop.PartType type = (CoreDataShop.PartType) Convert.ToInt32(cell[i].Split(':')[0]);
-                    float prop = (float) Convert.ToDouble(cell[i].Split(':')[1]);
-                    CoreData.CarConstructor.ConstructionZone[row, i] = new CoreData.CarConstructor.PartShortInfo(type, prop);
+                    float rotatePosition = (float) Convert.ToDouble(cell[i].Split(':')[1]);
+                    CoreData.CarConstructor.ConstructionZone[row, i] = new CoreData.CarConstructor.PartShortInfo(type, rotatePosition);
                 }
             }
             CoreData.CarConstructor.PreloadedRoverZoneIsClear = false;
@@ -697,8 +697,8 @@ namespace RC
                 for (var i = 0; i < 10; i++)
                 {
                     CoreDataShop.PartType type = (CoreDataShop.PartType)Convert.ToInt32(cell[i].Split(':')[0]);
-                    float prop = (float)Convert.ToDouble(cell[i].Split(':')[1]);
-                    CoreData.CarConstructor.ConstructionZone[row, i] = new CoreData.CarConstructor.PartShortInfo(type, prop);
+                    float rotatePosition = (float)Convert.ToDouble(cell[i].Split(':')[1]);
+                    CoreData.CarConstructor.ConstructionZone[row, i] = new CoreData.CarConstructor.PartShortInfo(type, rotatePosition);
                 }
             }
             CoreData.CarConstructor.PreloadedRoverZoneIsClear = false;
@@ -969,9 +969,9 @@ namespace RC
                 for (int i = 0; i < 10; i++)
                 {
                     CoreDataShop.PartType type = (CoreDataShop.PartType) Convert.ToInt32(cellLine[i].Split(':')[0]);
-                    float prop = (float) Convert.ToDouble(cellLine[i].Split(':')[1]);
+                    float rotatePosition = (float) Convert.ToDouble(cellLine[i].Split(':')[1]);
 
-                    CoreData.CarConstructor.PreloadedRoverZone[row, i] = new CoreData.CarConstructor.PartShortInfo(type, prop);
+                    CoreData.CarConstructor.PreloadedRoverZone[row, i] = new CoreData.CarConstructor.PartShortInfo(type, rotatePosition);
                 }
             }
             CoreData.CarConstructor.DailyRoverZoneIsClear = false;

@@ -509,7 +509,7 @@ public class CoreDataSync
     //-----------------------------------
     private static Version isNewVersion(string GVer)
     {
-        // A packet with an empty version counts as newer than this build.
+        // A packet with an empty version counts as older than this build.
         if (GVer.Equals(String.Empty))
         {
             return Version.Old;

@@ -66,7 +66,7 @@ namespace RC.Trigger
 			{
 				// The level length is the flag's local x divided by 2, the same halving used by
 				// CheckPointDistance.
-				CoreData.CurrentLevel.maxLevelLenght = transform.localPosition.x /2;
+				CoreData.CurrentLevel.maxLevelLenght = transform.localPosition.x / CarBlackBox.METRIC_COEFF;
 			}
 			
 			CoreData.gameMode.OnFinishFlag();
